@@ -1,0 +1,12 @@
+namespace App.Platform.Api
+{
+	/// <summary>
+	/// Outcome of an API call, with server errors kept apart from other failures.
+	/// </summary>
+	public enum StatusCode
+	{
+		Completed,
+		Failed,
+		ServerError,
+	}
+}

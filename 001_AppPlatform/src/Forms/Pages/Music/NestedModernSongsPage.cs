@@ -1,0 +1,38 @@
+using App.Platform.Forms.Controls;
+using App.Platform.Forms.Views;
+using App.Platform.Media.Audio;
+using App.Platform.Forms.Controls.Buttons;
+using Xamarin.Forms;
+using App.Platform.Data.Caching;
+using XLabs.Forms.Mvvm;
+using XLabs.Ioc;
+using App.Platform.Forms;
+
+namespace App.Platform.Forms.Pages.Music 
+{
+	/// <summary>
+	/// Songs page pushed from another songs page; it copies the parent's title and done-button text
+	/// and shows no tab bar.
+	/// </summary>
+	public class NestedModernSongsPage : ModernSongsPage
+	{
+		public NestedModernSongsPage (ModernSongsPage parent) : base()
+		{			
+			// Title and DoneButton are read from the parent here, so a null parent throws.
+			rootSongsPage = parent;
+			Title = rootSongsPage.Title;
+			DoneButton.Text = rootSongsPage.DoneButton.Text;
+		}
+
+		/// <summary>
+		/// Left empty so nested pages build no tab bar.
+		/// </summary>
+		protected override void SetupTabBar ()
+		{
+		}
+
+		protected override void UpdateTabBarButtons ()
+		{
+		}
+	}
+}

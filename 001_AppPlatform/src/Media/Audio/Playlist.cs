@@ -1,0 +1,20 @@
+using NodaTime;
+using SQLite.Net.Interop;
+using SQLite.Net.Attributes;
+
+namespace App.Platform.Media.Audio
+{
+	/// <summary>
+	/// Plain playlist record holding only an id and a title.
+	/// </summary>
+	public class Playlist
+	{
+		public Playlist ()
+		{
+		}
+
+		public string Id { get; set; }
+
+		public string Title { get; set; }
+	}
+}

@@ -1,0 +1,64 @@
+using Android.Content;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using App.Platform.Forms.Controls;
+
+using EditTextAndroid = Android.Widget.EditText;
+
+[assembly: ExportRenderer (
+	typeof(EditorWithPlaceholder),
+	typeof(App.Platform.Android.CustomRenderers.EditorWithPlaceholderRenderer))]
+namespace App.Platform.Android.CustomRenderers {
+	public class EditorWithPlaceholderRenderer : EditorRenderer {
+		public EditorWithPlaceholderRenderer()
+		{
+
+		}
+
+		/// <summary>
+		/// Copies placeholder text, placeholder colour, text colour and background from the shared
+		/// element onto the native EditText when an element is attached.
+		/// </summary>
+		protected override void OnElementChanged(ElementChangedEventArgs<Editor> e)
+		{
+			base.OnElementChanged(e);
+
+			if (e.NewElement != null)
+			{
+				var entryWithPlaceholder = e.NewElement as EditorWithPlaceholder;
+
+				Control.Hint = entryWithPlaceholder.Placeholder;
+				Control.SetHintTextColor(entryWithPlaceholder.PlaceholderTextColor.ToAndroid());
+				Control.SetTextColor(entryWithPlaceholder.TextColor.ToAndroid());
+				Control.SetBackgroundColor(entryWithPlaceholder.BackgroundColor.ToAndroid());
+			}
+		}
+
+		protected override void OnElementPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e) {
+			base.OnElementPropertyChanged(sender, e);
+
+			// The cast assumes the element is an EditorWithPlaceholder, as registered by
+			// ExportRenderer above.
+			var entryWithPlaceholder = Element as EditorWithPlaceholder;
+
+			// Changing the placeholder text also reapplies its colour, so the hint keeps the
+			// element's placeholder colour.
+			if (e.PropertyName == EditorWithPlaceholder.PlaceholderProperty.PropertyName) {
+				Control.Hint = entryWithPlaceholder.Placeholder;
+				Control.SetHintTextColor(entryWithPlaceholder.PlaceholderTextColor.ToAndroid());
+			}
+            
+			if (e.PropertyName == EditorWithPlaceholder.PlaceholderTextColorProperty.PropertyName) {
+				Control.SetHintTextColor(entryWithPlaceholder.PlaceholderTextColor.ToAndroid());
+			}
+            
+			if (e.PropertyName == Editor.TextColorProperty.PropertyName) {
+				Control.SetTextColor(entryWithPlaceholder.TextColor.ToAndroid());
+			}
+            
+			if (e.PropertyName == VisualElement.BackgroundColorProperty.PropertyName) {
+				Control.SetBackgroundColor(entryWithPlaceholder.BackgroundColor.ToAndroid());
+			}
+		}
+	}
+}

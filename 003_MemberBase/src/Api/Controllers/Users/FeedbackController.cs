@@ -1,0 +1,25 @@
+using App.Platform;
+using App.Platform.Api;
+using Member.Base.Api.Models.Feedbacks;
+using Member.Base.Api.Service;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace Member.Base.Api.Controllers.Users
+{
+    public class FeedbackController : Controller
+    {
+        		public async Task<Create.Response> CreateAsync( Create.Request request = null )
+		{
+			// An empty feedback body is still posted when the caller passes nothing.
+			request = request ?? new Create.Request();
+
+			var url = "/api/unified/users/feedback";
+			url += ".json";
+
+			// This is the only POST among these controllers; the others use GET or PUT.
+			var result = await ServiceClient.SendAsync< Create.Request, Create.Response >( url, HttpMethod.Post, request );
+			return result;
+		}
+    }
+}

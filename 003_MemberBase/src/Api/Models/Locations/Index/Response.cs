@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using NodaTime;
+using Member.Base.Api.Models.Serialize.Location;
+
+namespace Member.Base.Api.Models.Locations.Index
+{
+    [DataContract]
+    public class Response : App.Platform.Api.ResponseMessage
+    {
+        public Response() { }
+
+        /// <summary>
+        /// Holds one page when a limit is sent.
+        /// </summary>
+        [DataMember(Name="locations")]
+        public List<Models.Serialize.Location.Index> Locations { get; set; }
+
+
+        /// <summary>
+        /// The number of records that met the specfied filters. This may be different to the length of the
+        /// locations list if the limit hash is defined.
+        /// </summary>
+        [DataMember(Name = "count")]
+        public long Count { get; set; }
+    }
+}

@@ -1,0 +1,17 @@
+using System.Runtime.Serialization;
+using NodaTime;
+
+namespace Member.Base.Api.Models.Occurrences.LateCancel
+{
+    [DataContract]
+    public class Response : App.Platform.Api.ResponseMessage
+    {
+        public Response() { }
+
+        /// <summary>
+        /// Returns the occurrence after the late cancel.
+        /// </summary>
+        [DataMember(Name = "occurrence")]
+        public Models.Serialize.Occurrence.Form Occurrence { get; set; }
+    }
+}

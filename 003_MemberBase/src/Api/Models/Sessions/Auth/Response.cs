@@ -1,0 +1,28 @@
+using System.Runtime.Serialization;
+using System.Collections.Generic;
+
+using App.Platform.Api;
+
+
+namespace Member.Base.Api.Models.Sessions.Auth
+{
+    /// <summary>
+    /// Same shape as the switch-account response, so both can fill the same session state.
+    /// </summary>
+    [DataContract]
+    public class Response : ResponseMessage
+    {
+        public Response() { }
+        [DataMember(Name = "user")]
+        public Serialize.User.Auth User { get; set; }
+        [DataMember(Name = "club")]
+        public Serialize.Club.Auth Club { get; set; }
+        [DataMember(Name = "identity")]
+        public Serialize.Identity.Auth Identity { get; set; }
+        /// <summary>
+        /// The accounts the identity can switch to.
+        /// </summary>
+        [DataMember(Name = "users")]
+        public List<Serialize.User.Auth> Users { get; set; }
+    }
+}

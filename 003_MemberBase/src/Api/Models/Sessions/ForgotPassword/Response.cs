@@ -1,0 +1,16 @@
+using System.Runtime.Serialization;
+
+using App.Platform.Api;
+
+
+namespace Member.Base.Api.Models.Sessions.ForgotPassword
+{
+    /// <summary>
+    /// Carries nothing beyond the base message.
+    /// </summary>
+    [DataContract]
+    public class Response : ResponseMessage
+    {
+        public Response() { }
+    }
+}

@@ -1,0 +1,15 @@
+using Newtonsoft.Json;
+using App.Platform.Api.Requests;
+
+namespace Member.Base.Pages
+{
+	/// <summary>
+	/// Holds no state yet; it only marks a page intent type.
+	/// </summary>
+	public class AsyncContentPageIntent
+	{
+		public AsyncContentPageIntent()
+		{
+		}
+	}
+}
