@@ -12,8 +12,8 @@ namespace App.Platform
     public class Clock
 	{
 		public DateTimeZone TimeZone { get; set;} = DateTimeZone.Utc;
-		protected Instant origin = SystemClock.Instance.Now;
-		protected Instant originSetAt = SystemClock.Instance.Now;
+		protected Instant origin = SystemClock.Instance.GetCurrentInstant();
+		protected Instant originSetAt = SystemClock.Instance.GetCurrentInstant();
 
 		/// <summary>
 		/// Gets the current time.
@@ -23,7 +23,7 @@ namespace App.Platform
 			get {
 				// The time since Set is added to the origin. For example, with the origin set to
 				// noon and 90 seconds since then, Now returns 12:01:30.
-				return origin.PlusTicks(SystemClock.Instance.Now.Ticks - originSetAt.Ticks);
+				return origin.PlusTicks(SystemClock.Instance.GetCurrentInstant().ToUnixTimeTicks() - originSetAt.ToUnixTimeTicks());
 			}
 		}
 
@@ -50,7 +50,7 @@ namespace App.Platform
 		public void Set(Instant origin) {
 			this.origin = origin;
 			// Recording when Set was called lets the clock keep advancing from the new origin.
-			this.originSetAt = SystemClock.Instance.Now;
+			this.originSetAt = SystemClock.Instance.GetCurrentInstant();
 		}
 	}
 }

@@ -8,5 +8,7 @@ namespace App.Platform.Api
 		Completed,
 		Failed,
 		ServerError,
+		OK = Completed,
+		Error = Failed,
 	}
 }

@@ -62,7 +62,7 @@ namespace App.Platform.Forms
         public virtual void BackdoorSetClock(string timeString)
         {
             // Parse(...).Value throws if the string does not match the general instant pattern.
-            var instant = InstantPattern.GeneralPattern.Parse(timeString).Value;
+            var instant = InstantPattern.General.Parse(timeString).Value;
             Resolver.Resolve<Clock>().Set(instant);
         }
 

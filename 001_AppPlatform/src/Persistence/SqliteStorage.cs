@@ -35,7 +35,7 @@ namespace App.Platform.Persistence
 
 		protected virtual void DiscoverEntities()
 		{
-			IEnumerable<Assembly> assemblies = Resolver.Resolve<AppDomain>().AppAssemblies;
+			IEnumerable<Assembly> assemblies = Resolver.Resolve<App.Platform.Forms.AppDomain>().AppAssemblies;
 			// Every exported type in the app assemblies that carries TableAttribute gets a table
 			// created.
 			entityTypes = assemblies.SelectMany(assembly => assembly.ExportedTypes.Where(t => 

@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using SQLite.Net.Attributes;
-using SQLite.Net.Async;
 using System.Collections.Generic;
 using App.Platform.Persistence;
 using XLabs.Ioc;

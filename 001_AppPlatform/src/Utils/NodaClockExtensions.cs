@@ -44,7 +44,7 @@ namespace App.Platform.Utils
 		/// </summary>
 		public static double ToTicks(this Instant instant)
 		{
-			double t = instant.Ticks;
+			double t = instant.ToUnixTimeTicks();
 			return (t * 100d) / 1000000000d;
 		}
 	}

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Xamarin.Forms;
-using XLabs.Ioc;
 
 namespace App.Platform.Utils {
 	public class VideoNetworks

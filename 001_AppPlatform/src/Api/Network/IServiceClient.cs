@@ -4,8 +4,6 @@ using System.Threading.Tasks;
 using App.Platform.Api;
 using App.Platform.Utils;
 using NodaTime;
-using XLabs;
-using XLabs.Ioc;
 
 namespace App.Platform.Api.Network
 {

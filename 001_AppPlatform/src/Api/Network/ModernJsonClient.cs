@@ -196,7 +196,7 @@ namespace App.Platform.Api.Network
                 // and write the container at once.
                 lock (this)
                 {
-			        request.Headers.Add("Cookie", CookieContainer.GetCookieHeader(baseUri));
+			        request.Headers.TryAddWithoutValidation("Cookie", CookieContainer.GetCookieHeader(baseUri));
                 }
 
 			    var response = await httpClient.SendAsync(request);

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Input;
 
-using XLabs;
 
 using App.Platform.Forms.Pages;
 

@@ -6,7 +6,6 @@ using App.Platform.Forms.Pages;
 
 using Xamarin.Forms;
 
-using XLabs.Ioc;
 
 namespace App.Platform.Commands.Navigation
 {

@@ -20,5 +20,6 @@ namespace App.Platform.Forms.FSS
 	{
 		Linear,
 		NinePatch,
+		AspectFit = Linear,
 	}
 }

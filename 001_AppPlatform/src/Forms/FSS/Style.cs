@@ -364,7 +364,7 @@ namespace App.Platform.Forms.FSS
       if (element is Xamarin.Forms.Image)
       {
         var image = element as Xamarin.Forms.Image;
-        var assembly = Resolver.Resolve<AppDomain>().AppAssembly;
+        var assembly = Resolver.Resolve<App.Platform.Forms.AppDomain>().AppAssembly;
         var materializer = Resolver.Resolve<IResourceMaterializer>();
 
         image.Aspect = Aspect ?? image.Aspect;
@@ -513,9 +513,9 @@ namespace App.Platform.Forms.FSS
         editor.FontSize = FontSize ?? editor.FontSize;
       }
 
-      if (element is ExtendedEntry)
+      if (element is Controls.ExtendedEntry)
       {
-        var entry = element as ExtendedEntry;
+        var entry = element as Controls.ExtendedEntry;
         entry.PlaceholderTextColor = PlaceholderTextColor ?? entry.PlaceholderTextColor;
       }
 

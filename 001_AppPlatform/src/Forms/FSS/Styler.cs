@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Xamarin.Forms;
-using App.Platform.Forms.Helpers;
 using App.Platform.Forms.Pages;
 
 namespace App.Platform.Forms.FSS

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using App.Platform.Forms.FSS;
-using App.Platform.Localization;
 using XLabs.Ioc;
 using Xamarin.Forms;
 

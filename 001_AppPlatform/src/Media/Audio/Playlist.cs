@@ -1,6 +1,4 @@
 using NodaTime;
-using SQLite.Net.Interop;
-using SQLite.Net.Attributes;
 
 namespace App.Platform.Media.Audio
 {

@@ -1,6 +1,5 @@
 using System;
 using App.Platform.Forms.Pages.Music;
-using XLabs.Forms.Mvvm;
 using App.Platform.Ioc.SimpleAdvancedInjector;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -4,8 +4,6 @@ using System.IO;
 using System.Linq;
 using NGraphics.Custom;
 using NGraphics.Custom.Interfaces;
-using NGraphics.Custom.Models;
-using NGraphics.Custom.Models.Elements;
 using NGraphics.Custom.Models.Operations;
 using NGraphics.Custom.Models.Transforms;
 using NGraphics.Custom.Parsers;

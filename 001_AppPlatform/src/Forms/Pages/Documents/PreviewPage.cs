@@ -1,8 +1,6 @@
 using System;
 
-using XLabs.Ioc;
 using Xamarin.Forms;
-using App.Platform.Forms.Views.Documents;
 
 namespace App.Platform.Forms.Pages.Documents
 {

@@ -1,11 +1,6 @@
 using App.Platform.Forms.Controls;
-using App.Platform.Forms.Views;
 using App.Platform.Media.Audio;
-using App.Platform.Forms.Controls.Buttons;
 using Xamarin.Forms;
-using App.Platform.Data.Caching;
-using XLabs.Forms.Mvvm;
-using XLabs.Ioc;
 using App.Platform.Forms;
 
 namespace App.Platform.Forms.Pages.Music 

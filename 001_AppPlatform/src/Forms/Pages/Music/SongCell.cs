@@ -33,7 +33,7 @@ namespace App.Platform.Forms.Pages.Music
 			};
 
 			View.GestureRecognizers.Add (new TapGestureRecognizer {
-				Command = new Command (OnTapped)
+				Command = new Command (o => OnTapped (o))
 			});
 		}
 

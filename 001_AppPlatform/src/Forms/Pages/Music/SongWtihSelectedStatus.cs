@@ -1,7 +1,4 @@
-using App.Platform.Forms.Pages.Albums;
 using App.Platform.Media.Audio;
-using XLabs.Ioc;
-using XLabs.Forms.Controls;
 using Xamarin.Forms;
 
 namespace App.Platform.Forms.Pages.Music

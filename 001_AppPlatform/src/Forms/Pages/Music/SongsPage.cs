@@ -5,11 +5,8 @@ using System.Linq;
 using System.Threading.Tasks;
 
 using Xamarin.Forms;
-using App.Platform.Utilities;
 using XLabs.Ioc;
-using App.Platform.Utilities.Patterns.Stateless;
 using App.Platform.Forms.Controls;
-using App.Platform.Forms.Patterns.Abstract;
 
 namespace App.Platform.Forms.Pages.Music
 {

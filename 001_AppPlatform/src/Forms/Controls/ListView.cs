@@ -1,0 +1,22 @@
+using System;
+using Xamarin.Forms;
+
+namespace App.Platform.Forms.Controls
+{
+	/// <summary>
+	/// A list with padding, whose rows can be swiped to show an action view for their model.
+	/// </summary>
+	public class ListView : Xamarin.Forms.ListView
+	{
+		public Thickness Padding { get; set; }
+
+		protected override void SetupContent(Cell content, int index)
+		{
+			base.SetupContent(content, index);
+			if (content is ViewCell)
+			{
+				(content as ViewCell).ParentListView = this;
+			}
+		}
+	}
+}

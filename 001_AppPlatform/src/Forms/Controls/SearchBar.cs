@@ -1,0 +1,6 @@
+namespace App.Platform.Forms.Controls
+{
+	public class SearchBar : Xamarin.Forms.SearchBar
+	{
+	}
+}
