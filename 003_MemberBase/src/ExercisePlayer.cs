@@ -3,7 +3,6 @@ namespace Member.Base
     using System;
     using App.Platform.Utils;
     using Api.Models.Serialize.Excercise;
-    using Base.Api.Models.Network;
 
     /// <summary>
     /// Plays one exercise as a sequence of states: none, optional prepare, then work and rest per

@@ -6,8 +6,6 @@ using Newtonsoft.Json;
 using XLabs.Ioc;
 using Member.Base.Analytics;
 using Member.Base.Api;
-using Member.Base.Api.Models.Stats.SaveEvent;
-using XLabs.Environment.Services;
 using Member.Base.Models.Settings;
 using Xamarin.Forms;
 using App.Platform.Ioc.SimpleAdvancedInjector;

@@ -1,7 +1,6 @@
 namespace Member.Base
 {
     using System;
-    using Base.Api.Models.Network;
 
     using Base.Api.Models.Serialize.Workout;
 

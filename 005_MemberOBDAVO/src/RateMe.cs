@@ -2,7 +2,6 @@ namespace Member.OBDAVO
 {
 	using XLabs.Ioc;
 	using Base;
-	using Base.ApiSettings;
 	using App.Platform.Ioc.SimpleAdvancedInjector;
 
 	[Provides(typeof(Member.Base.RateMe), Singleton = true)]

@@ -14,6 +14,15 @@ namespace XLabs.Forms.Controls
 			get { return (Color)GetValue(PlaceholderTextColorProperty); }
 			set { SetValue(PlaceholderTextColorProperty, value); }
 		}
+
+		public static readonly BindableProperty HasBorderProperty =
+			BindableProperty.Create(nameof(HasBorder), typeof(bool), typeof(ExtendedEntry), true);
+
+		public bool HasBorder
+		{
+			get { return (bool)GetValue(HasBorderProperty); }
+			set { SetValue(HasBorderProperty, value); }
+		}
 	}
 
 	public class ExtendedSwitch : Switch

@@ -30,34 +30,26 @@ namespace XLabs.Ioc
 	{
 		static IResolver current;
 
-		public static bool IsSet => current != null;
+		static IResolver Current => current ?? throw new InvalidOperationException("Resolver has not been set");
 
 		public static void SetResolver(IResolver resolver)
 		{
 			current = resolver;
 		}
 
-		public static void ResetResolver()
-		{
-			current = null;
-		}
-
 		public static T Resolve<T>() where T : class
 		{
-			if (current == null)
-			{
-				throw new InvalidOperationException("Resolver has not been set");
-			}
-			return current.Resolve<T>();
+			return Current.Resolve<T>();
+		}
+
+		public static object Resolve(Type type)
+		{
+			return Current.Resolve(type);
 		}
 
 		public static IEnumerable<T> ResolveAll<T>() where T : class
 		{
-			if (current == null)
-			{
-				throw new InvalidOperationException("Resolver has not been set");
-			}
-			return current.ResolveAll<T>();
+			return Current.ResolveAll<T>();
 		}
 	}
 }

@@ -9,6 +9,10 @@ namespace App.Platform.Api
 		Failed,
 		ServerError,
 		OK = Completed,
+		Ok = OK,
+		Success = OK,
+		None = OK,
+		_200_OK = OK,
 		Error = Failed,
 	}
 }

@@ -8,7 +8,7 @@ namespace App.Platform.Utils
 	/// </summary>
 	public static class Kvc
 	{
-		public static object GetPropertyValue(object instance, string propertyName)
+		public static object GetPropertyValue(this object instance, string propertyName)
 		{
 			PropertyInfo property = instance.GetType().GetRuntimeProperty(propertyName);
 			return property.GetValue(instance);

@@ -1,4 +1,3 @@
-using XLabs.Enums;
 using XLabs.Ioc;
 using XLabs.Platform.Services;
 

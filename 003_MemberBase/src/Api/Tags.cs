@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using XLabs.Forms.Mvvm;
 using XLabs.Ioc;
 using Member.Base.Api.Models.Serialize.Tag;
-using Member.Base.Api.Controllers.System;
 using System;
 using App.Platform.Ioc.SimpleAdvancedInjector;
 

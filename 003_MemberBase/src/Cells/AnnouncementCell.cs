@@ -5,6 +5,7 @@ using App.Platform.Ioc.SimpleAdvancedInjector;
 using App.Platform.Forms.Controls;
 using Member.Base.Api.Controllers.Tags;
 using Member.Base.Api.Models.Serialize;
+using Announcement = Member.Base.Api.Models.Serialize.Announcement;
 
 namespace Member.Base.Cells
 {

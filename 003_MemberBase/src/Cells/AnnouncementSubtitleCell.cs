@@ -2,9 +2,8 @@ using System;
 using Xamarin.Forms;
 using App.Platform.Forms;
 using App.Platform.Ioc.SimpleAdvancedInjector;
-using XLabs.Parsing;
-using Member.Base.Api.Models.Media;
 using Member.Base.Api.Models.Serialize;
+using Announcement = Member.Base.Api.Models.Serialize.Announcement;
 
 namespace Member.Base.Cells
 {

@@ -24,7 +24,7 @@ namespace Member.Base.Cells
             };
 
             // The entry is borderless so it blends into the table row next to the title label.
-            this.ValueEntry = new ExtendedEntry
+            this.ValueEntry = new App.Platform.Forms.Controls.ExtendedEntry
             {
                 VerticalOptions = LayoutOptions.Center,
                 HorizontalOptions = LayoutOptions.FillAndExpand,

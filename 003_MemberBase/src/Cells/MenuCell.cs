@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Xamarin.Forms;
 using App.Platform.Forms;
 using XLabs.Ioc;
-using App.Platform.Forms.Effects;
 using App.Platform.Forms.FSS.Renderers;
 using Member.Base.Pages.Menu;
 

@@ -1,6 +1,5 @@
 using System;
 using App.Platform.Forms;
-using App.Platform.Api.Models;
 using App.Platform.Ioc.SimpleAdvancedInjector;
 using Member.Base.Api.Models.Serialize.Service;
 

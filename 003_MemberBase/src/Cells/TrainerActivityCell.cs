@@ -3,6 +3,7 @@ using App.Platform.Forms;
 using Xamarin.Forms;
 using Member.Base.Api.Models.Serialize.TrainerActivity;
 using App.Platform.Ioc;
+using App.Platform.Ioc.SimpleAdvancedInjector;
 
 namespace Member.Base.Cells
 {
@@ -10,7 +11,7 @@ namespace Member.Base.Cells
     /// Registered so the resolver can build this cell type for the list.
     /// </summary>
     [Provides(typeof(TrainerActivityCell))]
-    public class TrainerActivityCell : ViewCell
+    public class TrainerActivityCell : App.Platform.Forms.ViewCell
     {
         protected override void SetupUI()
         {

@@ -4,8 +4,8 @@ namespace Member.Base.Cells
     using Member.Base.Api.Models.Serialize;
     using Xamarin.Forms;
     using App.Platform.Forms.Controls;
-    using Image = App.Platform.Forms.Controls.Image;
     using App.Platform.Ioc.SimpleAdvancedInjector;
+using Trainer = Member.Base.Api.Models.Serialize.Trainer;
 
     [Provides(typeof(TrainerCell))]
     public class TrainerCell : App.Platform.Forms.ViewCell

@@ -1,4 +1,3 @@
-using Member.Base.Api.Metadata;
 using Member.Base.Api.Models.Serialize.Trainer;
 using App.Platform.Forms;
 using App.Platform.Forms.Controls;

@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using App.Platform.Api.Requests;
 
 namespace Member.Base.Pages
 {

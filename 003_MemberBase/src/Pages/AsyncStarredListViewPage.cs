@@ -3,15 +3,8 @@ using XLabs.Ioc;
 using XLabs.Platform.Services;
 using XLabs.Platform.Device;
 using App.Platform;
-using Member.Base.Api.Controllers.Classes;
-using Member.Base.Api.Models.Classes.Index;
-using Member.Base.Localization.Pages;
-using Member.Base.Api.Controllers.Bookings;
-using Member.Base.Api.Models.Bookings.Create;
 using App.Platform.Ioc.SimpleAdvancedInjector;
 using Member.Base.Api;
-using Member.Base.Api.Controllers.Instructors;
-using Member.Base.Localization.Clubs.Pages;
 using Member.Base.Analytics;
 using NodaTime;
 

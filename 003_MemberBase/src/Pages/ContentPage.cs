@@ -1,13 +1,10 @@
 namespace Member.Base.Pages
 {
-	using App.Platform.Forms.Styling;
-	using App.Platform.Forms.Views;
 	using App.Platform.Utils;
 	using System.Threading.Tasks;
 	using Xamarin.Forms;
 	using Member.Base;
 	using Member.Base.Analytics;
-	using Member.Base.Core;
 	using Member.Base.Views;
 	using XLabs.Ioc;
 	using XLabs.Forms;

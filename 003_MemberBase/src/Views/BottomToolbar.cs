@@ -7,7 +7,7 @@ namespace Member.Base.Views
 		/// <summary>
 		/// A null command hides its button, so either side can be left empty.
 		/// </summary>
-		public BottomToolbar(Command leftButtonCommand, Command rightButtonCommand)
+		public BottomToolbar(Command leftButtonCommand = null, Command rightButtonCommand = null)
 		{
 			LeftButton = new Button {
 				ClassId = "Left",

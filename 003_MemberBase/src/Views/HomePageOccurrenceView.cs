@@ -153,6 +153,11 @@ namespace Member.Base.Views
             
         }
 
+        public HomePageOccurrenceView(ContentPage parentPage)
+        {
+            this.parentPage = parentPage;
+        }
+
         /// <summary>
         /// Returns an empty placeholder until an occurrence is loaded; otherwise refreshes the
         /// action view for it.

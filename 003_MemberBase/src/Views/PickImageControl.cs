@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Xamarin.Forms;
 using XLabs.Ioc;
 using XLabs.Platform.Services.Media;
-using File = App.Platform.File;
 
 namespace Member.Base.Views
 {

@@ -1,10 +1,7 @@
-using App.Platform.Bindables;
 using App.Platform.Forms.Pages;
 using System;
-using App.Platform.Forms.Commands;
 using XLabs.Ioc;
 using Xamarin.Forms;
-using App.Platform.Forms.Toolbar;
 using Member.Base.Pages.ServicePackage;
 using Member.Base.Commands;
 

@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 
-using App.Platform.Forms.Touch;
 
 using NGraphics;
 

@@ -1,8 +1,4 @@
-using App.Platform.Bindables;
-using App.Platform.Forms.Commands;
 using App.Platform.Forms.Pages;
-using App.Platform.Forms.Toolbar;
-using App.Platform.Forms.Utilities;
 using Xamarin.Forms;
 using XLabs.Ioc;
 using Member.Base.Commands;

@@ -10,6 +10,20 @@ namespace App.Platform.Forms.Controls
 	{
 		public Thickness Padding { get; set; }
 
+		public int GroupHeaderHeight { get; set; }
+
+		/// <summary>
+		/// Gives the view shown beside a swiped row for the row's model.
+		/// </summary>
+		public Func<object, View> ActionViewForModel { get; set; }
+
+		public event Action<object> ActionViewTapped = model => { };
+
+		public void TriggerActionViewTapped(object model)
+		{
+			ActionViewTapped(model);
+		}
+
 		protected override void SetupContent(Cell content, int index)
 		{
 			base.SetupContent(content, index);

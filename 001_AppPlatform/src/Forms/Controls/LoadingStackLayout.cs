@@ -58,5 +58,10 @@ namespace App.Platform.Forms.Controls
 
 			IsLoading = false;
 		}
+
+		public Task WaitForTask (Func<Task> task)
+		{
+			return WaitForTask (task ());
+		}
 	}
 }

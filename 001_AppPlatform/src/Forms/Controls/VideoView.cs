@@ -32,6 +32,15 @@ namespace App.Platform.Forms.Controls
 		public PlaybackState State { get; protected set; }
 
 		/// <summary>
+		/// Prepares the player; exercise videos are played in a loop.
+		/// </summary>
+		public Task ConfigureAsync(bool loop)
+		{
+			Playback.Loop = loop;
+			return Task.FromResult(0);
+		}
+
+		/// <summary>
 		/// Streams the url.
 		/// </summary>
 		public Task PlayAsync(string url)

@@ -21,5 +21,6 @@ namespace App.Platform.Forms.FSS
 		Linear,
 		NinePatch,
 		AspectFit = Linear,
+		ScaleToFit = Linear,
 	}
 }

@@ -1,8 +1,6 @@
 using System;
 using App.Platform.Persistence;
 using Member.Base.Api;
-using Member.Base.Api.Controllers.Session;
-using Member.Base.Api.Models.Session.CreateToken;
 using XLabs.Ioc;
 using SQLite.Net.Attributes;
 using SQLite.Net.Async;

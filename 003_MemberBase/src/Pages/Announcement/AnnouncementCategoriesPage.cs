@@ -1,7 +1,6 @@
 using App.Platform.Api;
 using App.Platform.Forms;
 using App.Platform.Ioc.SimpleAdvancedInjector;
-using App.Platform.Localization;
 using Member.Base.Api.Controllers.Media;
 using Member.Base.Api.Models.AnnouncementCategories.Index;
 using Member.Base.Api.Models.Serialize.AnnouncementCategory;

@@ -1,13 +1,10 @@
 using System;
 using App.Platform.Forms;
 using App.Platform.Ioc.SimpleAdvancedInjector;
-using App.Platform.Localization;
 using Member.Base.Api;
 using Member.Base.Api.Models.Serialize.AnnouncementCategory;
 using Member.Base.Pages;
 using Xamarin.Forms;
-using XLabs.Enums;
-using XLabs.Forms.Mvvm;
 using XLabs.Ioc;
 
 namespace Member.Base.Pages.Announcement

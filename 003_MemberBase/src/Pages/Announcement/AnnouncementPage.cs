@@ -1,13 +1,9 @@
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
-using Xamarin.Forms.Extended;
 using App.Platform.Forms.Pages.Documents;
 using App.Platform.Utils;
-using App.Platform.Utils.Extensions;
 using App.Platform.Forms.Controls;
-using App.Platform.Forms.Behaviors;
-using App.Platform.Api.Models;
 using App.Platform.Api;
 using App.Platform;
 using App.Platform.Commands;

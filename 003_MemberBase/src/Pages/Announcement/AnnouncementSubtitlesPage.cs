@@ -9,6 +9,7 @@ using Member.Base.Api.Models.Announcements.Index;
 using Member.Base.Api.Models.Serialize;
 using Member.Base.Commands;
 using Member.Base.Cells;
+using AnnouncementCategory = Member.Base.Api.Models.Serialize.AnnouncementCategory;
 
 namespace Member.Base.Pages.Announcement
 {

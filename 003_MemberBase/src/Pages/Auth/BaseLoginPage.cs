@@ -7,13 +7,10 @@ namespace Member.Base.Pages.Auth
     using Api.Controllers;
     using Api.Controllers.Clubs;
     using Api.Controllers.Stats;
-    using Api.Models.App;
     using Api.Models.Clubs.Settings;
     using Api.Models.MobileApplications.Settings;
     using Api.Models.Sessions;
     using Api.Models.Versions.Check;
-    using Common.Models.Sessions;
-    using Common.Pages.Auth;
     using Models.Settings;
     using System.Collections.Generic;
     using System.Threading.Tasks;
@@ -53,7 +50,7 @@ namespace Member.Base.Pages.Auth
 
         public virtual async void OnLoginSucceeded(Api.Models.Sessions.Auth.Response response)
         {
-            var app = Resolver.Resolve<App.Platform.Forms.Application>() as Application;
+            var app = Resolver.Resolve<App.Platform.Forms.Application>() as Member.Base.Application;
 
             // The account picker appears only with more than one user and when the app allows it;
             // the chosen account's response then replaces the original for everything below.
@@ -138,7 +135,7 @@ namespace Member.Base.Pages.Auth
                 {
 
                     App = Resolver.Resolve<Api.Configuration>().App,
-                    Platform = (Request.PlatformEnum)Enum.Parse(typeof(Request.PlatformEnum), Device.OnPlatform<string>("Ios", "Android", null))
+                    Platform = (Api.Models.Versions.Check.Request.PlatformEnum)Enum.Parse(typeof(Api.Models.Versions.Check.Request.PlatformEnum), Device.OnPlatform<string>("Ios", "Android", null))
 
                 }
             );

@@ -1,13 +1,9 @@
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
-using App.Platform.Exceptions;
 using App.Platform.Forms.Pages;
 using App.Platform.Ioc.SimpleAdvancedInjector;
-using App.Platform.Navigation;
 using Member.Base.Exceptions.Api;
-using Member.Base.Forms.Pages.Settings;
-using Member.Base.Localizations;
 using Member.Base.Models.Settings;
 using XLabs.Ioc;
 

@@ -1,19 +1,13 @@
 using App.Platform.Forms;
 using App.Platform.Forms.Controls;
-using App.Platform.Forms.Constants;
-using App.Platform.Forms.Converters;
 using App.Platform.Ioc.SimpleAdvancedInjector;
 using Member.Base.Api.Controllers;
-using Member.Base.Api.Models.Errors;
-using Member.Base.Api.Models.Sessions.SignIn;
 using Member.Base.Api.Models.Sessions.SignUp;
-using Member.Base.Api.Response;
 using System;
 using XLabs.Forms.Controls;
 using XLabs.Ioc;
 using Xamarin.Forms;
 using App.Platform.Commands.Navigation;
-using Member.Base.Commands.Auth;
 using SignUp = Member.Base.Api.Models.Sessions.SignUp;
 
 namespace Member.Base.Pages.Auth

@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 
-using Member.Base.Config;
 
 using App.Platform.Ioc.SimpleAdvancedInjector;
 

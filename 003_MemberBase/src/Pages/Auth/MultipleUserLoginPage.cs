@@ -8,18 +8,11 @@ namespace Member.Base.Pages.Auth
     using Api;
     using Api.Controllers;
     using Api.Models.Sessions;
-    using Api.Models.Users;
     using Api.Models.Serialize;
-    using Api.Converter;
-    using Api.Models.Network;
     using Base.Pages;
-    using DataCore.Models.Serialize;
     using App.Platform;
-    using App.Platform.Cells;
-    using App.Platform.Internationalization.Abstractions;
     using XLabs.Ioc;
     using XLabs.Platform.Device;
-    using Sources;
     using Xamarin.Forms;
     using Cells;
     using Base;
@@ -33,7 +26,7 @@ namespace Member.Base.Pages.Auth
     /// </summary>
     [Provides(typeof(MultipleUserLoginPage))]
     public class MultipleUserLoginPage
-        : ContentPage
+        : Member.Base.Pages.ContentPage
     {
         /// <summary>
         /// Completed once by the first tapped account; a second tap calls SetResult again, which

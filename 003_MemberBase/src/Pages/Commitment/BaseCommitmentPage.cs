@@ -14,7 +14,7 @@ namespace Member.Base.Pages.Commitment
 	/// Base page for confirmations. Accept or decline completes taskSource, and WaitForResult lets
 	/// the caller await that choice.
 	/// </summary>
-	public class BaseCommitmentPage : App.Platform.Forms.Pages.ContentPage
+	public class BaseCommitmentPage : Member.Base.Pages.ContentPage
 	{
 		/// <summary>
 		/// The source can complete only once. A second accept or decline tap would throw on

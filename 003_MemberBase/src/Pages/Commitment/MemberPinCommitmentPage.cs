@@ -9,8 +9,6 @@ using App.Platform.Forms.Pages;
 using Member.Base.Api;
 using Member.Base.Api.Controllers.Users;
 using Member.Base.Api.Models.Confirmations.Confirm;
-using Member.Base.Api.Controllers.Promos;
-using Member.Base.Api.Models.Promos.Join;
 using XLabs.Ioc;
 namespace Member.Base.Pages.Commitment
 {

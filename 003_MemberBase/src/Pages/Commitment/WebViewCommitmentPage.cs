@@ -1,7 +1,6 @@
 using App.Platform;
 using XLabs.Ioc;
 using Xamarin.Forms;
-using Member.Base.Localization.Pages;
 using App.Platform.Ioc.SimpleAdvancedInjector;
 
 namespace Member.Base.Pages.Commitment

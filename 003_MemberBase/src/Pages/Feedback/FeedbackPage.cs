@@ -1,9 +1,7 @@
 using Xamarin.Forms;
 using App.Platform.Forms.Controls;
-using App.Platform.Forms.ControlViewCells;
 using App.Platform.Ioc.SimpleAdvancedInjector;
 using Member.Base.Api.Controllers.Users;
-using Member.Base.Api.Fields.Date;
 using Member.Base.Api.Models.Serialize;
 using Member.Base.Api.Models.Serialize.Error;
 using Member.Base.Api.Models.Serialize.Trainer;
@@ -13,10 +11,7 @@ using System.Collections.Generic;
 using XLabs.Forms;
 using XLabs.Ioc;
 using XLabs.Platform.Services.Media;
-using XLabs.Enums;
-using App.Platform.Contexts.Keyboard;
 using Device = Xamarin.Forms.Device;
-using FormsKeyboardContext = App.Platform.Forms.Contexts.Keyboard.Context;
 
 namespace Member.Base.Pages.Feedback
 {

@@ -24,7 +24,7 @@ namespace Member.Base.Pages.Home
 		{
 			Title = Localization.HomePage.Title;
 
-			NavigationPage.SetBackButtonTitle (this, String.Empty);
+			Xamarin.Forms.NavigationPage.SetBackButtonTitle (this, String.Empty);
 
 			base.SetupUI ();
 		}

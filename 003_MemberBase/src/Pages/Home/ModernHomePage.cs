@@ -337,7 +337,7 @@ namespace Member.Base.Pages.Home
         /// <summary>
         /// A null setting is a no-op, keeping the button's default label and command.
         /// </summary>
-        protected void SetRoundButtonSettings(RobLabeledRoundButton button, Index buttonSettings)
+        protected void SetRoundButtonSettings(RobLabeledRoundButton button, Api.Models.Serialize.MobileApplicationButton.Index buttonSettings)
         {
             if (buttonSettings == null)
             {

@@ -5,7 +5,6 @@ using XLabs.Ioc;
 using App.Platform.Forms;
 
 using Member.Base.Commands;
-using Member.Base.Extensions;
 using Member.Base.Pages.Settings;
 
 namespace Member.Base.Pages.Menu

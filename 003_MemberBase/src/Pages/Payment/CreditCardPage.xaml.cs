@@ -1,6 +1,5 @@
 using System;
 using Xamarin.Forms;
-using App.Platform.Validator;
 using App.Platform.Ioc.SimpleAdvancedInjector;
 using Member.Base.Api;
 using Member.Base.Api.Models;
@@ -18,7 +17,6 @@ using System.Collections.Generic;
 using Member.Base.Views;
 using Member.Base.Models.Settings;
 using System.Threading.Tasks;
-using App.Platform.Helperclasses;
 
 namespace Member.Base.Pages.Payment
 {

@@ -1,6 +1,5 @@
 using System;
 using Xamarin.Forms;
-using App.Platform.Validator;
 using App.Platform.Ioc.SimpleAdvancedInjector;
 using Member.Base.Api;
 using Member.Base.Api.Models;

@@ -13,6 +13,7 @@ using Member.Base.Commands;
 using Member.Base.Pages.Trainers;
 using Xamarin.Forms;
 using Member.Base.Api.Models.Serialize.Client;
+using Member.Base.Views;
 
 namespace Member.Base.Pages.Schedule
 {

@@ -9,7 +9,6 @@ using Member.Base.Api.Controllers.Schedule;
 using System.Threading.Tasks;
 using Member.Base.Api.Models.Occurrences.Show;
 using XLabs.Ioc;
-using Member.Base.Realm.Models;
 using Member.Base.Api.Models.Occurrences.Index;
 using Member.Base.Views.Schedule;
 using Member.Base.Views;
@@ -180,7 +179,7 @@ namespace Member.Base.Pages.Schedule
 
                     new LinkedClientsBottomToolbar(null, null)
                     {
-                        OnBookingClientChanged = (Index client) => 
+                        OnBookingClientChanged = (Api.Models.Serialize.Client.Index client) => 
                         {
                             // Switching the booking client refreshes the page, because the
                             // available actions depend on which client is current.

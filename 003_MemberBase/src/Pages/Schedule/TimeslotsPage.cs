@@ -11,7 +11,6 @@ using App.Platform.Ioc.SimpleAdvancedInjector;
 using XLabs.Ioc;
 using XLabs.Forms.Controls;
 using Member.Base.Views;
-using Member.Views;
 using Member.Base.Api.Models.Serialize.Client;
 using NodaTime;
 using App.Platform.Utils;
@@ -63,7 +62,7 @@ namespace Member.Base.Pages.Schedule
 
 		protected override Task OnItemTapped(object item)
 		{
-			new PushNavigationCommand<BookTimeslotPage>(Navigation, page => page.TimeSlot = item as Api.Models.Serialize.TimeSlot.Index).Execute();
+			new PushNavigationCommand<BookTimeslotPage>(Navigation, page => page.TimeSlot = item as Api.Models.Serialize.TimeSlot.Index).Execute(null);
 			return Task.FromResult(false);
 		}
 

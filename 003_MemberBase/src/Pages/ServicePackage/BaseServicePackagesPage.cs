@@ -1,6 +1,5 @@
 using Member.Base.Api;
 using Member.Base.Api.Controllers.Services;
-using Member.Base.Api.Metadata;
 using Member.Base.Api.Models.ServicePackages.Index;
 using Member.Base.Cells;
 using Member.Base.Commands;

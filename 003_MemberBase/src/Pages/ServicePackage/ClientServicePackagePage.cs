@@ -7,6 +7,7 @@ using Member.Base.Api.Controllers.Services;
 using Member.Base.Pages.Payment;
 using Member.Base.Api.Models.Serialize.Purchase;
 using Member.Base.Commands;
+using SimpleAdvancedInjector = App.Platform.Ioc.SimpleAdvancedInjector;
 
 namespace Member.Base.Pages.ServicePackage
 {
@@ -187,7 +188,7 @@ namespace Member.Base.Pages.ServicePackage
 		public async void FetchData()
 		{
 			var response = await new ClientServicePackagesController().ShowAsync(
-				servicePackageId: this.ModelId);
+				id: this.ModelId);
 			this.Model = response.ClientServicePackage;
 
 			OnPageLoaded();

@@ -2,19 +2,16 @@ using Member.Base.Api.Controllers.Services;
 using App.Platform.Forms.Pages;
 using App.Platform.Ioc.SimpleAdvancedInjector;
 using Member.Base.Api;
-using Member.Base.Api.Metadata;
 using Member.Base.Api.Models.ServicePackages.Index;
 using Member.Base.Api.Models.Serialize;
 using Member.Base.Api.Models.Serialize.Trainer;
 using Member.Base.Commands;
 using Member.Base.Pages.ServicePackage;
 using Member.Base.Pages.Trainers;
-using Member.Base.Pages.Users;
 using Member.Base.Views.BottomToolbars;
 using Xamarin.Forms;
 using XLabs.Ioc;
 using System;
-using Member.Base.Localization;
 namespace Member.Base.Pages.ServicePackage
 {
     /// <summary>

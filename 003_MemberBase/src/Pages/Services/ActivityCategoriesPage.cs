@@ -6,9 +6,6 @@ using App.Platform.Ioc.SimpleAdvancedInjector;
 using App.Platform.Forms.Controls;
 using Member.Base.Exceptions.Api;
 using Member.Base.Commands;
-using Member.Base.Query.Filters;
-using Member.Base.Query.Sorting;
-using Member.Base.Localizations;
 using Member.Base.Api;
 using Member.Base.Api.Controllers.Services;
 using Member.Base.Api.Models.ActivityCategories;
@@ -16,7 +13,7 @@ using Member.Base.Api.Models.ActivityCategories;
 namespace Member.Base.Pages.Services
 {
 	[Provides(typeof(ActivityCategoriesPage))]
-	public class ActivityCategoriesPage : Member.Base.Forms.Pages.AsyncBaseListViewPage<Cells.ActivityCategoryCell>
+	public class ActivityCategoriesPage : Member.Base.Pages.AsyncBaseListViewPage<Cells.ActivityCategoryCell>
 	{
 		public ActivityCategoriesPage()
 		{

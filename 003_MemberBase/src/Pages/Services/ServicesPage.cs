@@ -9,9 +9,6 @@ using App.Platform.Forms.Controls;
 using App.Platform.Forms.Pages;
 using Member.Base.Exceptions.Api;
 using Member.Base.Commands;
-using Member.Base.Query.Filters;
-using Member.Base.Query.Sorting;
-using Member.Base.Localizations;
 using Member.Base.Api;
 using Member.Base.Api.Controllers.Services;
 using Member.Base.Api.Models.Serialize.ActivityCategory;
@@ -19,12 +16,11 @@ using Member.Base.Api.Models.Serialize.ServiceCategory;
 using Member.Base.Api.Models.Services;
 using Member.Base.Api.Models.Serialize.MobileApplicationSection;
 using Member.Base.Views.BottomToolbars;
-using Member.Base.Views.ToolbarLocationsListButton;
 
 namespace Member.Base.Pages.Services
 {
 	[Provides(typeof(ServicesPage))]
-	public class ServicesPage : Member.Base.Forms.Pages.AsyncStarredListViewPage<Cells.ServiceCell>
+	public class ServicesPage : Member.Base.Pages.AsyncStarredListViewPage<Cells.ServiceCell>
 	{
 		public ServicesPage()
 		{

@@ -11,6 +11,7 @@ using App.Platform.Ioc;
 using XLabs.Ioc;
 using Xamarin.Forms;
 using App.Platform.Api;
+using App.Platform.Ioc.SimpleAdvancedInjector;
 
 namespace Member.Base.Pages.Services
 { 

@@ -1,16 +1,13 @@
 using Xamarin.Forms;
 using XLabs.Ioc;
-using App.Platform.SQLiteNetExtensions.Attributes;
-using App.Platform.SQLiteNetExtensions.Extensions;
 using App.Platform.Forms.Controls;
 using Member.Base.Commands;
-using Member.Base.Localizations;
 using App.Platform.Ioc.SimpleAdvancedInjector;
 
 namespace Member.Base.Pages.Settings
 {
 	[Provides(typeof(SettingsPage))]
-	public class SettingsPage : Member.Base.Forms.Pages.AsyncContentPage
+	public class SettingsPage : Member.Base.Pages.AsyncContentPage
 	{
 		public SettingsPage()
 		{

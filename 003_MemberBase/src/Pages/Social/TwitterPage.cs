@@ -6,7 +6,6 @@ using App.Platform.Forms.Pages;
 using App.Platform.Forms.Controls;
 using Member.Base.Api;
 using System.Net.Http;
-using Member.Base.Api.Controllers.News;
 namespace Member.Base.Pages.Social
 {
 	[Provides(typeof(TwitterPage))]

@@ -1,5 +1,5 @@
 using System;
-using Member.Base.Stopwatch.Session;
+using static Member.Base.Stopwatch.Session;
 using App.Platform.Media.Audio;
 using XLabs.Ioc;
 using Xamarin.Forms;

@@ -1,4 +1,4 @@
-using Member.Base.Stopwatch.Session;
+using static Member.Base.Stopwatch.Session;
 using Xamarin.Forms;
 
 namespace Member.Base.Pages.Stopwatch

@@ -1,14 +1,10 @@
 using System;
 using System.Linq;
 using Xamarin.Forms;
-using Xamarin.Forms.Extended;
 using App.Platform.Forms.Pages;
 using App.Platform.Forms.Pages.Documents;
 using App.Platform.Utils;
-using App.Platform.Utils.Extensions;
 using App.Platform.Forms.Controls;
-using App.Platform.Forms.Behaviors;
-using App.Platform.Api.Models;
 using App.Platform.Api;
 using App.Platform;
 using App.Platform.Commands;

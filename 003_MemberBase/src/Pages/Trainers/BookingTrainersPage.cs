@@ -1,14 +1,9 @@
-using App.Platform.Bindables;
-using App.Platform.Forms.Contexts;
-using App.Platform.Forms.Layouts;
 using App.Platform.Forms.Pages;
 using App.Platform.Ioc.SimpleAdvancedInjector;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using App.Platform.Forms.Extensions;
-using App.Platform.Forms.Toolbar;
 using Xamarin.Forms;
 using XLabs.Ioc;
 using XLabs.Platform.Device;
@@ -20,6 +15,8 @@ using Member.Base.Api.Models.Serialize;
 using Member.Base.Cells;
 using Member.Base.Views;
 using Member.Base.Views.BottomToolbars;
+using TimeSlot = Member.Base.Api.Models.Serialize.TimeSlot;
+using Trainer = Member.Base.Api.Models.Serialize.Trainer;
 
 namespace Member.Base.Pages.Trainers
 {
@@ -67,7 +64,7 @@ namespace Member.Base.Pages.Trainers
                 // First throws if no loaded slot matches this trainer and service; tapped items
                 // come from TimeSlots, so a match is expected.
                 page.TimeSlot.TrainerActivity = TimeSlots.Where(x => x.TrainerActivity.Trainer.Id == (item as Trainer.Index).Id && x.TrainerActivity.Service.Id == TimeSlot.TrainerActivity.Service.Id).First().TrainerActivity;
-            }).Execute();
+            }).Execute(null);
             return Task.FromResult(false);
         }
 

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using App.Platform;
 using App.Platform.Api;
-using App.Platform.Extensions;
 using App.Platform.Forms.Controls;
 using App.Platform.Forms.Pages;
 using App.Platform.Ioc.SimpleAdvancedInjector;

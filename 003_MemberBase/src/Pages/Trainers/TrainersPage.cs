@@ -12,6 +12,8 @@ namespace Member.Base.Pages.Trainers
     using Member.Base.Cells;
     using App.Platform.Ioc.SimpleAdvancedInjector;
     using App.Platform.Api;
+using MobileApplicationSection = Member.Base.Api.Models.Serialize.MobileApplicationSection;
+using Trainer = Member.Base.Api.Models.Serialize.Trainer;
 
     [Provides(typeof(TrainersPage))]
     public class TrainersPage : AsyncBaseListViewPage<TrainerCell>

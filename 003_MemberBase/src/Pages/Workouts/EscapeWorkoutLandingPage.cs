@@ -1,10 +1,7 @@
 using System;
 
-using App.Platform.Views;
 
 using Member.Base.Api.Models.Serialize;
-using Member.Base.Configuration;
-using Member.Base.Extensions;
 using Member.Base.Views;
 
 using NodaTime;

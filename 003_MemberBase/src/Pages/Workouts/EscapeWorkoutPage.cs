@@ -6,14 +6,12 @@ using Member.Base.Api.Models.Serialize.Excercise;
 using Member.Base.Commands;
 using Member.Base.Models;
 using Member.Base.Models.Settings;
-using Member.Base.Utils;
 using Member.Base.Views;
 using NGraphics.Custom;
 using NGraphics.Custom.Interfaces;
 using NGraphics.Custom.Models;
 using NGraphics.Custom.Models.Brushes;
 using NGraphics.Custom.Models.Elements;
-using NGraphics.Custom.XForms;
 using NodaTime;
 using Xamarin.Forms;
 using Expression = System.Linq.Expressions.Expression;
@@ -26,7 +24,6 @@ using App.Platform.Media.Audio;
 using App.Platform.Utils;
 using App.Platform.Media.Music;
 using XLabs.Ioc;
-using App.Platform.Queue;
 
 namespace Member.Base.Pages.Workouts
 {

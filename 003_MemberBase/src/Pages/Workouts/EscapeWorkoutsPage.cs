@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 
-using App.Platform.Models;
 using Member.Base.Api.Models.Serialize;
-using Member.Base.Configuration;
-using Member.Base.Extensions;
 using Member.Base.Views;
 
 using Xamarin.Forms;

@@ -155,15 +155,15 @@ namespace Member.Base.Pages.Workouts
                 TitleLabels [0].Text = "TIME:";
                 // Work is in seconds; for example 95 formats as "01:35". The pattern shows minutes
                 // only, so the hour part of an hour or more is not shown.
-                ValueLabels [0].Text = Duration.FromSeconds (Model.Work).ToString ("mm:ss");
+                ValueLabels [0].Text = Duration.FromSeconds (Model.Work).ToString ("mm:ss", null);
 
             } else if (Model.Kind == Show.KindEnum.Interval) {
                 TitleLabels [0].Text = "PREP TIME:";
-                ValueLabels [0].Text = Duration.FromSeconds (Model.Prepare).ToString ("mm:ss");
+                ValueLabels [0].Text = Duration.FromSeconds (Model.Prepare).ToString ("mm:ss", null);
                 TitleLabels [1].Text = "WORK TIME:";
-                ValueLabels [1].Text = Duration.FromSeconds (Model.Work).ToString ("mm:ss");
+                ValueLabels [1].Text = Duration.FromSeconds (Model.Work).ToString ("mm:ss", null);
                 TitleLabels [2].Text = "REST TIME:";
-                ValueLabels [2].Text = Duration.FromSeconds (Model.Rest).ToString ("mm:ss");
+                ValueLabels [2].Text = Duration.FromSeconds (Model.Rest).ToString ("mm:ss", null);
                 TitleLabels [3].Text = "SESSIONS:";
 
                 ValueLabels [3].Text = "" + Model.Sessions;
@@ -172,7 +172,7 @@ namespace Member.Base.Pages.Workouts
 
             } else if (Model.Kind == Show.KindEnum.Sets_Reps) {
                 TitleLabels [0].Text = "TIME:";
-                ValueLabels [0].Text = Duration.FromSeconds (Model.Work).ToString ("mm:ss");
+                ValueLabels [0].Text = Duration.FromSeconds (Model.Work).ToString ("mm:ss", null);
                 TitleLabels [1].Text = "SETS:";
                 ValueLabels [1].Text = "" + Model.Sessions;
                 TitleLabels [2].Text = "REPS:";

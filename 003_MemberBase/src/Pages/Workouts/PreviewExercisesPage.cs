@@ -5,22 +5,15 @@ namespace Member.Base.Pages.Workouts
     using System.Threading.Tasks;
     using Api;
     using Api.Controllers;
-    using Api.Converter;
-    using Api.Models.Network;
     using Api.Models.Serialize;
     using App.Platform;
-    using App.Platform.Cells;
-    using App.Platform.Internationalization.Abstractions;
-    using App.XLabs.Cells;
     using Commands;
     using XLabs.Ioc;
     using XLabs.Platform.Device;
-    using Sources;
     using Xamarin.Forms;
     using Cells;
     using Base;
     using App.Platform.Ioc.SimpleAdvancedInjector;
-    using ScreenConverter = Converter.ScreenConverter;
 
     /// <summary>
     ///   Implements the page that previews the exercises of a workout.

@@ -3,11 +3,8 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using Xamarin.Forms;
 
-using Member.Base.Config;
-using Member.Base.Api.Controllers.ContentProviderProducts;
 using Member.Base.Api.Controllers.Orders;
 using Member.Base.Api.Controllers.Tags;
-using Member.Base.Api.Controllers.Workouts;
 using Member.Base.Api.Models.Serialize.Order;
 using Member.Base.Api.Models.Serialize.Purchase;
 using Member.Base.Api.Models.Serialize.Workout;

@@ -180,6 +180,32 @@ namespace Member.Base.Pages.Workouts
          }
       }
 
+      /// <summary>
+      /// Each phase starts with the exercise's own audio cue, else the bundled start sound; the
+      /// last three seconds of each phase tick.
+      /// </summary>
+      protected void SetupWorkoutSounds(WorkoutPlayer workoutPlayer)
+      {
+         workoutPlayer.OnPrepare += (session, cycles) => PlayWorkoutSound(workoutPlayer.CurrentExercise.PrepareAudioFileUrl, "Sounds/Start.mp3");
+         workoutPlayer.OnWork += (session, cycles) => PlayWorkoutSound(workoutPlayer.CurrentExercise.WorkAudioFileUrl, "Sounds/Start.mp3");
+         workoutPlayer.OnRest += (session, cycles) => PlayWorkoutSound(workoutPlayer.CurrentExercise.RestAudioFileUrl, "Sounds/Start.mp3");
+         workoutPlayer.OnPrepareTick += LastThreeSecondsSound;
+         workoutPlayer.OnWorkTick += LastThreeSecondsSound;
+         workoutPlayer.OnRestTick += LastThreeSecondsSound;
+      }
+
+      /// <summary>
+      /// The picked music plays with the workout; there is no queue on the simulator.
+      /// </summary>
+      protected void SetupWorkoutMusicCallbacks(WorkoutPlayer workoutPlayer)
+      {
+         workoutPlayer.OnStart += () => MediaQueue?.PlayAsync();
+         workoutPlayer.OnPause += () => MediaQueue?.Pause();
+         workoutPlayer.OnResume += () => MediaQueue?.Resume();
+         workoutPlayer.OnStop += () => MediaQueue?.Stop();
+         workoutPlayer.OnDone += () => MediaQueue?.Stop();
+      }
+
       protected void LastThreeSecondsSound(long seconds)
       {
          // Plays on every call with 3 or fewer seconds, including 0 or negative values.

@@ -1,10 +1,8 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using App.Platform.Exceptions;
 using App.Platform.Ioc.SimpleAdvancedInjector;
 using Member.Base.Api.Controllers.Media;
-using Member.Base.Api.Models.Media;
 using Member.Base.Api.Models.Serialize.Workout;
 using Member.Base.Api.Models.Workouts.Index;
 using Member.Base.Cells;

@@ -1,12 +1,12 @@
-using App.Platform.Bindables;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using App.Platform.Forms.Extensions;
 using Member.Base.Api;
 using XLabs.Ioc;
 using Xamarin.Forms;
 using Member.Base.Api.Models.Serialize;
+using ServiceCategory = Member.Base.Api.Models.Serialize.ServiceCategory;
+using MobileApplicationSection = Member.Base.Api.Models.Serialize.MobileApplicationSection;
 
 namespace Member.Base.Views.BottomToolbars
 {

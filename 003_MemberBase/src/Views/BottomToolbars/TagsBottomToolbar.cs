@@ -1,12 +1,11 @@
 using System.Linq;
 
-using XLabs.Forms.Mvvm;
 using Xamarin.Forms;
 using XLabs.Ioc;
 
 using Member.Base.Api;
 using Member.Base.Api.Models.Serialize.Tag;
-using Submenu = Member.Base.Views.Submenus.Submenu;
+using Submenu = Member.Base.Views.Submenu;
 
 namespace Member.Base.Views.BottomToolbars
 {

@@ -1,13 +1,11 @@
 using System;
 using App.Platform.Ioc.SimpleAdvancedInjector;
 using Xamarin.Forms;
-using Member.Base.Ui.Styles;
 using System.Collections.Generic;
 using Member.Base.Api.Models.Serialize.Occurrence;
 using System.Linq;
 using App.Platform.Utils;
 using Member.Base.Exceptions;
-using Member.Base.Api.Exceptions;
 
 namespace Member.Base.Views.Schedule
 {
@@ -21,6 +19,25 @@ namespace Member.Base.Views.Schedule
         protected ActivityIndicator ActivityIndicator { get; set; }
 
         private Dictionary<Member.Base.Api.Models.Serialize.Occurrence.Action, string> actionTranslations;
+
+        public ActionView()
+        {
+            // The swiped row slides by WidthRequest, the width its action view is laid out in.
+            WidthRequest = 80;
+            this.actionTranslations = new Dictionary<Member.Base.Api.Models.Serialize.Occurrence.Action, string>
+            {
+                { Member.Base.Api.Models.Serialize.Occurrence.Action.Join, "JOIN" },
+                { Member.Base.Api.Models.Serialize.Occurrence.Action.Cancel, "CANCEL" },
+                { Member.Base.Api.Models.Serialize.Occurrence.Action.Leave, "LEAVE" },
+                { Member.Base.Api.Models.Serialize.Occurrence.Action.Decline, "DECLINE" },
+                { Member.Base.Api.Models.Serialize.Occurrence.Action.LateCancel, "LATE CANCEL" },
+                { Member.Base.Api.Models.Serialize.Occurrence.Action.Wait, "WAIT" },
+            };
+            this.ActionButton = new Button { Command = new Command(parameter => OnActionButtonClicked((T)parameter)) };
+            this.ActivityIndicator = new ActivityIndicator { IsRunning = true, IsVisible = false };
+            Children.Add(this.ActionButton);
+            Children.Add(this.ActivityIndicator);
+        }
 
         /// <summary>
         /// Setter only. While locked, the spinner replaces the button and the button text is

@@ -1,4 +1,5 @@
 using System;
+using NodaTime.Calendars;
 using App.Platform;
 using App.Platform.Ioc.SimpleAdvancedInjector;
 using NodaTime;
@@ -52,7 +53,7 @@ namespace Member.Base.Views.Schedule
             var now = Resolver.Resolve<Clock>().Today;
             // This snaps to the Monday of the ISO week containing today, so a Sunday maps back six
             // days. Using WeekYear keeps weeks that span a year boundary correct.
-            CurrentWeek = LocalDate.FromWeekYearWeekAndDay(now.WeekYear, now.WeekOfWeekYear, IsoDayOfWeek.Monday);
+            CurrentWeek = LocalDate.FromWeekYearWeekAndDay(WeekYearRules.Iso.GetWeekYear(now), WeekYearRules.Iso.GetWeekOfWeekYear(now), IsoDayOfWeek.Monday);
         }
 
         /// <summary>
@@ -115,7 +116,7 @@ namespace Member.Base.Views.Schedule
         {
             var now = Resolver.Resolve<Clock>().Today;
             // Returning to today raises only TodayClicked, not CurrentWeekChanged.
-            CurrentWeek = LocalDate.FromWeekYearWeekAndDay(now.WeekYear, now.WeekOfWeekYear, IsoDayOfWeek.Monday);
+            CurrentWeek = LocalDate.FromWeekYearWeekAndDay(WeekYearRules.Iso.GetWeekYear(now), WeekYearRules.Iso.GetWeekOfWeekYear(now), IsoDayOfWeek.Monday);
 
             TodayClicked(this);
         }

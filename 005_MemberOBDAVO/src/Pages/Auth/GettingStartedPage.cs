@@ -37,7 +37,7 @@ namespace Member.OBDAVO.Pages.Auth
             int topPadding = Device.OnPlatform(20 + padding, padding, padding);
 
             (this.Content as RelativeLayout).Children.Add(this.TextLabel,
-                constraint: Constraint.RelativeToParent(p => padding),
+                xConstraint: Constraint.RelativeToParent(p => padding),
                 yConstraint: Constraint.RelativeToParent(p => topPadding),
                 widthConstraint: Constraint.RelativeToParent(p => p.Width - 2 * padding),
                 heightConstraint: Constraint.RelativeToParent(p => 100)

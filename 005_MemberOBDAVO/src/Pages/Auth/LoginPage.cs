@@ -41,7 +41,7 @@ namespace Member.OBDAVO.Pages.Auth
 			base.SetupLayout();
 
 			(this.Content as RelativeLayout).Children.Add(this.BlurredBackgroundImage, 
-				constraint: Constraint.RelativeToParent((parent) =>{ return 0; }),
+				xConstraint: Constraint.RelativeToParent((parent) =>{ return 0; }),
 				yConstraint: Constraint.RelativeToParent((parent) =>{ return 0; }),
 				widthConstraint: Constraint.RelativeToParent((parent) =>{ return parent.Width; }),
 				heightConstraint: Constraint.RelativeToParent((parent) =>{ return parent.Height; })

@@ -1,7 +1,5 @@
 namespace Member.OBDAVO.Pages.Workouts
 {
-	using Base.Api.Models.Me;
-	using Base.Api.Controllers.Me;
 	using App.Platform.Ioc.SimpleAdvancedInjector;
 
 	/// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using System.Net.Http;
 
-using App.Platform.Api.ControllerConfiguration;
 
 using Member.Base.Api.Models.ActivityCategories.Index;
 

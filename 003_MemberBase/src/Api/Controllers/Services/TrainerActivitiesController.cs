@@ -2,7 +2,6 @@ using System;
 using System.Net.Http;
 using System.Threading.Tasks;
 using App.Platform.Api;
-using App.Platform.Api.Json;
 using Member.Base.Api.Models.TrainerActivities.Index;
 using Newtonsoft.Json;
 namespace Member.Base.Api.Controllers.Services

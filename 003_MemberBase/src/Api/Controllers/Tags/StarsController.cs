@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using App.Platform.Attributes;
 using App.Platform.Api;
 using Member.Base.Api.Models.Stars.Touch;
 using Member.Base.Api.Models.Serialize.Star;

@@ -1,9 +1,9 @@
 using App.Platform;
 using App.Platform.Api;
 using Member.Base.Api.Models.Tags;
-using Member.Base.Api.Service;
 using System.Net.Http;
 using System.Threading.Tasks;
+using Index = Member.Base.Api.Models.Tags.Index;
 
 namespace Member.Base.Api.Controllers.Tags
 {

@@ -1,9 +1,10 @@
 using App.Platform;
 using App.Platform.Api;
 using Member.Base.Api.Models.Clients;
-using Member.Base.Api.Service;
 using System.Net.Http;
 using System.Threading.Tasks;
+using Linked = Member.Base.Api.Models.Clients.Linked;
+using Index = Member.Base.Api.Models.Clients.Index;
 
 namespace Member.Base.Api.Controllers.Users
 {

@@ -1,9 +1,10 @@
 using App.Platform;
 using App.Platform.Api;
 using Member.Base.Api.Models.Confirmations;
-using Member.Base.Api.Service;
 using System.Net.Http;
 using System.Threading.Tasks;
+using Confirm = Member.Base.Api.Models.Confirmations.Confirm;
+using Index = Member.Base.Api.Models.Confirmations.Index;
 
 namespace Member.Base.Api.Controllers.Users
 {

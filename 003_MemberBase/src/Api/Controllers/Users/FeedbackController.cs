@@ -1,9 +1,9 @@
 using App.Platform;
 using App.Platform.Api;
 using Member.Base.Api.Models.Feedbacks;
-using Member.Base.Api.Service;
 using System.Net.Http;
 using System.Threading.Tasks;
+using Create = Member.Base.Api.Models.Feedbacks.Create;
 
 namespace Member.Base.Api.Controllers.Users
 {

@@ -1,9 +1,9 @@
 using App.Platform;
 using App.Platform.Api;
 using Member.Base.Api.Models.Groups;
-using Member.Base.Api.Service;
 using System.Net.Http;
 using System.Threading.Tasks;
+using Index = Member.Base.Api.Models.Groups.Index;
 
 namespace Member.Base.Api.Controllers.Users
 {

@@ -1,9 +1,10 @@
 using App.Platform;
 using App.Platform.Api;
 using Member.Base.Api.Models.Profile;
-using Member.Base.Api.Service;
 using System.Net.Http;
 using System.Threading.Tasks;
+using Show = Member.Base.Api.Models.Profile.Show;
+using Update = Member.Base.Api.Models.Profile.Update;
 
 namespace Member.Base.Api.Controllers.Users
 {

@@ -1,4 +1,3 @@
-using Member.Base.Interfaces;
 using XLabs.Ioc;
 using Xamarin.Forms;
 using XLabs.Platform.Services;

@@ -1,7 +1,5 @@
 using System.Runtime.Serialization;
-using Member.Base.Api.Models.Serialize.ContentProvider;
 using Member.Base.Api.Models.Serialize.ContentProviderProduct;
-using Member.Base.Api.Models.Serialize.Product;
 
 namespace Member.Base.Api.Models.Confirmations.Confirm
 {

@@ -3,7 +3,6 @@ using System;
 
 using Newtonsoft.Json;
 
-using Member.Base.Api.Models.Serialize.Base;
 using System.Runtime.Serialization;
 
 namespace Member.Base.Api.Models.Serialize.Confirmation
@@ -23,14 +22,18 @@ namespace Member.Base.Api.Models.Serialize.Confirmation
 			HealthCommitmentStatement,
 			Induction,
 			MemberPin,
-			TemporaryPassword
+			TemporaryPassword,
+			MemberAgreement,
+			DisclosureAndConsentForm,
+			RedemptionForm
 		}
 
 		/// <summary>
 		/// The checks run in a fixed order: the terms type wins over confirmation_type, and
 		/// confirmation_type wins over temporary_password. For example, type temporary_password
-		/// with confirmation_type "1" gives MemberPin. Anything that matches no check gives
-		/// Invalid.
+		/// with confirmation_type "1" gives MemberPin. Without a confirmation_type, the club,
+		/// details and promo types are the member agreement, the disclosure and consent form and
+		/// the redemption form. Anything that matches no check gives Invalid.
 		/// </summary>
 		public ActualConfirmationTypeEnum ActualConfirmationType
 		{
@@ -51,6 +54,18 @@ namespace Member.Base.Api.Models.Serialize.Confirmation
 				else if (this.ConfirmationType.HasValue && this.ConfirmationType.Value == ConfirmationTypeEnum.MemberPin)
 				{
 					return ActualConfirmationTypeEnum.MemberPin;
+				}
+				else if (this.Type == TypeEnum.Club)
+				{
+					return ActualConfirmationTypeEnum.MemberAgreement;
+				}
+				else if (this.Type == TypeEnum.Details)
+				{
+					return ActualConfirmationTypeEnum.DisclosureAndConsentForm;
+				}
+				else if (this.Type == TypeEnum.Promo)
+				{
+					return ActualConfirmationTypeEnum.RedemptionForm;
 				}
 				else if (this.Type == TypeEnum.TemporaryPassword)
 				{

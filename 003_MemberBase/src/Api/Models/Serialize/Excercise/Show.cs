@@ -1,7 +1,5 @@
 using System.Runtime.Serialization;
 using Newtonsoft.Json;
-using XLabs.Serialization;
-using Member.Base.Api.Controllers.Booking;
 
 namespace Member.Base.Api.Models.Serialize.Excercise
 {
@@ -31,6 +29,7 @@ namespace Member.Base.Api.Models.Serialize.Excercise
             /// identifier.
             /// </summary>
             [EnumMember(Value = "Sets/Reps")]   Sets_Reps = 2,
+            [EnumMember(Value = "Interval")]    Interval = 3,
         }
 
 

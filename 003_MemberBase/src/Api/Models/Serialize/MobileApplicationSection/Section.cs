@@ -16,6 +16,10 @@ namespace Member.Base.Api.Models.Serialize.MobileApplicationSection
         [EnumMember(Value = "classes")]
         Classes,
         [EnumMember(Value = "products")]
-        Products
+        Products,
+        [EnumMember(Value = "classes")]
+        Services = Classes,
+        [EnumMember(Value = "products")]
+        Packages = Products
     }
 }

@@ -20,6 +20,10 @@ namespace Member.Base.Api.Models.Serialize.Occurrence
         [EnumMember(Value = "late_cancel")]
         LateCancel,
         [EnumMember(Value = "wait")]
-        Wait
+        Wait,
+        [EnumMember(Value = "join")]
+        Book = Join,
+        [EnumMember(Value = "wait")]
+        AddToWaitlist = Wait
     }
 }

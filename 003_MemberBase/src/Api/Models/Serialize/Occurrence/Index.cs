@@ -3,8 +3,6 @@ namespace Member.Base.Api.Models.Serialize.Occurrence
     using System.Runtime.Serialization;
     using System.Collections.Generic;
     using NodaTime;
-    using App.Platform.Json;
-    using App.Platform.Sqlite;
 
     /// <summary>
     /// One class occurrence as sent by the API. JSON keys map through the DataMember names.

@@ -1,11 +1,8 @@
 using System.Runtime.Serialization;
 using Newtonsoft.Json;
-using XLabs.Serialization;
 using System.Threading.Tasks;
-using Member.Base.Api.Controllers.Booking;
 using Member.Base.Api.Controllers.Media;
 using System;
-using App.Platform.Api.Models.FileCachable;
 using Member.Base.Api.Models.Workouts.Show;
 using Method = System.Net.Http.HttpMethod;
 using App.Platform.Utils;
