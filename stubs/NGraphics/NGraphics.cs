@@ -249,10 +249,19 @@ namespace NGraphics.Custom.Models.Elements
 
 namespace NGraphics.Custom.Interfaces
 {
-	public interface IImageCanvas
+	public interface IImage
+	{
+	}
+
+	public interface ICanvas
+	{
+		void Transform(Transform t);
+	}
+
+	public interface IImageCanvas : ICanvas
 	{
 		Size Size { get; }
-		void Transform(Transform t);
+		IImage GetImage();
 	}
 }
 
@@ -294,7 +303,7 @@ namespace NGraphics.Custom
 			return elements.SelectMany(e => new[] { e }.Concat(e is Group g ? Flatten(g.Children) : Enumerable.Empty<Element>()));
 		}
 
-		public void Draw(IImageCanvas canvas)
+		public void Draw(ICanvas canvas)
 		{
 		}
 	}

@@ -67,7 +67,7 @@ namespace App.Platform.Forms
 			set { SetValue(ShadowOpacityProperty, value); }
 		}
 
-		public void DrawGraphic(IImageCanvas canvas)
+		public void DrawGraphic(ICanvas canvas)
 		{
 			Source?.Draw(canvas);
 		}

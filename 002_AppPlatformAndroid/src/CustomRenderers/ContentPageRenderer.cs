@@ -21,6 +21,11 @@ namespace App.Platform.Android.CustomRenderers {
 		protected StackLayout TitleLabelLayout { get; set; }
 		protected Label TitleLabel;
 
+		public ContentPageRenderer() {
+			TitleLabelLayout = new StackLayout();
+			TitleLabel = new Label();
+		}
+
 		/// <summary>
 		/// Rebuilds the action bar whenever the toolbar's size, padding, spacing or children
 		/// change, or the title layout moves, so the custom view stays in sync.

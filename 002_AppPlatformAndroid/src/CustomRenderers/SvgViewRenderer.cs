@@ -7,6 +7,8 @@ using Android.Views;
 using NGraphics.Custom.Interfaces;
 using NGraphics.Android.Custom;
 
+[assembly: ExportRenderer(typeof(App.Platform.Forms.SvgView), typeof(App.Platform.Android.CustomRenderers.SvgViewRenderer))]
+
 namespace App.Platform.Android.CustomRenderers
 {
     public class SvgViewRenderer : FrameRenderer

@@ -19,8 +19,6 @@ using Xamarin.Forms;
 using ProgressDialog = Android.App.ProgressDialog;
 
 using App.Platform.Api;
-using App.Platform.Model;
-using App.Platform.Navigation;
 
 using App.Platform.Media.Audio;
 

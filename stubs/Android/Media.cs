@@ -1,0 +1,173 @@
+// Stand-in for Android.Net, Android.Provider's media store and Android.Media's MediaPlayer: the
+// media store is a table of ids to files; a player follows Android's state machine and plays on a
+// clock, raising Completion when the file's duration has passed.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading.Tasks;
+using Android.Content;
+
+namespace Android.Net
+{
+	public class Uri
+	{
+		Uri(string text)
+		{
+			Text = text;
+		}
+
+		public string Text { get; }
+
+		public static Uri Parse(string text)
+		{
+			return new Uri(text);
+		}
+
+		public static Uri WithAppendedPath(Uri baseUri, string pathSegment)
+		{
+			return new Uri(baseUri.Text.TrimEnd('/') + "/" + pathSegment);
+		}
+
+		public override string ToString() => Text;
+	}
+}
+
+namespace Android.Provider
+{
+	public static class MediaStore
+	{
+		public static class Audio
+		{
+			public class Song
+			{
+				public string Id { get; set; }
+				public string Title { get; set; }
+				public string Artist { get; set; }
+				public string Album { get; set; }
+				public string Path { get; set; }
+				public TimeSpan Duration { get; set; }
+			}
+
+			public static class Media
+			{
+				public static Android.Net.Uri ExternalContentUri { get; } = Android.Net.Uri.Parse("content://media/external/audio/media");
+
+				/// <summary>The device's songs by id.</summary>
+				public static Dictionary<string, Song> Songs { get; } = new Dictionary<string, Song>();
+
+				public static Song Find(Android.Net.Uri uri)
+				{
+					var prefix = ExternalContentUri.Text + "/";
+					Song song;
+					if (!uri.Text.StartsWith(prefix) || !Songs.TryGetValue(uri.Text.Substring(prefix.Length), out song) || !File.Exists(song.Path))
+					{
+						throw new FileNotFoundException("No media at " + uri);
+					}
+					return song;
+				}
+			}
+		}
+	}
+}
+
+namespace Android.Media
+{
+	using Android.Provider;
+
+	public class MediaPlayer
+	{
+		public enum PlayerState
+		{
+			Idle,
+			Initialized,
+			Prepared,
+			Started,
+			Paused,
+			Stopped,
+			PlaybackCompleted,
+		}
+
+		MediaStore.Audio.Song song;
+		DateTime startedAt;
+		TimeSpan position;
+		int generation;
+
+		public PlayerState State { get; private set; }
+
+		public event EventHandler Completion;
+
+		public Task SetDataSourceAsync(Context context, Android.Net.Uri uri)
+		{
+			Require(PlayerState.Idle);
+			song = MediaStore.Audio.Media.Find(uri);
+			State = PlayerState.Initialized;
+			return Task.FromResult(0);
+		}
+
+		public void Prepare()
+		{
+			Require(PlayerState.Initialized, PlayerState.Stopped);
+			position = TimeSpan.Zero;
+			State = PlayerState.Prepared;
+		}
+
+		public void SeekTo(int msec)
+		{
+			Require(PlayerState.Prepared, PlayerState.Started, PlayerState.Paused, PlayerState.PlaybackCompleted);
+			position = TimeSpan.FromMilliseconds(msec);
+			if (State == PlayerState.Started)
+			{
+				Start();
+			}
+		}
+
+		public void Start()
+		{
+			Require(PlayerState.Prepared, PlayerState.Started, PlayerState.Paused, PlayerState.PlaybackCompleted);
+			if (State == PlayerState.PlaybackCompleted)
+			{
+				position = TimeSpan.Zero;
+			}
+			State = PlayerState.Started;
+			startedAt = DateTime.UtcNow;
+			var run = ++generation;
+			Xamarin.Forms.Device.StartTimer(song.Duration - position > TimeSpan.Zero ? song.Duration - position : TimeSpan.FromMilliseconds(1), () =>
+			{
+				if (run == generation && State == PlayerState.Started)
+				{
+					State = PlayerState.PlaybackCompleted;
+					Completion?.Invoke(this, EventArgs.Empty);
+				}
+				return false;
+			});
+		}
+
+		public int CurrentPosition => (int)(State == PlayerState.Started ? position + (DateTime.UtcNow - startedAt) : position).TotalMilliseconds;
+
+		public void Pause()
+		{
+			Require(PlayerState.Started, PlayerState.Paused);
+			if (State == PlayerState.Started)
+			{
+				position += DateTime.UtcNow - startedAt;
+				generation++;
+			}
+			State = PlayerState.Paused;
+		}
+
+		public void Stop()
+		{
+			Require(PlayerState.Initialized, PlayerState.Prepared, PlayerState.Started, PlayerState.Paused, PlayerState.Stopped, PlayerState.PlaybackCompleted);
+			generation++;
+			State = PlayerState.Stopped;
+		}
+
+		void Require(params PlayerState[] states)
+		{
+			if (Array.IndexOf(states, State) < 0)
+			{
+				throw new InvalidOperationException("MediaPlayer: illegal call in state " + State);
+			}
+		}
+	}
+}
