@@ -97,6 +97,20 @@ namespace Android.App
 		}
 	}
 
+	/// <summary>What the manifest says of a class: the app's Application class.</summary>
+	[AttributeUsage(AttributeTargets.Class)]
+	public class ApplicationAttribute : Attribute
+	{
+	}
+
+	/// <summary>What the manifest says of an activity: the launcher is started when the app starts.</summary>
+	[AttributeUsage(AttributeTargets.Class)]
+	public class ActivityAttribute : Attribute
+	{
+		public string Label { get; set; }
+		public bool MainLauncher { get; set; }
+	}
+
 	public class ActionBar
 	{
 		public bool DisplayShowCustomEnabled { get; private set; }

@@ -55,6 +55,9 @@ namespace Android.Provider
 				/// <summary>The device's songs by id.</summary>
 				public static Dictionary<string, Song> Songs { get; } = new Dictionary<string, Song>();
 
+				/// <summary>The device's playlists by id: a title and the ids of its songs.</summary>
+				public static Dictionary<string, KeyValuePair<string, List<string>>> Playlists { get; } = new Dictionary<string, KeyValuePair<string, List<string>>>();
+
 				public static Song Find(Android.Net.Uri uri)
 				{
 					var prefix = ExternalContentUri.Text + "/";
@@ -102,6 +105,36 @@ namespace Android.Media
 			song = MediaStore.Audio.Media.Find(uri);
 			State = PlayerState.Initialized;
 			return Task.FromResult(0);
+		}
+
+		/// <summary>A file: a WAV file plays for the length its header gives, anything else at once.</summary>
+		public void SetDataSource(string path)
+		{
+			Require(PlayerState.Idle);
+			if (!File.Exists(path))
+			{
+				throw new FileNotFoundException("No media at " + path);
+			}
+			song = new MediaStore.Audio.Song { Path = path, Duration = WavDuration(path) };
+			State = PlayerState.Initialized;
+		}
+
+		static TimeSpan WavDuration(string path)
+		{
+			var bytes = File.ReadAllBytes(path);
+			if (bytes.Length < 44 || System.Text.Encoding.ASCII.GetString(bytes, 0, 4) != "RIFF")
+			{
+				return TimeSpan.Zero;
+			}
+			var byteRate = BitConverter.ToInt32(bytes, 28);
+			return byteRate > 0 ? TimeSpan.FromSeconds((bytes.Length - 44) / (double)byteRate) : TimeSpan.Zero;
+		}
+
+		public void Reset()
+		{
+			generation++;
+			song = null;
+			State = PlayerState.Idle;
 		}
 
 		public void Prepare()

@@ -13,6 +13,11 @@ namespace ModernHttpClient
 
 	public class NativeMessageHandler : HttpClientHandler
 	{
+		static int inFlight;
+
+		/// <summary>Requests sent and not yet answered, in all handlers.</summary>
+		public static int InFlight => Volatile.Read(ref inFlight);
+
 		readonly Dictionary<HttpRequestMessage, ProgressDelegate> progressCallbacks = new Dictionary<HttpRequestMessage, ProgressDelegate>();
 
 		public void RegisterForProgress(HttpRequestMessage request, ProgressDelegate callback)
@@ -33,7 +38,16 @@ namespace ModernHttpClient
 					progressCallbacks.Remove(request);
 				}
 			}
-			var response = await base.SendAsync(request, cancellationToken);
+			HttpResponseMessage response;
+			Interlocked.Increment(ref inFlight);
+			try
+			{
+				response = await base.SendAsync(request, cancellationToken);
+			}
+			finally
+			{
+				Interlocked.Decrement(ref inFlight);
+			}
 			if (callback != null && response.Content != null)
 			{
 				var expected = response.Content.Headers.ContentLength ?? -1;

@@ -1,0 +1,458 @@
+// Stand-in for the phone: starts the app the way Android does (the manifest's Application class and
+// its OnCreate, then the launcher activity), shows pages as Android's platform would (renderer,
+// appearing and disappearing), and acts as a user: taps, typing, answers to alerts, swipes, back,
+// the menu and the backdoor hooks automated tests call. Screen() gives the current screen as text.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+using Xamarin.Forms.Platform.Android;
+using AndroidApplication = Android.App.Application;
+
+namespace Phone
+{
+	public class Phone
+	{
+		readonly List<object> dialogs = new List<object>();
+		readonly List<string> errors = new List<string>();
+		readonly HashSet<Page> rendered = new HashSet<Page>();
+		Page visiblePage;
+
+		public AndroidApplication AndroidApplication { get; private set; }
+		public FormsApplicationActivity Activity { get; private set; }
+		public Application Application => Xamarin.Forms.Application.Current;
+
+		/// <summary>Starts the app with its data in the given folder (a new one by default).</summary>
+		public void Start(string dataDirectory = null)
+		{
+			Android.Content.Context.DataDirectory = dataDirectory ?? System.IO.Path.Combine(System.IO.Path.GetTempPath(), "member-phone-" + Guid.NewGuid().ToString("N"));
+			MainThread.UnhandledException += e => { lock (errors) errors.Add(e.GetBaseException().Message); };
+			var head = Assembly.Load("Member.OBDAVO.Android");
+			var applicationType = head.ExportedTypes.Single(t => t.GetCustomAttribute<Android.App.ApplicationAttribute>() != null);
+			var activityType = head.ExportedTypes.Single(t => t.GetCustomAttribute<Android.App.ActivityAttribute>()?.MainLauncher == true);
+			Android.Content.Context.LauncherActivity = activityType.FullName;
+			MainThread.Invoke(() =>
+			{
+				MessagingCenter.Subscribe<Page, AlertArguments>(this, "Xamarin.SendAlert", (page, args) => dialogs.Add(args));
+				MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, "Xamarin.ShowActionSheet", (page, args) => dialogs.Add(args));
+				AndroidApplication = (AndroidApplication)Activator.CreateInstance(applicationType, IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer);
+				AndroidApplication.OnCreate();
+				Activity = (FormsApplicationActivity)Activator.CreateInstance(activityType);
+				Activity.PerformCreate(null);
+			});
+			Settle();
+		}
+
+		/// <summary>Waits until the app has nothing left to do, then shows what changed.</summary>
+		public void Settle()
+		{
+			for (var i = 0; i < 20; i++)
+			{
+				WaitIdle();
+				if (!MainThread.Invoke(ShowVisiblePage))
+				{
+					return;
+				}
+			}
+		}
+
+		static void WaitIdle()
+		{
+			var deadline = DateTime.UtcNow.AddSeconds(15);
+			var quietSince = DateTime.UtcNow;
+			while (DateTime.UtcNow < deadline && DateTime.UtcNow - quietSince < TimeSpan.FromMilliseconds(150))
+			{
+				if (!MainThread.WaitIdle(TimeSpan.FromSeconds(15), TimeSpan.FromMilliseconds(50)) || ModernHttpClient.NativeMessageHandler.InFlight > 0)
+				{
+					quietSince = DateTime.UtcNow;
+				}
+				Thread.Sleep(10);
+			}
+		}
+
+		/// <summary>The page the user sees: the top modal page, else the main page's current page.</summary>
+		public Page VisiblePage => MainThread.Invoke(() => Current(Application?.MainPage));
+
+		static Page Current(Page page)
+		{
+			if (page == null)
+			{
+				return null;
+			}
+			if (page.Navigation.ModalStack.Count > 0)
+			{
+				return Current(page.Navigation.ModalStack.Last());
+			}
+			switch (page)
+			{
+				case FlyoutPage flyout: return flyout.IsPresented ? Current(flyout.Flyout) : Current(flyout.Detail);
+				case NavigationPage navigation: return Current(navigation.CurrentPage);
+				case TabbedPage tabbed: return Current(tabbed.CurrentPage);
+				default: return page;
+			}
+		}
+
+		bool ShowVisiblePage()
+		{
+			var page = Current(Application?.MainPage);
+			if (page == visiblePage)
+			{
+				return false;
+			}
+			visiblePage?.SendDisappearing();
+			visiblePage = page;
+			if (page != null)
+			{
+				page.IsPlatformEnabled = true;
+				if (rendered.Add(page))
+				{
+					Platform.CreateRenderer(page);
+				}
+				page.SendAppearing();
+			}
+			return true;
+		}
+
+		/// <summary>Runs one typed command: tap, type, answer, swipe, back, menu, wait or backdoor.</summary>
+		public void Command(string line)
+		{
+			var args = Regex.Matches(line, "\"([^\"]*)\"|(\\S+)").Cast<Match>().Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value).ToList();
+			var rest = line.Trim().Substring(args[0].Length).Trim().Trim('"');
+			switch (args[0])
+			{
+				case "tap": Tap(rest); break;
+				case "type": Type(args[1], string.Join(" ", args.Skip(2))); break;
+				case "answer": Answer(rest); break;
+				case "swipe": Swipe(rest); break;
+				case "back": Back(); break;
+				case "menu": Menu(); break;
+				case "wait": Wait(double.Parse(args[1], System.Globalization.CultureInfo.InvariantCulture)); break;
+				case "backdoor": Backdoor(args[1], string.Join(" ", args.Skip(2))); break;
+				default: throw new ArgumentException("Unknown command: " + args[0]);
+			}
+		}
+
+		void Act(Action action)
+		{
+			MainThread.Invoke(action);
+			Settle();
+		}
+
+		public void Tap(string text)
+		{
+			Act(() =>
+			{
+				var page = VisiblePageOrThrow();
+				var toolbarItem = page.ToolbarItems.FirstOrDefault(item => item.Text == text);
+				if (toolbarItem != null)
+				{
+					((IMenuItemController)toolbarItem).Activate();
+					return;
+				}
+				var found = Elements(page).FirstOrDefault(e => TextOf(e) == text) ?? throw new InvalidOperationException("Nothing to tap: " + text);
+				if (found is Button button)
+				{
+					if (!button.IsEnabled) throw new InvalidOperationException("Disabled: " + text);
+					button.SendClicked();
+					return;
+				}
+				for (Element element = found; element != null && !(element is Page); element = element.Parent)
+				{
+					var tap = (element as View)?.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
+					if (tap != null)
+					{
+						tap.SendTapped((View)element);
+						return;
+					}
+					if (element is Cell cell)
+					{
+						TapCell(cell);
+						return;
+					}
+				}
+				throw new InvalidOperationException("Not tappable: " + text);
+			});
+		}
+
+		static void TapCell(Cell cell)
+		{
+			if (cell.Parent is ListView list)
+			{
+				var items = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
+				if (list.IsGroupingEnabled)
+				{
+					for (var g = 0; g < items.Count; g++)
+					{
+						var index = items.GetGroup(g).IndexOf(cell);
+						if (index >= 0)
+						{
+							list.NotifyRowTapped(g, index, cell);
+							return;
+						}
+					}
+				}
+				list.NotifyRowTapped(items.IndexOf(cell), cell);
+				return;
+			}
+			typeof(Cell).GetMethod("OnTapped", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cell, null);
+		}
+
+		/// <summary>Types into the entry or editor whose placeholder, style id or current text is the field.</summary>
+		public void Type(string field, string text)
+		{
+			Act(() =>
+			{
+				var input = Elements(VisiblePageOrThrow()).OfType<InputView>()
+					.FirstOrDefault(e => Placeholder(e) == field || e.StyleId == field || e.Text == field)
+					?? throw new InvalidOperationException("No field: " + field);
+				input.Text = text;
+				(input as Entry)?.SendCompleted();
+			});
+		}
+
+		static string Placeholder(InputView input) => (input as Entry)?.Placeholder ?? (input as Editor)?.Placeholder;
+
+		/// <summary>Presses a button of the open alert or action sheet.</summary>
+		public void Answer(string button)
+		{
+			Act(() =>
+			{
+				var dialog = dialogs.LastOrDefault() ?? throw new InvalidOperationException("No alert is open");
+				dialogs.Remove(dialog);
+				if (dialog is AlertArguments alert)
+				{
+					if (button != alert.Accept && button != alert.Cancel) throw new InvalidOperationException("No button " + button);
+					alert.SetResult(button == alert.Accept);
+				}
+				else
+				{
+					var sheet = (ActionSheetArguments)dialog;
+					if (button != sheet.Cancel && button != sheet.Destruction && !sheet.Buttons.Contains(button)) throw new InvalidOperationException("No button " + button);
+					sheet.SetResult(button);
+				}
+			});
+		}
+
+		/// <summary>Swipes left on the view showing the text (its swipe gesture, a swipeable row or a carousel).</summary>
+		public void Swipe(string text)
+		{
+			Act(() =>
+			{
+				var found = Elements(VisiblePageOrThrow()).FirstOrDefault(e => TextOf(e) == text) ?? throw new InvalidOperationException("Nothing to swipe: " + text);
+				for (Element element = found; element != null; element = element.Parent)
+				{
+					if (element is App.Platform.Forms.GestureView gesture)
+					{
+						gesture.TriggerSwiped();
+						return;
+					}
+					var swipe = (element as View)?.GestureRecognizers.OfType<SwipeGestureRecognizer>().FirstOrDefault(s => s.Direction.HasFlag(SwipeDirection.Left));
+					if (swipe != null)
+					{
+						swipe.SendSwiped((View)element, SwipeDirection.Left);
+						return;
+					}
+				}
+				throw new InvalidOperationException("Not swipeable: " + text);
+			});
+		}
+
+		public void Back()
+		{
+			Act(() =>
+			{
+				var main = Application.MainPage;
+				if (main.Navigation.ModalStack.Count > 0)
+				{
+					main.Navigation.PopModalAsync();
+				}
+				else if (VisiblePageOrThrow().Navigation.NavigationStack.Count > 1)
+				{
+					VisiblePage.Navigation.PopAsync();
+				}
+				else
+				{
+					main.SendBackButtonPressed();
+				}
+			});
+		}
+
+		public void Menu()
+		{
+			Act(() =>
+			{
+				var flyout = Application.MainPage as FlyoutPage ?? throw new InvalidOperationException("No menu");
+				flyout.IsPresented = !flyout.IsPresented;
+			});
+		}
+
+		public void Wait(double seconds)
+		{
+			Thread.Sleep(TimeSpan.FromSeconds(seconds));
+			Settle();
+		}
+
+		/// <summary>Calls the app's hook exported under the name, as automated tests on a device do.</summary>
+		public void Backdoor(string name, string argument)
+		{
+			var hook = AndroidApplication.GetType().GetMethods().FirstOrDefault(m => m.GetCustomAttribute<Java.Interop.ExportAttribute>()?.Name == name)
+				?? throw new InvalidOperationException("No backdoor " + name);
+			Act(() => hook.Invoke(AndroidApplication, new object[] { argument }));
+		}
+
+		Page VisiblePageOrThrow() => Current(Application?.MainPage) ?? throw new InvalidOperationException("No page is shown");
+
+		/// <summary>Every visible element of the page, top to bottom.</summary>
+		public static IEnumerable<Element> Elements(Element root)
+		{
+			if (root is VisualElement visual && !visual.IsVisible)
+			{
+				yield break;
+			}
+			yield return root;
+			foreach (var child in Children(root))
+			{
+				foreach (var element in Elements(child))
+				{
+					yield return element;
+				}
+			}
+		}
+
+		static IEnumerable<Element> Children(Element element)
+		{
+			switch (element)
+			{
+				case ListView list:
+					if (list.Header is Element header) yield return header;
+					var items = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
+					if (list.IsGroupingEnabled)
+					{
+						for (var g = 0; g < items.Count; g++)
+						{
+							var group = items.GetGroup(g);
+							if (group.HeaderContent != null) yield return group.HeaderContent;
+							foreach (var cell in group) yield return cell;
+						}
+					}
+					else
+					{
+						foreach (var cell in items) yield return cell;
+					}
+					break;
+				case TableView table:
+					foreach (var section in table.Root)
+					{
+						foreach (var cell in section)
+						{
+							yield return cell;
+						}
+					}
+					break;
+				case ViewCell viewCell:
+					if (viewCell.View != null) yield return viewCell.View;
+					break;
+				case Page page when !(page is ContentPage):
+					break;
+				default:
+					foreach (var child in ((IElementController)element).LogicalChildren)
+					{
+						yield return child;
+					}
+					break;
+			}
+		}
+
+		static string TextOf(Element element)
+		{
+			switch (element)
+			{
+				case Label label: return label.Text ?? label.FormattedText?.ToString();
+				case Button button: return button.Text;
+				case TextCell cell: return cell.Text;
+				case EntryCell cell: return cell.Label;
+				case SwitchCell cell: return cell.Text;
+				case SearchBar bar: return bar.Placeholder;
+				default: return null;
+			}
+		}
+
+		/// <summary>The screen as text: the page, its toolbar, each visible view, and any open alert.</summary>
+		public string Screen()
+		{
+			return MainThread.Invoke(() =>
+			{
+				var text = new StringBuilder();
+				var page = Current(Application?.MainPage);
+				if (page == null)
+				{
+					return "(no page)";
+				}
+				text.AppendLine($"== {page.GetType().FullName} \"{page.Title}\"");
+				foreach (var item in page.ToolbarItems)
+				{
+					text.AppendLine($"[toolbar] {item.Text}");
+				}
+				foreach (var element in Elements(page).Skip(1))
+				{
+					var line = Describe(element);
+					if (line != null)
+					{
+						text.AppendLine(line);
+					}
+				}
+				foreach (var dialog in dialogs)
+				{
+					if (dialog is AlertArguments alert)
+					{
+						text.AppendLine($"! Alert \"{alert.Title}\": {alert.Message} [{string.Join("] [", new[] { alert.Accept, alert.Cancel }.Where(b => b != null))}]");
+					}
+					else if (dialog is ActionSheetArguments sheet)
+					{
+						text.AppendLine($"! Sheet \"{sheet.Title}\" [{string.Join("] [", new[] { sheet.Cancel, sheet.Destruction }.Concat(sheet.Buttons).Where(b => b != null))}]");
+					}
+				}
+				lock (errors)
+				{
+					foreach (var error in errors)
+					{
+						text.AppendLine("! Error: " + error);
+					}
+					errors.Clear();
+				}
+				return text.ToString().TrimEnd();
+			});
+		}
+
+		static string Describe(Element element)
+		{
+			switch (element)
+			{
+				case Button button: return $"Button [{button.Text}]" + (button.IsEnabled ? "" : " (disabled)");
+				case Label label: return string.IsNullOrEmpty(TextOf(label)) ? null : "Label: " + TextOf(label);
+				case Entry entry: return $"Entry <{entry.Placeholder}>: " + (entry.IsPassword && !string.IsNullOrEmpty(entry.Text) ? new string('*', entry.Text.Length) : entry.Text);
+				case Editor editor: return $"Editor <{editor.Placeholder}>: {editor.Text}";
+				case SearchBar bar: return $"Search <{bar.Placeholder}>: {bar.Text}";
+				case Switch toggle: return "Switch: " + (toggle.IsToggled ? "on" : "off");
+				case Image image: return image.Source is FileImageSource file ? "Image: " + file.File : image.Source is UriImageSource uri ? "Image: " + uri.Uri : null;
+				case WebView web: return "Web: " + ((web.Source as UrlWebViewSource)?.Url ?? StripTags((web.Source as HtmlWebViewSource)?.Html));
+				case DatePicker date: return "Date: " + date.Date.ToString("yyyy-MM-dd");
+				case TimePicker time: return "Time: " + time.Time;
+				case Picker picker: return $"Picker <{picker.Title}>: {picker.SelectedItem}";
+				case TextCell cell: return $"Row: {cell.Text}" + (string.IsNullOrEmpty(cell.Detail) ? "" : " | " + cell.Detail);
+				case EntryCell cell: return $"Row: {cell.Label} <{cell.Placeholder}>: {cell.Text}";
+				case SwitchCell cell: return $"Row: {cell.Text}: " + (cell.On ? "on" : "off");
+				case Cell _: return "Row:";
+				default: return null;
+			}
+		}
+
+		static string StripTags(string html) => html == null ? null : Regex.Replace(Regex.Replace(html, "<[^>]*>", " "), "\\s+", " ").Trim();
+	}
+}
