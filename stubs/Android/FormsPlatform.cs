@@ -393,6 +393,9 @@ namespace Xamarin.Forms.Platform.Android
 	{
 		static Dictionary<Type, Type> exported;
 
+		/// <summary>The renderer of an element, once one is created for it.</summary>
+		public static readonly BindableProperty RendererProperty = BindableProperty.CreateAttached("Renderer", typeof(IVisualElementRenderer), typeof(Platform), null);
+
 		/// <summary>The renderer exported for the element's type or its nearest base type.</summary>
 		public static IVisualElementRenderer CreateRenderer(VisualElement element)
 		{
@@ -420,6 +423,7 @@ namespace Xamarin.Forms.Platform.Android
 				: typeof(DefaultRenderer));
 			var renderer = (IVisualElementRenderer)Activator.CreateInstance(rendererType);
 			renderer.SetElement(element);
+			element.SetValue(RendererProperty, renderer);
 			return renderer;
 		}
 	}

@@ -212,7 +212,6 @@ namespace Phone
 					.FirstOrDefault(e => Placeholder(e) == field || e.StyleId == field || e.Text == field)
 					?? throw new InvalidOperationException("No field: " + field);
 				input.Text = text;
-				(input as Entry)?.SendCompleted();
 			});
 		}
 
@@ -399,13 +398,20 @@ namespace Phone
 				{
 					text.AppendLine($"[toolbar] {item.Text}");
 				}
-				foreach (var element in Elements(page).Skip(1))
+				try
 				{
-					var line = Describe(element);
-					if (line != null)
+					foreach (var element in Elements(page).Skip(1))
 					{
-						text.AppendLine(line);
+						var line = Describe(element);
+						if (line != null)
+						{
+							text.AppendLine(line);
+						}
 					}
+				}
+				catch (Exception e)
+				{
+					lock (errors) errors.Add(e.GetBaseException().Message);
 				}
 				foreach (var dialog in dialogs)
 				{

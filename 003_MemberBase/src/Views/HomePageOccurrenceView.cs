@@ -150,10 +150,31 @@ namespace Member.Base.Views
 
         public HomePageOccurrenceView()
         {
-            
+            DateLabel = new Label { ClassId = "Day" };
+            ServiceLabel = new Label { ClassId = "Title" };
+            LocationLabel = new Label { ClassId = "Subtitle" };
+            ActionView = new Schedule.ActionView<Api.Models.Serialize.Occurrence.Index>();
+            ActionView.ActionRequested += PerformAction;
+            NextOccurrenceLayout = new App.Platform.Forms.SwipeToView(new StackLayout { Children = { DateLabel, ServiceLabel, LocationLabel } })
+            {
+                GetActionsView = setupView,
+                IsVisible = false,
+            };
+            var makeBooking = new Label { Text = "CLICK HERE TO MAKE A BOOKING", ClassId = "Hint" };
+            var makeBookingTap = new TapGestureRecognizer();
+            makeBookingTap.Tapped += clickOnClickHereToMakeBooking;
+            makeBooking.GestureRecognizers.Add(makeBookingTap);
+            NoNextOccurrenceLayout = new StackLayout { IsVisible = false, Children = { new Label { Text = "YOU HAVE NO UPCOMING BOOKINGS", ClassId = "Message" }, makeBooking } };
+            LoadingOccurrenceLayout = new StackLayout { IsVisible = false, Children = { new ActivityIndicator { IsRunning = true } } };
+            FailedToLoadLayout = new StackLayout { IsVisible = false, Children = { new Label { Text = "FAILED TO LOAD YOUR NEXT BOOKING", ClassId = "Message" } } };
+            ClickHereToMakeBookingAction = goToClubSchedule;
+            Children.Add(NextOccurrenceLayout);
+            Children.Add(NoNextOccurrenceLayout);
+            Children.Add(LoadingOccurrenceLayout);
+            Children.Add(FailedToLoadLayout);
         }
 
-        public HomePageOccurrenceView(ContentPage parentPage)
+        public HomePageOccurrenceView(ContentPage parentPage) : this()
         {
             this.parentPage = parentPage;
         }

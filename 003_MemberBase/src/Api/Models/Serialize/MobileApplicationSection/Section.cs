@@ -17,9 +17,7 @@ namespace Member.Base.Api.Models.Serialize.MobileApplicationSection
         Classes,
         [EnumMember(Value = "products")]
         Products,
-        [EnumMember(Value = "classes")]
         Services = Classes,
-        [EnumMember(Value = "products")]
         Packages = Products
     }
 }

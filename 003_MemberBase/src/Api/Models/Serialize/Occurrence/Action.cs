@@ -21,9 +21,7 @@ namespace Member.Base.Api.Models.Serialize.Occurrence
         LateCancel,
         [EnumMember(Value = "wait")]
         Wait,
-        [EnumMember(Value = "join")]
         Book = Join,
-        [EnumMember(Value = "wait")]
         AddToWaitlist = Wait
     }
 }

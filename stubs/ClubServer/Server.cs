@@ -1,0 +1,183 @@
+// The club server's transport, as the app's client speaks it: a GET carries its request as the
+// ?json= parameter and other methods as a JSON body (DELETE too); answers are JSON objects with
+// snake_case names, 200 for success only; the session cookie set on sign-in is required by every
+// member endpoint.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace ClubServer
+{
+	public class Call
+	{
+		public string Method { get; set; }
+		public string Path { get; set; }
+		public JObject Json { get; set; }
+		public User User { get; set; }
+		public string Session { get; set; }
+		public string SetSession { get; set; }
+	}
+
+	public class Answer
+	{
+		public Answer(int status, object body)
+		{
+			Status = status;
+			Body = body as JObject ?? JObject.FromObject(body ?? new object(), JsonSerializer.Create(Store.Json));
+		}
+
+		public int Status { get; }
+		public JObject Body { get; }
+
+		public static Answer Ok(object body = null) => new Answer(200, body);
+		public static Answer Error(int status, object body = null) => new Answer(status, body);
+	}
+
+	public partial class Server : IDisposable
+	{
+		const string SessionCookie = "session";
+		readonly HttpListener listener = new HttpListener();
+		readonly Dictionary<string, Func<Call, Answer>> routes = new Dictionary<string, Func<Call, Answer>>();
+		readonly HashSet<string> openRoutes = new HashSet<string>();
+		readonly Dictionary<string, long> sessions = new Dictionary<string, long>();
+
+		public Store Store { get; }
+		public string Url { get; }
+
+		Server(string url, Store store)
+		{
+			Url = url;
+			Store = store;
+			SignInRoutes();
+			ScheduleRoutes();
+			listener.Prefixes.Add(url);
+		}
+
+		public static Server Start(string url, Store store = null)
+		{
+			var server = new Server(url, store ?? Store.LoadSeed());
+			server.listener.Start();
+			Task.Run(server.Listen);
+			return server;
+		}
+
+		public void Dispose()
+		{
+			listener.Close();
+		}
+
+		void Route(string method, string path, Func<Call, Answer> handler, bool open = false)
+		{
+			routes[method + " " + path] = handler;
+			if (open)
+			{
+				openRoutes.Add(method + " " + path);
+			}
+		}
+
+		async Task Listen()
+		{
+			while (listener.IsListening)
+			{
+				HttpListenerContext context;
+				try
+				{
+					context = await listener.GetContextAsync();
+				}
+				catch (Exception)
+				{
+					return;
+				}
+				_ = Task.Run(() => Handle(context));
+			}
+		}
+
+		void Handle(HttpListenerContext context)
+		{
+			Answer answer;
+			var call = new Call { Method = context.Request.HttpMethod, Path = context.Request.Url.AbsolutePath };
+			try
+			{
+				call.Json = Decode(context.Request);
+				call.Session = context.Request.Cookies[SessionCookie]?.Value;
+				answer = Dispatch(call);
+			}
+			catch (JsonException)
+			{
+				answer = Answer.Error(400);
+			}
+			catch (Exception e)
+			{
+				Console.Error.WriteLine(e);
+				answer = Answer.Error(500);
+			}
+			var response = context.Response;
+			response.StatusCode = answer.Status;
+			response.ContentType = "application/json; charset=utf-8";
+			if (call.SetSession != null)
+			{
+				response.AddHeader("Set-Cookie", SessionCookie + "=" + call.SetSession + "; Path=/");
+			}
+			var bytes = Encoding.UTF8.GetBytes(answer.Body.ToString(Formatting.None));
+			response.ContentLength64 = bytes.Length;
+			response.OutputStream.Write(bytes, 0, bytes.Length);
+			response.Close();
+		}
+
+		static JObject Decode(HttpListenerRequest request)
+		{
+			string json;
+			if (request.HttpMethod == "GET")
+			{
+				json = request.QueryString["json"];
+			}
+			else
+			{
+				using (var reader = new StreamReader(request.InputStream, Encoding.UTF8))
+				{
+					json = reader.ReadToEnd();
+				}
+			}
+			return string.IsNullOrWhiteSpace(json) ? new JObject() : JObject.Parse(json);
+		}
+
+		Answer Dispatch(Call call)
+		{
+			var key = call.Method + " " + call.Path;
+			Func<Call, Answer> handler;
+			if (!routes.TryGetValue(key, out handler))
+			{
+				return Answer.Error(404);
+			}
+			lock (Store)
+			{
+				long userId;
+				if (call.Session != null && sessions.TryGetValue(call.Session, out userId))
+				{
+					call.User = Store.User(userId);
+				}
+				if (call.User == null && !openRoutes.Contains(key))
+				{
+					return Answer.Error(401);
+				}
+				return handler(call);
+			}
+		}
+
+		/// <summary>Binds a new session cookie to the user.</summary>
+		void SignIn(Call call, User user)
+		{
+			call.SetSession = Guid.NewGuid().ToString("N");
+			sessions[call.SetSession] = user.Id;
+			call.User = user;
+		}
+
+		static object Error(string on, string type) => new { on, type, options = new JObject() };
+	}
+}

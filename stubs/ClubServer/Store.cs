@@ -1,0 +1,150 @@
+// The club server's data: loaded from the seed file it ships, changed by the requests it answers.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Serialization;
+
+namespace ClubServer
+{
+	public class Club
+	{
+		public long Id { get; set; }
+		public string Name { get; set; }
+		public string ImageUrl { get; set; }
+		public string TimeZone { get; set; }
+		public long BookingMinutesInterval { get; set; }
+		public long LateCancelHours { get; set; }
+	}
+
+	public class Location
+	{
+		public long Id { get; set; }
+		public long? ParentId { get; set; }
+		public bool Hidden { get; set; }
+		public string Name { get; set; }
+	}
+
+	public class ServiceCategory
+	{
+		public long Id { get; set; }
+		public string Name { get; set; }
+		public string NameInMemberApp { get; set; }
+	}
+
+	public class Section
+	{
+		public long Id { get; set; }
+		public string Name { get; set; }
+		public string Title { get; set; }
+		public List<long> ServiceCategoryIds { get; set; } = new List<long>();
+	}
+
+	public class Identity
+	{
+		public long Id { get; set; }
+		public string Email { get; set; }
+		public string Password { get; set; }
+		public string BrasaliaToken { get; set; }
+		public List<long> UserIds { get; set; } = new List<long>();
+	}
+
+	public class User
+	{
+		public long Id { get; set; }
+		public string Type { get; set; } = "Client";
+		public string Title { get; set; }
+		public string Name { get; set; }
+		public string Email { get; set; }
+		public string AccessPin { get; set; }
+		public long? HomeLocationId { get; set; }
+		public string ImageUrl { get; set; }
+		public string CoverPhotoUrl { get; set; }
+		public string Town { get; set; }
+		public string Postcode { get; set; }
+		public string MobileNo { get; set; }
+		public List<long> LinkedClientIds { get; set; } = new List<long>();
+	}
+
+	public class Confirmation
+	{
+		public long Id { get; set; }
+		public long UserId { get; set; }
+		public string Type { get; set; }
+		public string ConfirmationType { get; set; }
+		public string Title { get; set; }
+		public string Text { get; set; }
+		public bool Confirmed { get; set; }
+	}
+
+	public class Occurrence
+	{
+		public long Id { get; set; }
+		public string ServiceTitle { get; set; }
+		public string ServiceDescription { get; set; }
+		public long ServiceCategoryId { get; set; }
+		public long LocationId { get; set; }
+		public string TrainerName { get; set; }
+		/// <summary>Hours from the server's start; the seed gives times relative to now.</summary>
+		public double StartsInHours { get; set; }
+		public DateTime OccursAt { get; set; }
+		public long DurationInMinutes { get; set; } = 60;
+		public long Capacity { get; set; }
+		public bool Individual { get; set; }
+		public bool VisibleOnSchedule { get; set; } = true;
+		public List<long> AttendeeIds { get; set; } = new List<long>();
+		public List<long> WaitingIds { get; set; } = new List<long>();
+		public List<long> InvitedIds { get; set; } = new List<long>();
+	}
+
+	public class Version
+	{
+		public string App { get; set; }
+		public string Platform { get; set; }
+		public string Number { get; set; }
+		public string Url { get; set; }
+	}
+
+	public class Store
+	{
+		public static readonly JsonSerializerSettings Json = new JsonSerializerSettings
+		{
+			ContractResolver = new DefaultContractResolver { NamingStrategy = new SnakeCaseNamingStrategy() },
+		};
+
+		public Club Club { get; set; }
+		public List<Location> Locations { get; set; } = new List<Location>();
+		public List<ServiceCategory> ServiceCategories { get; set; } = new List<ServiceCategory>();
+		public List<Section> Sections { get; set; } = new List<Section>();
+		public List<Identity> Identities { get; set; } = new List<Identity>();
+		public List<User> Users { get; set; } = new List<User>();
+		public List<Confirmation> Confirmations { get; set; } = new List<Confirmation>();
+		public List<Version> Versions { get; set; } = new List<Version>();
+		public List<Occurrence> Occurrences { get; set; } = new List<Occurrence>();
+
+		/// <summary>What the server received and sent outside its answers.</summary>
+		public List<JObject> Stats { get; } = new List<JObject>();
+		public List<string> Mails { get; } = new List<string>();
+
+		public static Store LoadSeed()
+		{
+			using (var stream = typeof(Store).Assembly.GetManifestResourceStream("seed.json"))
+			using (var reader = new StreamReader(stream))
+			{
+				var store = JsonConvert.DeserializeObject<Store>(reader.ReadToEnd(), Json);
+				var now = DateTime.UtcNow;
+				foreach (var occurrence in store.Occurrences)
+				{
+					occurrence.OccursAt = new DateTime(now.Year, now.Month, now.Day, now.Hour, 0, 0, DateTimeKind.Utc).AddHours(occurrence.StartsInHours);
+				}
+				return store;
+			}
+		}
+
+		public User User(long id) => Users.Single(u => u.Id == id);
+
+		public Identity IdentityOf(long userId) => Identities.Single(i => i.UserIds.Contains(userId));
+	}
+}
