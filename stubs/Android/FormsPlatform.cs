@@ -184,7 +184,7 @@ namespace Xamarin.Forms.Platform.Android
 		public IResourceDictionary GetSystemResources() => new ResourceDictionary();
 	}
 
-	class PlatformServices : IPlatformServices
+	public class PlatformServices : IPlatformServices
 	{
 		public bool IsInvokeRequired => !MainThread.IsCurrent;
 		public OSAppTheme RequestedTheme => OSAppTheme.Light;

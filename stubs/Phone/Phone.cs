@@ -28,8 +28,9 @@ namespace Phone
 		public FormsApplicationActivity Activity { get; private set; }
 		public Application Application => Xamarin.Forms.Application.Current;
 
-		/// <summary>Starts the app with its data in the given folder (a new one by default).</summary>
-		public void Start(string dataDirectory = null)
+		/// <summary>Starts the app with its data in the given folder (a new one by default); launched runs
+		/// once the app is up, before its first page shows (where tests call the backdoor hooks).</summary>
+		public void Start(string dataDirectory = null, Action<Phone> launched = null)
 		{
 			Android.Content.Context.DataDirectory = dataDirectory ?? System.IO.Path.Combine(System.IO.Path.GetTempPath(), "member-phone-" + Guid.NewGuid().ToString("N"));
 			MainThread.UnhandledException += e => { lock (errors) errors.Add(e.GetBaseException().Message); };
@@ -45,6 +46,7 @@ namespace Phone
 				AndroidApplication.OnCreate();
 				Activity = (FormsApplicationActivity)Activator.CreateInstance(activityType);
 				Activity.PerformCreate(null);
+				launched?.Invoke(this);
 			});
 			Settle();
 		}
@@ -79,21 +81,18 @@ namespace Phone
 		/// <summary>The page the user sees: the top modal page, else the main page's current page.</summary>
 		public Page VisiblePage => MainThread.Invoke(() => Current(Application?.MainPage));
 
-		static Page Current(Page page)
+		static Page Current(Page main)
 		{
-			if (page == null)
-			{
-				return null;
-			}
-			if (page.Navigation.ModalStack.Count > 0)
-			{
-				return Current(page.Navigation.ModalStack.Last());
-			}
+			return main == null ? null : Inner(main.Navigation.ModalStack.LastOrDefault() ?? main);
+		}
+
+		static Page Inner(Page page)
+		{
 			switch (page)
 			{
-				case FlyoutPage flyout: return flyout.IsPresented ? Current(flyout.Flyout) : Current(flyout.Detail);
-				case NavigationPage navigation: return Current(navigation.CurrentPage);
-				case TabbedPage tabbed: return Current(tabbed.CurrentPage);
+				case FlyoutPage flyout: return flyout.IsPresented ? Inner(flyout.Flyout) : Inner(flyout.Detail);
+				case NavigationPage navigation: return Inner(navigation.CurrentPage);
+				case TabbedPage tabbed: return Inner(tabbed.CurrentPage);
 				default: return page;
 			}
 		}
@@ -155,7 +154,7 @@ namespace Phone
 					((IMenuItemController)toolbarItem).Activate();
 					return;
 				}
-				var found = Elements(page).FirstOrDefault(e => TextOf(e) == text) ?? throw new InvalidOperationException("Nothing to tap: " + text);
+				var found = Elements(page).FirstOrDefault(e => TextOf(e) == text) ?? Elements(page).FirstOrDefault(e => e.StyleId == text) ?? throw new InvalidOperationException("Nothing to tap: " + text);
 				if (found is Button button)
 				{
 					if (!button.IsEnabled) throw new InvalidOperationException("Disabled: " + text);
@@ -203,13 +202,15 @@ namespace Phone
 			typeof(Cell).GetMethod("OnTapped", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cell, null);
 		}
 
-		/// <summary>Types into the entry or editor whose placeholder, style id or current text is the field.</summary>
+		/// <summary>Types into the entry or editor labelled by the field, else the one whose placeholder, style id
+		/// or current text is the field.</summary>
 		public void Type(string field, string text)
 		{
 			Act(() =>
 			{
-				var input = Elements(VisiblePageOrThrow()).OfType<InputView>()
-					.FirstOrDefault(e => Placeholder(e) == field || e.StyleId == field || e.Text == field)
+				var inputs = Elements(VisiblePageOrThrow()).OfType<InputView>().ToList();
+				var input = inputs.FirstOrDefault(e => e.Parent is Layout<View> row && row.Children.OfType<Label>().Any(l => l.Text == field))
+					?? inputs.FirstOrDefault(e => Placeholder(e) == field || e.StyleId == field || e.Text == field)
 					?? throw new InvalidOperationException("No field: " + field);
 				input.Text = text;
 			});
@@ -300,9 +301,15 @@ namespace Phone
 		/// <summary>Calls the app's hook exported under the name, as automated tests on a device do.</summary>
 		public void Backdoor(string name, string argument)
 		{
+			Act(() => CallBackdoor(name, argument));
+		}
+
+		/// <summary>The hook call alone, on the main thread, without waiting for the app.</summary>
+		public void CallBackdoor(string name, string argument)
+		{
 			var hook = AndroidApplication.GetType().GetMethods().FirstOrDefault(m => m.GetCustomAttribute<Java.Interop.ExportAttribute>()?.Name == name)
 				?? throw new InvalidOperationException("No backdoor " + name);
-			Act(() => hook.Invoke(AndroidApplication, new object[] { argument }));
+			hook.Invoke(AndroidApplication, new object[] { argument });
 		}
 
 		Page VisiblePageOrThrow() => Current(Application?.MainPage) ?? throw new InvalidOperationException("No page is shown");
@@ -359,6 +366,13 @@ namespace Phone
 					break;
 				case Page page when !(page is ContentPage):
 					break;
+				case App.Platform.Forms.Pages.ContentPage page:
+					yield return page.ToolbarStackLayout;
+					foreach (var child in ((IElementController)element).LogicalChildren)
+					{
+						yield return child;
+					}
+					break;
 				default:
 					foreach (var child in ((IElementController)element).LogicalChildren)
 					{
@@ -378,6 +392,7 @@ namespace Phone
 				case EntryCell cell: return cell.Label;
 				case SwitchCell cell: return cell.Text;
 				case SearchBar bar: return bar.Placeholder;
+				case Image image: return (image.Source as FileImageSource)?.File;
 				default: return null;
 			}
 		}
@@ -440,13 +455,14 @@ namespace Phone
 		{
 			switch (element)
 			{
+				case App.Platform.Forms.Pages.ContentPage.ToolbarLayout toolbar: return toolbar.Children.Count > 0 ? "Toolbar:" : null;
 				case Button button: return $"Button [{button.Text}]" + (button.IsEnabled ? "" : " (disabled)");
 				case Label label: return string.IsNullOrEmpty(TextOf(label)) ? null : "Label: " + TextOf(label);
 				case Entry entry: return $"Entry <{entry.Placeholder}>: " + (entry.IsPassword && !string.IsNullOrEmpty(entry.Text) ? new string('*', entry.Text.Length) : entry.Text);
 				case Editor editor: return $"Editor <{editor.Placeholder}>: {editor.Text}";
 				case SearchBar bar: return $"Search <{bar.Placeholder}>: {bar.Text}";
 				case Switch toggle: return "Switch: " + (toggle.IsToggled ? "on" : "off");
-				case Image image: return image.Source is FileImageSource file ? "Image: " + file.File : image.Source is UriImageSource uri ? "Image: " + uri.Uri : null;
+				case Image image: return image.Source is FileImageSource file && !string.IsNullOrEmpty(file.File) ? "Image: " + file.File : image.Source is UriImageSource uri ? "Image: " + uri.Uri : null;
 				case WebView web: return "Web: " + ((web.Source as UrlWebViewSource)?.Url ?? StripTags((web.Source as HtmlWebViewSource)?.Html));
 				case DatePicker date: return "Date: " + date.Date.ToString("yyyy-MM-dd");
 				case TimePicker time: return "Time: " + time.Time;
@@ -454,11 +470,11 @@ namespace Phone
 				case TextCell cell: return $"Row: {cell.Text}" + (string.IsNullOrEmpty(cell.Detail) ? "" : " | " + cell.Detail);
 				case EntryCell cell: return $"Row: {cell.Label} <{cell.Placeholder}>: {cell.Text}";
 				case SwitchCell cell: return $"Row: {cell.Text}: " + (cell.On ? "on" : "off");
-				case Cell _: return "Row:";
+				case Cell cell: return "Row:" + (string.IsNullOrEmpty(cell.StyleId) ? "" : " #" + cell.StyleId);
 				default: return null;
 			}
 		}
 
-		static string StripTags(string html) => html == null ? null : Regex.Replace(Regex.Replace(html, "<[^>]*>", " "), "\\s+", " ").Trim();
+		static string StripTags(string html) => html == null ? null : Regex.Replace(Regex.Replace(Regex.Replace(html, "<style.*?</style>", " ", RegexOptions.Singleline), "<[^>]*>", " "), "\\s+", " ").Trim();
 	}
 }

@@ -1,4 +1,4 @@
-// The program that plays the phone: starts the app as Android does, prints the screen after every
+// The program that plays the phone (`--data <folder>` keeps the app's data there between runs): starts the app as Android does, prints the screen after every
 // step and reads the commands of the Phone class from standard input.
 using System;
 
@@ -9,7 +9,8 @@ namespace Phone
 		public static int Main(string[] args)
 		{
 			var phone = new Phone();
-			phone.Start();
+			var data = Array.IndexOf(args, "--data");
+			phone.Start(data >= 0 && data + 1 < args.Length ? args[data + 1] : null);
 			Console.WriteLine(phone.Screen());
 			string line;
 			while ((line = Console.ReadLine()) != null)

@@ -33,17 +33,16 @@ namespace Member.Base.Pages.Auth
         /// throws because the source can only be completed once.
         /// </summary>
         protected TaskCompletionSource<Response> taskSource;
-        protected StackLayout accountsLayout;
-
-        public MultipleUserLoginPage()
-        {
-            taskSource = new TaskCompletionSource<Response>();
-
-            accountsLayout = new StackLayout
+        // Created with the page, before the base constructor lays it out.
+        protected StackLayout accountsLayout = new StackLayout
                 {
                     VerticalOptions = LayoutOptions.CenterAndExpand,
                     StyleId = "AccountsLayout"
                 };
+
+        public MultipleUserLoginPage()
+        {
+            taskSource = new TaskCompletionSource<Response>();
         }
 
         /// <summary>
