@@ -178,6 +178,6 @@ namespace ClubServer
 			call.User = user;
 		}
 
-		static object Error(string on, string type) => new { on, type, options = new JObject() };
+		static JObject Error(string on, string type) => new JObject { ["on"] = on, ["type"] = type, ["options"] = new JObject() };
 	}
 }

@@ -126,19 +126,19 @@ namespace ClubServer
 			var errors = new JArray();
 			if ((string)form["current_password"] != identity.Password)
 			{
-				errors.Add(JObject.FromObject(Error("current_password", "is_incorrect")));
+				errors.Add(Error("current_password", "is_incorrect"));
 			}
 			if (password.Length == 0)
 			{
-				errors.Add(JObject.FromObject(Error("password", "presence")));
+				errors.Add(Error("password", "presence"));
 			}
 			else if (password.Length < 4 || password.Length > 40)
 			{
-				errors.Add(JObject.FromObject(Error("password", "length")));
+				errors.Add(Error("password", "length"));
 			}
 			if ((string)form["password_confirmation"] != password)
 			{
-				errors.Add(JObject.FromObject(Error("password_confirmation", "confirmation")));
+				errors.Add(Error("password_confirmation", "confirmation"));
 			}
 			form["errors"] = errors;
 			if (errors.Count > 0)

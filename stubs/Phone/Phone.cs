@@ -3,7 +3,6 @@
 // appearing and disappearing), and acts as a user: taps, typing, answers to alerts, swipes, back,
 // the menu and the backdoor hooks automated tests call. Screen() gives the current screen as text.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -79,8 +78,6 @@ namespace Phone
 		}
 
 		/// <summary>The page the user sees: the top modal page, else the main page's current page.</summary>
-		public Page VisiblePage => MainThread.Invoke(() => Current(Application?.MainPage));
-
 		static Page Current(Page main)
 		{
 			return main == null ? null : Inner(main.Navigation.ModalStack.LastOrDefault() ?? main);
@@ -268,13 +265,14 @@ namespace Phone
 			Act(() =>
 			{
 				var main = Application.MainPage;
+				var page = VisiblePageOrThrow();
 				if (main.Navigation.ModalStack.Count > 0)
 				{
 					main.Navigation.PopModalAsync();
 				}
-				else if (VisiblePageOrThrow().Navigation.NavigationStack.Count > 1)
+				else if (page.Navigation.NavigationStack.Count > 1)
 				{
-					VisiblePage.Navigation.PopAsync();
+					page.Navigation.PopAsync();
 				}
 				else
 				{
