@@ -130,7 +130,17 @@ namespace Android.App
 
 	public class Activity : ContextWrapper
 	{
+		public Activity()
+		{
+			Content = new Android.Views.ViewGroup(this);
+		}
+
 		public ActionBar ActionBar { get; } = new ActionBar();
+
+		/// <summary>The window's content views added over the app's pages, topmost last.</summary>
+		public Android.Views.ViewGroup Content { get; }
+
+		public void AddContentView(Android.Views.View view, Android.Views.ViewGroup.LayoutParams layoutParams) => Content.AddView(view);
 
 		protected virtual void OnCreate(Bundle savedInstanceState)
 		{

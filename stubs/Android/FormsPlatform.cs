@@ -78,6 +78,9 @@ namespace Xamarin.Forms.Platform.Android
 
 		public static bool IsCurrent => Thread.CurrentThread == thread;
 
+		/// <summary>Whether an animation is running (the ticker is on).</summary>
+		public static bool Animating { get; internal set; }
+
 		static void Run()
 		{
 			SynchronizationContext.SetSynchronizationContext(context);
@@ -162,6 +165,7 @@ namespace Xamarin.Forms.Platform.Android
 
 		protected override void EnableTimer()
 		{
+			MainThread.Animating = true;
 			timer = new Timer(_ => MainThread.Post(() => SendSignals()), null, 0, 16);
 		}
 
@@ -169,6 +173,7 @@ namespace Xamarin.Forms.Platform.Android
 		{
 			timer?.Dispose();
 			timer = null;
+			MainThread.Animating = false;
 		}
 	}
 
@@ -230,7 +235,7 @@ namespace Xamarin.Forms.Platform.Android
 			}
 		}
 
-		public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
+		public IIsolatedStorageFile GetUserStoreForApplication() => new IsolatedStorageFile();
 
 		public void OpenUriAction(Uri uri)
 		{
@@ -267,6 +272,19 @@ namespace Xamarin.Forms.Platform.Android
 			var size = text == null ? new Size(40, 40) : new Size(Math.Min(text.Length * fontSize * 0.5, widthConstraint), fontSize * 1.2);
 			return new SizeRequest(size);
 		}
+	}
+
+	/// <summary>The app's own storage (Xamarin.Forms' image cache): a folder in the app's data.</summary>
+	class IsolatedStorageFile : IIsolatedStorageFile
+	{
+		static string Full(string path) => Path.Combine(Context.DataDirectory, "isolated", path);
+
+		public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Full(path)));
+		public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+		public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+		public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Full(path))));
+		public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => Task.FromResult<Stream>(File.Open(Full(path), mode, access));
+		public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => Task.FromResult<Stream>(File.Open(Full(path), mode, access, share));
 	}
 
 	public class FormsApplicationActivity : global::Android.App.Activity

@@ -101,6 +101,7 @@ namespace Android.Views
 		}
 
 		public Context Context { get; }
+		public ViewGroup Parent { get; internal set; }
 		public int Left { get; private set; }
 		public int Top { get; private set; }
 		public int Right { get; private set; }
@@ -158,6 +159,22 @@ namespace Android.Views
 		public void AddView(View child)
 		{
 			Children.Add(child);
+			child.Parent = this;
+		}
+
+		public void RemoveView(View child)
+		{
+			Children.Remove(child);
+			child.Parent = null;
+		}
+
+		public class LayoutParams
+		{
+			public const int MatchParent = -1;
+
+			public LayoutParams(int width, int height)
+			{
+			}
 		}
 	}
 }

@@ -65,7 +65,7 @@ namespace ClubServer
 			IEnumerable<Occurrence> occurrences = Store.Occurrences
 				.Where(o => since == null || o.OccursAt >= since)
 				.Where(o => till == null || o.OccursAt < till)
-				.Where(o => bookedBy == null || o.AttendeeIds.Contains(bookedBy.Value) || o.WaitingIds.Contains(bookedBy.Value))
+				.Where(o => bookedBy == null || o.AttendeeIds.Contains(bookedBy.Value) || o.WaitingIds.Contains(bookedBy.Value) || o.InvitedIds.Contains(bookedBy.Value))
 				.Where(o => locationId == null || TopLocation(o.LocationId) == locationId)
 				.Where(o => categoryId == null || o.ServiceCategoryId == categoryId)
 				.Where(o => visible != true || o.VisibleOnSchedule)
@@ -81,34 +81,44 @@ namespace ClubServer
 			return Answer.Ok(new { occurrences = occurrences.Select(o => OccurrenceFor(o, client)).ToList(), count });
 		}
 
-		object OccurrenceFor(Occurrence occurrence, User client)
+		/// <summary>What the client may do now, the offered action first.</summary>
+		List<string> Actions(Occurrence occurrence, User client)
 		{
 			var now = DateTime.UtcNow;
+			var actions = new List<string>();
+			var space = occurrence.AttendeeIds.Count < occurrence.Capacity;
+			if (occurrence.OccursAt <= now)
+			{
+				return actions;
+			}
+			if (occurrence.AttendeeIds.Contains(client.Id))
+			{
+				actions.Add(occurrence.OccursAt.AddHours(-Store.Club.LateCancelHours) <= now ? "late_cancel" : occurrence.Individual ? "cancel" : "leave");
+			}
+			else if (occurrence.WaitingIds.Contains(client.Id))
+			{
+				actions.Add("leave");
+			}
+			else if (occurrence.InvitedIds.Contains(client.Id))
+			{
+				// An invitation without a credit to join it can only be declined.
+				actions.AddRange(!space ? new[] { "wait", "decline" } : client.Credits > 0 ? new[] { "join", "decline" } : new[] { "decline" });
+			}
+			else
+			{
+				actions.Add(space ? "join" : "wait");
+			}
+			return actions;
+		}
+
+		object OccurrenceFor(Occurrence occurrence, User client)
+		{
 			var joined = occurrence.AttendeeIds.Contains(client.Id);
 			var waiting = occurrence.WaitingIds.Contains(client.Id);
 			var invited = occurrence.InvitedIds.Contains(client.Id);
 			var location = Store.Locations.Single(l => l.Id == occurrence.LocationId);
 			var top = Store.Locations.Single(l => l.Id == TopLocation(location.Id));
-			var actions = new List<string>();
-			if (occurrence.OccursAt > now)
-			{
-				if (joined)
-				{
-					actions.Add(occurrence.OccursAt.AddHours(-Store.Club.LateCancelHours) <= now ? "late_cancel" : occurrence.Individual ? "cancel" : "leave");
-				}
-				else if (waiting)
-				{
-					actions.Add("leave");
-				}
-				else if (invited)
-				{
-					actions.AddRange(new[] { "join", "decline" });
-				}
-				else
-				{
-					actions.Add(occurrence.AttendeeIds.Count < occurrence.Capacity ? "join" : "wait");
-				}
-			}
+			var actions = Actions(occurrence, client);
 			return new
 			{
 				occurrence.Id,

@@ -8,7 +8,10 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
+using Microsoft.AspNetCore.WebUtilities;
+using Microsoft.Net.Http.Headers;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -19,9 +22,19 @@ namespace ClubServer
 		public string Method { get; set; }
 		public string Path { get; set; }
 		public JObject Json { get; set; }
+		public long Id { get; set; }
+		/// <summary>The multipart file parts by name: file name and bytes.</summary>
+		public Dictionary<string, Upload> Files { get; } = new Dictionary<string, Upload>();
 		public User User { get; set; }
 		public string Session { get; set; }
 		public string SetSession { get; set; }
+	}
+
+	public class Upload
+	{
+		public string FileName { get; set; }
+		public string ContentType { get; set; }
+		public byte[] Bytes { get; set; }
 	}
 
 	public class Answer
@@ -35,6 +48,9 @@ namespace ClubServer
 		public int Status { get; }
 		public JObject Body { get; }
 
+		/// <summary>The bytes of a file answered instead of JSON.</summary>
+		public byte[] File { get; set; }
+
 		public static Answer Ok(object body = null) => new Answer(200, body);
 		public static Answer Error(int status, object body = null) => new Answer(status, body);
 	}
@@ -43,8 +59,7 @@ namespace ClubServer
 	{
 		const string SessionCookie = "session";
 		readonly HttpListener listener = new HttpListener();
-		readonly Dictionary<string, Func<Call, Answer>> routes = new Dictionary<string, Func<Call, Answer>>();
-		readonly HashSet<string> openRoutes = new HashSet<string>();
+		readonly List<(string Method, Regex Path, Func<Call, Answer> Handler, bool Open)> routes = new List<(string, Regex, Func<Call, Answer>, bool)>();
 		readonly Dictionary<string, long> sessions = new Dictionary<string, long>();
 
 		public Store Store { get; }
@@ -56,6 +71,7 @@ namespace ClubServer
 			Store = store;
 			SignInRoutes();
 			ScheduleRoutes();
+			HomeRoutes();
 			listener.Prefixes.Add(url);
 		}
 
@@ -72,13 +88,10 @@ namespace ClubServer
 			listener.Close();
 		}
 
+		/// <summary>A path may hold {id}, a decimal id handed to the handler as Call.Id.</summary>
 		void Route(string method, string path, Func<Call, Answer> handler, bool open = false)
 		{
-			routes[method + " " + path] = handler;
-			if (open)
-			{
-				openRoutes.Add(method + " " + path);
-			}
+			routes.Add((method, new Regex("^" + Regex.Escape(path).Replace("\\{id}", "(?<id>\\d+)") + "$"), handler, open));
 		}
 
 		async Task Listen()
@@ -104,7 +117,7 @@ namespace ClubServer
 			var call = new Call { Method = context.Request.HttpMethod, Path = context.Request.Url.AbsolutePath };
 			try
 			{
-				call.Json = Decode(context.Request);
+				call.Json = Decode(context.Request, call.Files);
 				call.Session = context.Request.Cookies[SessionCookie]?.Value;
 				answer = Dispatch(call);
 			}
@@ -119,23 +132,45 @@ namespace ClubServer
 			}
 			var response = context.Response;
 			response.StatusCode = answer.Status;
-			response.ContentType = "application/json; charset=utf-8";
+			response.ContentType = answer.File != null ? "application/octet-stream" : "application/json; charset=utf-8";
 			if (call.SetSession != null)
 			{
 				response.AddHeader("Set-Cookie", SessionCookie + "=" + call.SetSession + "; Path=/");
 			}
-			var bytes = Encoding.UTF8.GetBytes(answer.Body.ToString(Formatting.None));
+			var bytes = answer.File ?? Encoding.UTF8.GetBytes(answer.Body.ToString(Formatting.None));
 			response.ContentLength64 = bytes.Length;
 			response.OutputStream.Write(bytes, 0, bytes.Length);
 			response.Close();
 		}
 
-		static JObject Decode(HttpListenerRequest request)
+		static JObject Decode(HttpListenerRequest request, Dictionary<string, Upload> files)
 		{
 			string json;
 			if (request.HttpMethod == "GET")
 			{
 				json = request.QueryString["json"];
+			}
+			else if (request.ContentType?.StartsWith("multipart/form-data") == true)
+			{
+				json = null;
+				var boundary = HeaderUtilities.RemoveQuotes(MediaTypeHeaderValue.Parse(request.ContentType).Boundary).Value;
+				var reader = new MultipartReader(boundary, request.InputStream);
+				MultipartSection section;
+				while ((section = reader.ReadNextSectionAsync().Result) != null)
+				{
+					var disposition = ContentDispositionHeaderValue.Parse(section.ContentDisposition);
+					var name = HeaderUtilities.RemoveQuotes(disposition.Name).Value;
+					var bytes = new MemoryStream();
+					section.Body.CopyTo(bytes);
+					if (name == "json")
+					{
+						json = Encoding.UTF8.GetString(bytes.ToArray());
+					}
+					else
+					{
+						files[name] = new Upload { FileName = Path.GetFileName(HeaderUtilities.RemoveQuotes(disposition.FileName).Value), ContentType = section.ContentType, Bytes = bytes.ToArray() };
+					}
+				}
 			}
 			else
 			{
@@ -149,12 +184,12 @@ namespace ClubServer
 
 		Answer Dispatch(Call call)
 		{
-			var key = call.Method + " " + call.Path;
-			Func<Call, Answer> handler;
-			if (!routes.TryGetValue(key, out handler))
+			var route = routes.Select(r => (r.Handler, r.Open, Match: r.Method == call.Method ? r.Path.Match(call.Path) : Match.Empty)).FirstOrDefault(r => r.Match.Success);
+			if (route.Handler == null)
 			{
 				return Answer.Error(404);
 			}
+			call.Id = route.Match.Groups["id"].Success ? long.Parse(route.Match.Groups["id"].Value) : 0;
 			lock (Store)
 			{
 				long userId;
@@ -162,11 +197,11 @@ namespace ClubServer
 				{
 					call.User = Store.User(userId);
 				}
-				if (call.User == null && !openRoutes.Contains(key))
+				if (call.User == null && !route.Open)
 				{
 					return Answer.Error(401);
 				}
-				return handler(call);
+				return route.Handler(call);
 			}
 		}
 

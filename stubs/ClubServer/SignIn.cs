@@ -157,7 +157,14 @@ namespace ClubServer
 		{
 			return Answer.Ok(new
 			{
-				buttons = new object[0],
+				buttons = Store.Buttons.Select(button => new
+				{
+					button.Section,
+					button.Button,
+					button.Title,
+					button.Name,
+					service_category = Store.ServiceCategories.Single(c => c.Id == button.ServiceCategoryId),
+				}).ToList(),
 				sections = Store.Sections.Select(section => new
 				{
 					section.Id,

@@ -66,6 +66,53 @@ namespace ClubServer
 		public string Postcode { get; set; }
 		public string MobileNo { get; set; }
 		public List<long> LinkedClientIds { get; set; } = new List<long>();
+		/// <summary>Class credits: a join takes one, leave and cancel give it back.</summary>
+		public long Credits { get; set; }
+	}
+
+	public class HomeButton
+	{
+		public string Section { get; set; }
+		public string Button { get; set; }
+		public string Title { get; set; }
+		public string Name { get; set; }
+		public long ServiceCategoryId { get; set; }
+	}
+
+	public class Service
+	{
+		public long Id { get; set; }
+		public string ServiceTitle { get; set; }
+		public string Declaration { get; set; }
+		public long ServiceCategoryId { get; set; }
+		public List<long> LocationIds { get; set; } = new List<long>();
+		public long GroupSize { get; set; }
+		public long DurationInMinutes { get; set; } = 60;
+	}
+
+	public class Workout
+	{
+		public long Id { get; set; }
+		public string Title { get; set; }
+		public string SubTitle { get; set; }
+		public string Description { get; set; }
+	}
+
+	public class Announcement
+	{
+		public long Id { get; set; }
+		public string Name { get; set; }
+		public string SubTitle { get; set; }
+		public string Kind { get; set; }
+		public string Description { get; set; }
+		public string Url { get; set; }
+	}
+
+	public class Star
+	{
+		public long UserId { get; set; }
+		public string Type { get; set; }
+		public long Id { get; set; }
 	}
 
 	public class Confirmation
@@ -123,6 +170,13 @@ namespace ClubServer
 		public List<Confirmation> Confirmations { get; set; } = new List<Confirmation>();
 		public List<Version> Versions { get; set; } = new List<Version>();
 		public List<Occurrence> Occurrences { get; set; } = new List<Occurrence>();
+		public List<HomeButton> Buttons { get; set; } = new List<HomeButton>();
+		public List<Service> Services { get; set; } = new List<Service>();
+		public List<Workout> Workouts { get; set; } = new List<Workout>();
+		public List<Announcement> Announcements { get; set; } = new List<Announcement>();
+		public List<Star> Stars { get; set; } = new List<Star>();
+		/// <summary>Files the app uploaded, served at uploads/{index}.</summary>
+		public List<Upload> Uploads { get; } = new List<Upload>();
 
 		/// <summary>What the server received and sent outside its answers.</summary>
 		public List<JObject> Stats { get; } = new List<JObject>();

@@ -69,7 +69,7 @@ namespace Phone
 			var quietSince = DateTime.UtcNow;
 			while (DateTime.UtcNow < deadline && DateTime.UtcNow - quietSince < TimeSpan.FromMilliseconds(150))
 			{
-				if (!MainThread.WaitIdle(TimeSpan.FromSeconds(15), TimeSpan.FromMilliseconds(50)) || ModernHttpClient.NativeMessageHandler.InFlight > 0)
+				if (!MainThread.WaitIdle(TimeSpan.FromSeconds(15), TimeSpan.FromMilliseconds(50)) || ModernHttpClient.NativeMessageHandler.InFlight > 0 || MainThread.Animating)
 				{
 					quietSince = DateTime.UtcNow;
 				}
@@ -151,7 +151,8 @@ namespace Phone
 					((IMenuItemController)toolbarItem).Activate();
 					return;
 				}
-				var found = Elements(page).FirstOrDefault(e => TextOf(e) == text) ?? Elements(page).FirstOrDefault(e => e.StyleId == text) ?? throw new InvalidOperationException("Nothing to tap: " + text);
+				var elements = Overlays().SelectMany(Elements).Concat(Elements(page)).ToList();
+				var found = elements.FirstOrDefault(e => TextOf(e) == text) ?? elements.FirstOrDefault(e => e.StyleId == text) ?? throw new InvalidOperationException("Nothing to tap: " + text);
 				if (found is Button button)
 				{
 					if (!button.IsEnabled) throw new InvalidOperationException("Disabled: " + text);
@@ -213,7 +214,7 @@ namespace Phone
 			});
 		}
 
-		static string Placeholder(InputView input) => (input as Entry)?.Placeholder ?? (input as Editor)?.Placeholder;
+		static string Placeholder(InputView input) => (input as Entry)?.Placeholder ?? (input as Editor)?.Placeholder ?? (input as SearchBar)?.Placeholder;
 
 		/// <summary>Presses a button of the open alert or action sheet.</summary>
 		public void Answer(string button)
@@ -266,7 +267,12 @@ namespace Phone
 			{
 				var main = Application.MainPage;
 				var page = VisiblePageOrThrow();
-				if (main.Navigation.ModalStack.Count > 0)
+				var overlay = Overlays().FirstOrDefault();
+				if (overlay != null)
+				{
+					overlay.Hide();
+				}
+				else if (main.Navigation.ModalStack.Count > 0)
 				{
 					main.Navigation.PopModalAsync();
 				}
@@ -309,6 +315,9 @@ namespace Phone
 				?? throw new InvalidOperationException("No backdoor " + name);
 			hook.Invoke(AndroidApplication, new object[] { argument });
 		}
+
+		/// <summary>The overlays shown over the page (submenus), topmost first.</summary>
+		IEnumerable<App.Platform.Forms.Overlay> Overlays() => Activity.Content.Children.OfType<IVisualElementRenderer>().Select(r => r.Element).OfType<App.Platform.Forms.Overlay>().Reverse().ToList();
 
 		Page VisiblePageOrThrow() => Current(Application?.MainPage) ?? throw new InvalidOperationException("No page is shown");
 
@@ -426,6 +435,14 @@ namespace Phone
 				{
 					lock (errors) errors.Add(e.GetBaseException().Message);
 				}
+				foreach (var overlay in Overlays())
+				{
+					text.AppendLine("-- Overlay");
+					foreach (var line in Elements(overlay).Skip(1).Select(Describe).Where(line => line != null))
+					{
+						text.AppendLine(line);
+					}
+				}
 				foreach (var dialog in dialogs)
 				{
 					if (dialog is AlertArguments alert)
@@ -454,7 +471,7 @@ namespace Phone
 			switch (element)
 			{
 				case App.Platform.Forms.Pages.ContentPage.ToolbarLayout toolbar: return toolbar.Children.Count > 0 ? "Toolbar:" : null;
-				case Button button: return $"Button [{button.Text}]" + (button.IsEnabled ? "" : " (disabled)");
+				case Button button: return $"Button [{button.Text}]" + (string.IsNullOrEmpty(button.Text) && button.StyleId != null ? " #" + button.StyleId : "") + (button.IsEnabled ? "" : " (disabled)");
 				case Label label: return string.IsNullOrEmpty(TextOf(label)) ? null : "Label: " + TextOf(label);
 				case Entry entry: return $"Entry <{entry.Placeholder}>: " + (entry.IsPassword && !string.IsNullOrEmpty(entry.Text) ? new string('*', entry.Text.Length) : entry.Text);
 				case Editor editor: return $"Editor <{editor.Placeholder}>: {editor.Text}";

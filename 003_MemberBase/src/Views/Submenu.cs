@@ -9,8 +9,8 @@ namespace Member.Base.Views
 {
     public class Submenu : Overlay
     {
-        protected StackLayout itemsLayout;
-        public List<SubmenuItem> Entries { get; set; }
+        protected StackLayout itemsLayout = new StackLayout();
+        public List<SubmenuItem> Entries { get; set; } = new List<SubmenuItem>();
         public string Title { get; set; }
 
         async public System.Threading.Tasks.Task ShowAsync()
