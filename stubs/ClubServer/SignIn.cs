@@ -146,6 +146,8 @@ namespace ClubServer
 				return Answer.Error(422, new JObject { ["user"] = form });
 			}
 			identity.Password = password;
+			// A new password ends the sessions saved on other devices: their tokens are refused.
+			identity.BrasaliaToken = Guid.NewGuid().ToString("N");
 			foreach (var confirmation in Store.Confirmations.Where(c => c.UserId == call.User.Id && c.Type == "temporary_password"))
 			{
 				confirmation.Confirmed = true;

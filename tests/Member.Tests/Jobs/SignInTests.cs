@@ -62,6 +62,26 @@ namespace Member.Tests.Jobs
 		}
 
 		[Fact]
+		public void ARefusedSavedTokenLeavesTheSignInFormUsable()
+		{
+			var data = NewData();
+			using (var app = new App(data))
+			{
+				app.SignIn("anna@example.com", "anna1234");
+				app.Server.Store.Identities.Single(i => i.Email == "anna@example.com").BrasaliaToken = "ended";
+
+				app.Start(data);
+				Assert.Contains("LoginPage", app.Screen);
+				Assert.Contains("Button [Sign In]", app.Screen);
+
+				app.Phone.Type("Your e-mail", "anna@example.com");
+				app.Phone.Type("Your password", "anna1234");
+				app.Phone.Tap("Sign In");
+				Assert.Contains("HomePage \"Home\"", app.Screen);
+			}
+		}
+
+		[Fact]
 		public void OnlyANewerThreePartServerVersionAsksForAnUpdate()
 		{
 			using (var app = new App())

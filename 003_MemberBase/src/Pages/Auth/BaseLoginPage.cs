@@ -113,7 +113,7 @@ namespace Member.Base.Pages.Auth
             var rememberMe = await RememberMe.Instance();
             if (rememberMe != null)
             {
-                // The screen stays locked if the token is rejected; nothing here unlocks it.
+                // Locked while the saved token is checked; a rejected token unlocks the form again.
                 LockScreen();
                 var response = await new SessionsController().AuthAsync(new Api.Models.Sessions.Auth.Request
                     {
@@ -124,6 +124,10 @@ namespace Member.Base.Pages.Auth
                 if (response.StatusCode == App.Platform.Api.StatusCode.Success)
                 {
                     OnLoginSucceeded(response);
+                }
+                else
+                {
+                    UnlockScreen();
                 }
             }
         }
