@@ -528,6 +528,7 @@ namespace Member.Base {
         TodayButtonText = "Today",
         WeekOfText = "Week of {0}",
         HeaderFormat = "dddd dd MMMM yyyy",
+        NoOccurrencesText = "There are no classes this week",
         LateCancelWarning = "You are going to late cancel the appointment. You will be removed from the list of attendees and will not be refunded",
         LinkedClientsSubmenu = new Localization.SchedulePageLocalization.LinkedClientsSubmenuLocalization {
           Title = "Select users booking profile below",

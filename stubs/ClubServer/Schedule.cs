@@ -13,6 +13,7 @@ namespace ClubServer
 		void ScheduleRoutes()
 		{
 			Route("GET", "/api/unified/schedule/occurrences.json", Occurrences);
+			Route("GET", "/api/unified/schedule/occurrences/{id}.json", Occurrence);
 		}
 
 		static DateTime? Instant(JToken token)
@@ -62,6 +63,8 @@ namespace ClubServer
 			var categoryId = (long?)filters["service_category_id"];
 			var visible = (bool?)filters["visible_on_schedule"];
 			var individual = (bool?)filters["individual"];
+			var serviceId = (long?)filters["service_id"];
+			var starred = (bool?)filters["starred"];
 			IEnumerable<Occurrence> occurrences = Store.Occurrences
 				.Where(o => since == null || o.OccursAt >= since)
 				.Where(o => till == null || o.OccursAt < till)
@@ -70,6 +73,8 @@ namespace ClubServer
 				.Where(o => categoryId == null || o.ServiceCategoryId == categoryId)
 				.Where(o => visible != true || o.VisibleOnSchedule)
 				.Where(o => individual == null || o.Individual == individual)
+				.Where(o => serviceId == null || o.ServiceId == serviceId)
+				.Where(o => starred != true || Starred(call, "Service", o.ServiceId))
 				.OrderBy(o => o.OccursAt).ThenBy(o => o.Id)
 				.ToList();
 			var count = occurrences.Count();
@@ -79,6 +84,23 @@ namespace ClubServer
 				occurrences = occurrences.Skip((int)(long)limit["start"]).Take((int)(long)limit["count"]);
 			}
 			return Answer.Ok(new { occurrences = occurrences.Select(o => OccurrenceFor(o, client)).ToList(), count });
+		}
+
+		Answer Occurrence(Call call)
+		{
+			var occurrence = Store.Occurrences.SingleOrDefault(o => o.Id == call.Id);
+			if (occurrence == null)
+			{
+				return Answer.Error(404);
+			}
+			try
+			{
+				return Answer.Ok(new { occurrence = OccurrenceFor(occurrence, Perspective(call, call.Json["client_id"])) });
+			}
+			catch (UnauthorizedAccessException)
+			{
+				return Answer.Error(403);
+			}
 		}
 
 		/// <summary>What the client may do now, the offered action first.</summary>

@@ -129,12 +129,13 @@ namespace ClubServer
 	public class Occurrence
 	{
 		public long Id { get; set; }
+		public long ServiceId { get; set; }
 		public string ServiceTitle { get; set; }
 		public string ServiceDescription { get; set; }
 		public long ServiceCategoryId { get; set; }
 		public long LocationId { get; set; }
 		public string TrainerName { get; set; }
-		/// <summary>Hours from the server's start; the seed gives times relative to now.</summary>
+		/// <summary>Hours from the server's start; the seed gives times relative to now, or a fixed occurs_at.</summary>
 		public double StartsInHours { get; set; }
 		public DateTime OccursAt { get; set; }
 		public long DurationInMinutes { get; set; } = 60;
@@ -189,7 +190,7 @@ namespace ClubServer
 			{
 				var store = JsonConvert.DeserializeObject<Store>(reader.ReadToEnd(), Json);
 				var now = DateTime.UtcNow;
-				foreach (var occurrence in store.Occurrences)
+				foreach (var occurrence in store.Occurrences.Where(o => o.OccursAt == default))
 				{
 					occurrence.OccursAt = new DateTime(now.Year, now.Month, now.Day, now.Hour, 0, 0, DateTimeKind.Utc).AddHours(occurrence.StartsInHours);
 				}

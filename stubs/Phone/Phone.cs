@@ -21,6 +21,7 @@ namespace Phone
 		readonly List<object> dialogs = new List<object>();
 		readonly List<string> errors = new List<string>();
 		readonly HashSet<Page> rendered = new HashSet<Page>();
+		int openedBefore;
 		Page visiblePage;
 
 		public AndroidApplication AndroidApplication { get; private set; }
@@ -31,6 +32,7 @@ namespace Phone
 		/// once the app is up, before its first page shows (where tests call the backdoor hooks).</summary>
 		public void Start(string dataDirectory = null, Action<Phone> launched = null)
 		{
+			lock (PlatformServices.OpenedUris) openedBefore = PlatformServices.OpenedUris.Count;
 			Android.Content.Context.DataDirectory = dataDirectory ?? System.IO.Path.Combine(System.IO.Path.GetTempPath(), "member-phone-" + Guid.NewGuid().ToString("N"));
 			MainThread.UnhandledException += e => { lock (errors) errors.Add(e.GetBaseException().Message); };
 			var head = Assembly.Load("Member.OBDAVO.Android");
@@ -105,7 +107,11 @@ namespace Phone
 			visiblePage = page;
 			if (page != null)
 			{
-				page.IsPlatformEnabled = true;
+				// The pages that hold it are shown too, so that their alerts and sheets open at once.
+				for (Element shown = page; shown is Page holder; shown = shown.Parent)
+				{
+					holder.IsPlatformEnabled = true;
+				}
 				if (rendered.Add(page))
 				{
 					Platform.CreateRenderer(page);
@@ -161,6 +167,11 @@ namespace Phone
 				}
 				for (Element element = found; element != null && !(element is Page); element = element.Parent)
 				{
+					if (element is App.Platform.Forms.GestureView gesture)
+					{
+						gesture.TriggerTapped();
+						return;
+					}
 					var tap = (element as View)?.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
 					if (tap != null)
 					{
@@ -452,6 +463,13 @@ namespace Phone
 					else if (dialog is ActionSheetArguments sheet)
 					{
 						text.AppendLine($"! Sheet \"{sheet.Title}\" [{string.Join("] [", new[] { sheet.Cancel, sheet.Destruction }.Concat(sheet.Buttons).Where(b => b != null))}]");
+					}
+				}
+				lock (PlatformServices.OpenedUris)
+				{
+					foreach (var uri in PlatformServices.OpenedUris.Skip(openedBefore))
+					{
+						text.AppendLine("! Opened " + uri);
 					}
 				}
 				lock (errors)

@@ -29,7 +29,7 @@ namespace Phone
 				}
 				catch (Exception e)
 				{
-					Console.WriteLine("! " + e.Message);
+					Console.WriteLine("! " + e.GetBaseException().Message);
 				}
 				Console.WriteLine(phone.Screen());
 			}

@@ -206,7 +206,7 @@ namespace Member.Base.Pages.Schedule {
 
         protected override void OnAppearing() {
             base.OnAppearing();
-            base.UpdateView();
+            UpdateView();
             (BottomBar as LinkedClientsBottomToolbar).UpdateTitleLabelText();
             LoadPageAsync().ContinueWith(result => {});
         }

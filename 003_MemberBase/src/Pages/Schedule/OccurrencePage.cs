@@ -56,6 +56,11 @@ namespace Member.Base.Pages.Schedule
             this.ActionView = new ActionView<Api.Models.Serialize.Occurrence.Form>();
             this.ActionView.ActionRequested += this.PerformAction;
 
+            this.BigServiceTitleLabel = new Label { ClassId = "BigServiceTitleLabel", StyleId = "BigServiceTitleLabel" };
+            this.TimeLabel = new Label { ClassId = "TimeLabel", StyleId = "TimeLabel" };
+            this.ServiceTitleLabel = new Label { ClassId = "ServiceTitleLabel", StyleId = "ServiceTitleLabel" };
+            this.LocationLabel = new Label { ClassId = "LocationLabel", StyleId = "LocationLabel" };
+
             this.ServiceDurationLabel = new Label { ClassId = "DurationLabel", StyleId = "DurationLabel" };
             this.ServiceDescriptionLabel = new Label { ClassId = "DescriptionLabel", StyleId = "DescriptionLabel" };
             this.ServiceGroupSizeLabel = new Label { ClassId = "GroupSizeLabel", StyleId = "GroupSizeLabel" };
