@@ -490,6 +490,12 @@ namespace Member.Base {
         SearchDescription = string.Empty
       };
 
+      localization.ActivityCategoriesPage = new Localization.ActivityCategoriesPageLocalization {
+        Title = "Activities",
+        SearchPlaceholder = "Search activities",
+        SearchDescription = string.Empty
+      };
+
       localization.TrainerActivitiesPage = new Localization.TrainerActivitiesPageLocalization {
         Title = "Trainer Activities",
         PersonalTitle = "Book {0}",

@@ -185,9 +185,11 @@ namespace ClubServer
 			var filters = Filters(call);
 			var locationId = (long?)filters["location_id"];
 			var categoryId = (long?)filters["service_category_id"];
+			var activityCategoryId = (long?)filters["activity_category_id"];
 			return List("services", Searched(call, Store.Services, "Service", s => s.ServiceTitle, s => s.Id)
 				.Where(s => locationId == null || locationId == 0 || s.LocationIds.Contains(locationId.Value))
 				.Where(s => categoryId == null || s.ServiceCategoryId == categoryId)
+				.Where(s => activityCategoryId == null || s.ActivityCategoryId == activityCategoryId)
 				.Select(s => ServiceFor(call, s)));
 		}
 

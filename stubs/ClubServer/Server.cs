@@ -64,6 +64,8 @@ namespace ClubServer
 
 		public Store Store { get; }
 		public string Url { get; }
+		/// <summary>While set, every request is refused with 503, as by a server that is down.</summary>
+		public bool Unavailable { get; set; }
 
 		Server(string url, Store store)
 		{
@@ -72,6 +74,7 @@ namespace ClubServer
 			SignInRoutes();
 			ScheduleRoutes();
 			HomeRoutes();
+			BookingRoutes();
 			listener.Prefixes.Add(url);
 		}
 
@@ -184,6 +187,10 @@ namespace ClubServer
 
 		Answer Dispatch(Call call)
 		{
+			if (Unavailable)
+			{
+				return Answer.Error(503);
+			}
 			var route = routes.Select(r => (r.Handler, r.Open, Match: r.Method == call.Method ? r.Path.Match(call.Path) : Match.Empty)).FirstOrDefault(r => r.Match.Success);
 			if (route.Handler == null)
 			{

@@ -88,6 +88,37 @@ namespace ClubServer
 		public List<long> LocationIds { get; set; } = new List<long>();
 		public long GroupSize { get; set; }
 		public long DurationInMinutes { get; set; } = 60;
+		public long? ActivityCategoryId { get; set; }
+	}
+
+	public class ActivityCategory
+	{
+		public long Id { get; set; }
+		public string Name { get; set; }
+		public string Description { get; set; }
+	}
+
+	public class Trainer
+	{
+		public long Id { get; set; }
+		public string Name { get; set; }
+		public string FirstName { get; set; }
+		public string Initials { get; set; }
+		public string Bio { get; set; }
+		public string Qualifications { get; set; }
+		public bool Disabled { get; set; }
+		/// <summary>The locations the trainer works at, every day from WorkFrom to WorkTill o'clock club time.</summary>
+		public List<long> LocationIds { get; set; } = new List<long>();
+		public int WorkFrom { get; set; } = 9;
+		public int WorkTill { get; set; } = 17;
+	}
+
+	public class TrainerActivity
+	{
+		public long Id { get; set; }
+		public long TrainerId { get; set; }
+		public long ServiceId { get; set; }
+		public long LocationId { get; set; }
 	}
 
 	public class Workout
@@ -135,6 +166,7 @@ namespace ClubServer
 		public long ServiceCategoryId { get; set; }
 		public long LocationId { get; set; }
 		public string TrainerName { get; set; }
+		public long? TrainerId { get; set; }
 		/// <summary>Hours from the server's start; the seed gives times relative to now, or a fixed occurs_at.</summary>
 		public double StartsInHours { get; set; }
 		public DateTime OccursAt { get; set; }
@@ -173,6 +205,9 @@ namespace ClubServer
 		public List<Occurrence> Occurrences { get; set; } = new List<Occurrence>();
 		public List<HomeButton> Buttons { get; set; } = new List<HomeButton>();
 		public List<Service> Services { get; set; } = new List<Service>();
+		public List<ActivityCategory> ActivityCategories { get; set; } = new List<ActivityCategory>();
+		public List<Trainer> Trainers { get; set; } = new List<Trainer>();
+		public List<TrainerActivity> TrainerActivities { get; set; } = new List<TrainerActivity>();
 		public List<Workout> Workouts { get; set; } = new List<Workout>();
 		public List<Announcement> Announcements { get; set; } = new List<Announcement>();
 		public List<Star> Stars { get; set; } = new List<Star>();

@@ -211,17 +211,26 @@ namespace Phone
 			typeof(Cell).GetMethod("OnTapped", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cell, null);
 		}
 
-		/// <summary>Types into the entry or editor labelled by the field, else the one whose placeholder, style id
-		/// or current text is the field.</summary>
+		/// <summary>Types into the entry, editor or picker (a time as HH:mm, a date as yyyy-MM-dd) labelled by the
+		/// field in its row, else the one whose placeholder, style id or current text is the field, else the
+		/// first one after the label.</summary>
 		public void Type(string field, string text)
 		{
 			Act(() =>
 			{
-				var inputs = Elements(VisiblePageOrThrow()).OfType<InputView>().ToList();
-				var input = inputs.FirstOrDefault(e => e.Parent is Layout<View> row && row.Children.OfType<Label>().Any(l => l.Text == field))
-					?? inputs.FirstOrDefault(e => Placeholder(e) == field || e.StyleId == field || e.Text == field)
+				var elements = Elements(VisiblePageOrThrow()).ToList();
+				Func<Element, bool> isInput = e => e is InputView || e is TimePicker || e is DatePicker;
+				var inputs = elements.Where(isInput).Cast<View>().ToList();
+				var input = inputs.FirstOrDefault(e => e.Parent is Layout<View> row && row.Children.OfType<Label>().Any(l => l.Text?.Trim() == field))
+					?? inputs.FirstOrDefault(e => e.StyleId == field || (e as InputView)?.Text == field || (e is InputView i && Placeholder(i) == field))
+					?? (View)elements.SkipWhile(e => (e as Label)?.Text?.Trim() != field).FirstOrDefault(isInput)
 					?? throw new InvalidOperationException("No field: " + field);
-				input.Text = text;
+				switch (input)
+				{
+					case TimePicker time: time.Time = TimeSpan.Parse(text, System.Globalization.CultureInfo.InvariantCulture); break;
+					case DatePicker date: date.Date = DateTime.Parse(text, System.Globalization.CultureInfo.InvariantCulture); break;
+					default: ((InputView)input).Text = text; break;
+				}
 			});
 		}
 
@@ -369,6 +378,7 @@ namespace Phone
 					{
 						foreach (var cell in items) yield return cell;
 					}
+					if (list.Footer is Element footer) yield return footer;
 					break;
 				case TableView table:
 					foreach (var section in table.Root)
