@@ -40,6 +40,13 @@ namespace Member.Tests.Jobs
 			Phone.Tap("Sign In");
 		}
 
+		/// <summary>Opens a side menu entry.</summary>
+		public void Open(string entry)
+		{
+			Phone.Menu();
+			Phone.Tap(entry);
+		}
+
 		public void Dispose()
 		{
 			Server.Dispose();

@@ -20,18 +20,12 @@ namespace Member.Tests.Jobs
 			return app;
 		}
 
-		static void Open(App app, string entry)
-		{
-			app.Phone.Menu();
-			app.Phone.Tap(entry);
-		}
-
 		[Fact]
 		public void ClassesAreSearchedPerKeystrokeAndAFailedLoadCanBeRetried()
 		{
 			using (var app = In2030())
 			{
-				Open(app, "Classes");
+				app.Open("Classes");
 				Assert.Contains("Label: Spin\nRow:\nLabel: Technique session\nRow:\nLabel: Yoga", app.Screen);
 				app.Phone.Type("Search classes", "tech");
 				Assert.Contains("Label: Technique session", app.Screen);
@@ -60,7 +54,7 @@ namespace Member.Tests.Jobs
 			using (var app = In2030())
 			{
 				DanTeachesAtEleven(app);
-				Open(app, "Classes");
+				app.Open("Classes");
 				app.Phone.Tap("Technique session");
 				Assert.Contains("Label: Technique session\nLabel: Duration is 00:30\nLabel: Maximum 1 attendees\nButton [BOOK]\nLabel: Half an hour on your form, one to one.", app.Screen);
 				app.Phone.Tap("BOOK");
@@ -99,7 +93,7 @@ namespace Member.Tests.Jobs
 			using (var app = In2030())
 			{
 				DanTeachesAtEleven(app);
-				Open(app, "Trainers");
+				app.Open("Trainers");
 				app.Phone.Tap("Dan Brown");
 				app.Phone.Tap("B");
 				app.Phone.Tap("Personal Training");
@@ -124,7 +118,7 @@ namespace Member.Tests.Jobs
 		{
 			using (var app = In2030())
 			{
-				Open(app, "Trainers");
+				app.Open("Trainers");
 				app.Phone.Tap("Dan Brown");
 				app.Phone.Tap("B");
 				app.Phone.Tap("Personal Training");

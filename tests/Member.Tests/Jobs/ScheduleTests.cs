@@ -25,18 +25,12 @@ namespace Member.Tests.Jobs
 			return app;
 		}
 
-		static void Open(App app, string entry)
-		{
-			app.Phone.Menu();
-			app.Phone.Tap(entry);
-		}
-
 		[Fact]
 		public void TheTimetableShowsAWeekOfClassesWithTheirStates()
 		{
 			using (var app = In2030())
 			{
-				Open(app, "Timetable");
+				app.Open("Timetable");
 				var screen = app.Screen;
 				Assert.Contains("Label: Week of 04/03/2030", screen);
 				Assert.Contains("Label: Tuesday 05 March 2030\nRow: #Occurrence Cell\nLabel: 18:00\nLabel: Spin at Riverside\nLabel: Dan Brown\nLabel: 10 empty\nspaces", screen);
@@ -63,7 +57,7 @@ namespace Member.Tests.Jobs
 		{
 			using (var app = In2030())
 			{
-				Open(app, "Classes");
+				app.Open("Classes");
 				app.Phone.Tap("Spin");
 				app.Phone.Tap("BOOK");
 				Assert.Contains("ClubSchedulePage", app.Screen);
@@ -77,7 +71,7 @@ namespace Member.Tests.Jobs
 		{
 			using (var app = In2030())
 			{
-				Open(app, "Timetable");
+				app.Open("Timetable");
 				app.Phone.Swipe("Yoga at Riverside");
 				app.Phone.Tap("WAIT");
 				Assert.Contains("Row: #Waiting Occurrence Cell\nLabel: 18:00\nLabel: Yoga at Riverside\nLabel: Eva Green\nLabel: #1 on wait\nlist", app.Screen);
@@ -106,7 +100,7 @@ namespace Member.Tests.Jobs
 				var store = app.Server.Store;
 				store.Occurrences.Single(o => o.Id == 5).AttendeeIds.Add(1);
 				app.SignIn("anna@example.com", "anna1234");
-				Open(app, "My bookings");
+				app.Open("My bookings");
 				if (!app.Screen.Contains("HIIT"))
 				{
 					app.Phone.Tap("NextPeriod");
@@ -132,7 +126,7 @@ namespace Member.Tests.Jobs
 			{
 				app.Server.Store.Occurrences.Single(o => o.Id == 101).ServiceDescription = "Forty-five minutes on the bike.";
 				app.Server.Store.Occurrences.Single(o => o.Id == 101).AttendeeIds.Add(1);
-				Open(app, "Timetable");
+				app.Open("Timetable");
 				app.Phone.Tap("Spin at Riverside");
 				Assert.Contains("Label: Spin\nLabel: 18:00 Tuesday, 05/03/2030\nLabel: Spin\nLabel: at Riverside\nButton [LEAVE]\nLabel: 60 Mins, \nLabel: 10 Attendees\nLabel: Forty-five minutes on the bike.", app.Screen);
 
@@ -147,7 +141,7 @@ namespace Member.Tests.Jobs
 		{
 			using (var app = In2030())
 			{
-				Open(app, "My bookings");
+				app.Open("My bookings");
 				Assert.Contains("Button [ALL]", app.Screen);
 				Assert.Contains("Boxing at City Centre", app.Screen);
 				Assert.DoesNotContain("Spin", app.Screen);
@@ -164,7 +158,7 @@ namespace Member.Tests.Jobs
 		{
 			using (var app = In2030())
 			{
-				Open(app, "Timetable");
+				app.Open("Timetable");
 				app.Phone.Tap("Spin at Riverside");
 				foreach (var action in new[] { "JOIN", "LEAVE", "JOIN", "LEAVE" })
 				{
@@ -190,7 +184,7 @@ namespace Member.Tests.Jobs
 			using (var app = In2030())
 			{
 				SetCount(app, 2);
-				Open(app, "Timetable");
+				app.Open("Timetable");
 				app.Phone.Tap("Spin at Riverside");
 				app.Phone.Tap("JOIN");
 				app.Phone.Answer("Yes");
@@ -214,7 +208,7 @@ namespace Member.Tests.Jobs
 			{
 				app.Phone.Backdoor("setClock", "2016-03-07T10:00:00Z");
 				app.SignIn("anna@example.com", "anna1234");
-				Open(app, "Timetable");
+				app.Open("Timetable");
 				Assert.Contains("Label: Week of 07/03/2016", app.Screen);
 				Assert.Contains("Label: Tuesday 08 March 2016", app.Screen);
 				Assert.Contains("Spin at Riverside", app.Screen);
