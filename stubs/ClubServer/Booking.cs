@@ -13,6 +13,7 @@ namespace ClubServer
 		void BookingRoutes()
 		{
 			Route("GET", "/api/unified/users/trainers.json", Trainers);
+			Route("GET", "/images/trainers/{id}.png", call => new Answer(200, null) { File = Convert.FromBase64String(BlankPng) }, open: true);
 			Route("GET", "/api/unified/users/trainers/{id}.json", call => Show(call, Store.Trainers, "trainer", (c, t) => TrainerShow(t)));
 			Route("GET", "/api/unified/services/trainer_activities.json", TrainerActivities);
 			Route("GET", "/api/unified/services/activity_categories.json", call => List("activity_categories",
@@ -21,16 +22,21 @@ namespace ClubServer
 			Route("POST", "/api/unified/schedule/appointments.json", CreateAppointment);
 		}
 
-		static object TrainerIndex(Trainer trainer) => new { trainer.Id, trainer.Name, trainer.Initials, image = (string)null };
+		/// <summary>A trainer's photo: a blank 1x1 picture.</summary>
+		const string BlankPng = "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==";
 
-		static object TrainerShow(Trainer trainer) => new
+		string Photo(Trainer trainer) => trainer.HasPhoto ? Url + "images/trainers/" + trainer.Id + ".png" : null;
+
+		object TrainerIndex(Trainer trainer) => new { trainer.Id, trainer.Name, trainer.Initials, image = Photo(trainer) };
+
+		object TrainerShow(Trainer trainer) => new
 		{
 			trainer.Id,
 			trainer.FirstName,
 			trainer.Name,
 			trainer.Bio,
 			trainer.Qualifications,
-			image = (string)null,
+			image = Photo(trainer),
 			cover_photo = (string)null,
 		};
 

@@ -107,6 +107,7 @@ namespace ClubServer
 		public string Bio { get; set; }
 		public string Qualifications { get; set; }
 		public bool Disabled { get; set; }
+		public bool HasPhoto { get; set; }
 		/// <summary>The locations the trainer works at, every day from WorkFrom to WorkTill o'clock club time.</summary>
 		public List<long> LocationIds { get; set; } = new List<long>();
 		public int WorkFrom { get; set; } = 9;
