@@ -198,13 +198,13 @@ namespace Stripe
 	{
 		public static string DefaultPublishableKey { get; set; }
 
-		/// <summary>Set only by a test's own call: the token the next valid card gets. Billing here
-		/// answers unpaid otherwise.</summary>
+		/// <summary>Set only by a test's own call: the token the next valid card gets, as Stripe would
+		/// issue it for the app's key. Billing here answers unpaid otherwise.</summary>
 		public static string TokenForNextCard { get; set; }
 
 		public static Task<Token> CreateToken(Card card)
 		{
-			if (string.IsNullOrEmpty(DefaultPublishableKey) || !card.IsValid || TokenForNextCard == null)
+			if (!card.IsValid || TokenForNextCard == null)
 			{
 				return Task.FromException<Token>(new InvalidOperationException("Your card was declined."));
 			}

@@ -199,13 +199,15 @@ namespace ClubServer
 			workout.Title,
 			workout.SubTitle,
 			workout.Description,
-			visibility = "public",
+			visibility = workout.Private ? "private" : "public",
 			starred = Starred(call, "Workout", workout.Id),
 			LandingImageUrl = (string)null,
 			total_time = 0,
 		};
 
-		Answer Workouts(Call call) => List("workouts", Searched(call, Store.Workouts, "Workout", w => w.Title, w => w.Id).Select(w => WorkoutFor(call, w)));
+		/// <summary>Public workouts and the private ones the member bought.</summary>
+		Answer Workouts(Call call) => List("workouts", Searched(call, Store.Workouts, "Workout", w => w.Title, w => w.Id)
+			.Where(w => !w.Private || call.User.WorkoutIds.Contains(w.Id)).Select(w => WorkoutFor(call, w)));
 
 		object AnnouncementFor(Call call, Announcement announcement) => new
 		{

@@ -75,6 +75,7 @@ namespace ClubServer
 			ScheduleRoutes();
 			HomeRoutes();
 			BookingRoutes();
+			ShopRoutes();
 			listener.Prefixes.Add(url);
 		}
 

@@ -66,6 +66,8 @@ namespace ClubServer
 		public string Postcode { get; set; }
 		public string MobileNo { get; set; }
 		public List<long> LinkedClientIds { get; set; } = new List<long>();
+		/// <summary>The private workouts the user has bought.</summary>
+		public List<long> WorkoutIds { get; set; } = new List<long>();
 		/// <summary>Class credits: a join takes one, leave and cancel give it back.</summary>
 		public long Credits { get; set; }
 	}
@@ -122,9 +124,81 @@ namespace ClubServer
 		public long LocationId { get; set; }
 	}
 
+	public class Money
+	{
+		public long Amount { get; set; }
+		public string CurrencyCode { get; set; } = "GBP";
+	}
+
+	public class ServicePackage
+	{
+		public long Id { get; set; }
+		public string Name { get; set; }
+		public string Description { get; set; }
+		/// <summary>Null for a free package.</summary>
+		public Money Price { get; set; }
+		public bool Stripe { get; set; }
+		public bool Disabled { get; set; }
+		public long ServiceCategoryId { get; set; }
+		public List<long> LocationIds { get; set; } = new List<long>();
+		/// <summary>The trainers who deliver its sessions, and the one paid for it.</summary>
+		public List<long> TrainerIds { get; set; } = new List<long>();
+		public long? PayeeTrainerId { get; set; }
+		/// <summary>The class credits it grants; none makes it misconfigured.</summary>
+		public long Credits { get; set; }
+		/// <summary>day, week or month; null when it never expires.</summary>
+		public string ExpiresPeriodType { get; set; }
+		public long? ExpiresIn { get; set; }
+
+		public DateTime? ExpiresAt(DateTime assignedAt)
+		{
+			var count = (int)(ExpiresIn ?? 0);
+			switch (ExpiresPeriodType)
+			{
+				case "day": return assignedAt.AddDays(count);
+				case "week": return assignedAt.AddDays(7 * count);
+				case "month": return assignedAt.AddMonths(count);
+				default: return null;
+			}
+		}
+	}
+
+	public class ClientServicePackage
+	{
+		public long Id { get; set; }
+		public long UserId { get; set; }
+		public long ServicePackageId { get; set; }
+		/// <summary>Days from the server's start, as the seed gives them.</summary>
+		public double AssignedInDays { get; set; }
+		public DateTime AssignedAt { get; set; }
+		public DateTime? ExpiresAt { get; set; }
+		public long UsedCredits { get; set; }
+	}
+
+	public class Order
+	{
+		public long Id { get; set; }
+		public long UserId { get; set; }
+		public string ProductType { get; set; }
+		public long ProductId { get; set; }
+		public bool Completed { get; set; }
+	}
+
+	public class ContentProviderProduct
+	{
+		public long Id { get; set; }
+		public string Name { get; set; }
+		public string Description { get; set; }
+		public string SubCategoryName { get; set; }
+		public Money Price { get; set; }
+		/// <summary>The private workouts it grants.</summary>
+		public List<long> WorkoutIds { get; set; } = new List<long>();
+	}
+
 	public class Workout
 	{
 		public long Id { get; set; }
+		public bool Private { get; set; }
 		public string Title { get; set; }
 		public string SubTitle { get; set; }
 		public string Description { get; set; }
@@ -209,6 +283,10 @@ namespace ClubServer
 		public List<ActivityCategory> ActivityCategories { get; set; } = new List<ActivityCategory>();
 		public List<Trainer> Trainers { get; set; } = new List<Trainer>();
 		public List<TrainerActivity> TrainerActivities { get; set; } = new List<TrainerActivity>();
+		public List<ServicePackage> ServicePackages { get; set; } = new List<ServicePackage>();
+		public List<ClientServicePackage> ClientServicePackages { get; set; } = new List<ClientServicePackage>();
+		public List<Order> Orders { get; } = new List<Order>();
+		public List<ContentProviderProduct> ContentProviderProducts { get; set; } = new List<ContentProviderProduct>();
 		public List<Workout> Workouts { get; set; } = new List<Workout>();
 		public List<Announcement> Announcements { get; set; } = new List<Announcement>();
 		public List<Star> Stars { get; set; } = new List<Star>();
@@ -226,6 +304,11 @@ namespace ClubServer
 			{
 				var store = JsonConvert.DeserializeObject<Store>(reader.ReadToEnd(), Json);
 				var now = DateTime.UtcNow;
+				foreach (var package in store.ClientServicePackages)
+				{
+					package.AssignedAt = now.AddDays(package.AssignedInDays);
+					package.ExpiresAt = store.ServicePackages.Single(p => p.Id == package.ServicePackageId).ExpiresAt(package.AssignedAt);
+				}
 				foreach (var occurrence in store.Occurrences.Where(o => o.OccursAt == default))
 				{
 					occurrence.OccursAt = new DateTime(now.Year, now.Month, now.Day, now.Hour, 0, 0, DateTimeKind.Utc).AddHours(occurrence.StartsInHours);

@@ -339,6 +339,9 @@ namespace Phone
 		/// <summary>The overlays shown over the page (submenus), topmost first.</summary>
 		IEnumerable<App.Platform.Forms.Overlay> Overlays() => Activity.Content.Children.OfType<IVisualElementRenderer>().Select(r => r.Element).OfType<App.Platform.Forms.Overlay>().Reverse().ToList();
 
+		/// <summary>The page the user sees.</summary>
+		public Page CurrentPage => MainThread.Invoke(() => Current(Application?.MainPage));
+
 		Page VisiblePageOrThrow() => Current(Application?.MainPage) ?? throw new InvalidOperationException("No page is shown");
 
 		/// <summary>Every visible element of the page, top to bottom.</summary>
@@ -501,7 +504,7 @@ namespace Phone
 				case App.Platform.Forms.Pages.ContentPage.ToolbarLayout toolbar: return toolbar.Children.Count > 0 ? "Toolbar:" : null;
 				case Button button: return $"Button [{button.Text}]" + (string.IsNullOrEmpty(button.Text) && button.StyleId != null ? " #" + button.StyleId : "") + (button.IsEnabled ? "" : " (disabled)");
 				case Label label: return string.IsNullOrEmpty(TextOf(label)) ? null : "Label: " + TextOf(label);
-				case Entry entry: return $"Entry <{entry.Placeholder}>: " + (entry.IsPassword && !string.IsNullOrEmpty(entry.Text) ? new string('*', entry.Text.Length) : entry.Text);
+				case Entry entry: return (string.IsNullOrEmpty(entry.Placeholder) && entry.StyleId != null ? "Entry #" + entry.StyleId + ": " : $"Entry <{entry.Placeholder}>: ") + (entry.IsPassword && !string.IsNullOrEmpty(entry.Text) ? new string('*', entry.Text.Length) : entry.Text);
 				case Editor editor: return $"Editor <{editor.Placeholder}>: {editor.Text}";
 				case SearchBar bar: return $"Search <{bar.Placeholder}>: {bar.Text}";
 				case Switch toggle: return "Switch: " + (toggle.IsToggled ? "on" : "off");

@@ -76,9 +76,9 @@ namespace Member.Base.Cells
             if (typedModel.ExpiresAt.HasValue)
             {
                 ExpiresLabel.IsVisible = true;
-                // The quoted letters are literal, so the text reads "Expires at" followed by a
+                // The quoted text is literal, so the text reads "Expires at" followed by a
                 // two-digit day, month and year.
-                ExpiresLabel.Text = typedModel.ExpiresAt.Value.ToLocal().ToString("E'x'pire's' a't' dd/MM/yy", null);
+                ExpiresLabel.Text = typedModel.ExpiresAt.Value.ToLocal().ToString("'Expires at' dd/MM/yy", null);
             } else
             {
                 ExpiresLabel.IsVisible = false;

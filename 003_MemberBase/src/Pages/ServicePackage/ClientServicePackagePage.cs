@@ -116,15 +116,15 @@ namespace Member.Base.Pages.ServicePackage
 		}
 
 		/// <summary>
-		/// Buys exactly one unit of the loaded package. Model must already be fetched, since its Id
-		/// becomes the product id.
+		/// Buys exactly one unit of the loaded package. Model must already be fetched, since its
+		/// service package's Id becomes the product id.
 		/// </summary>
 		protected void BuyServicePackage() {
 			var purchases = new List<Member.Base.Api.Models.Serialize.Purchase.Form>() {
 				new Api.Models.Serialize.Purchase.Form() {
 					Quantity = 1,
 					ProductType = Form.ProductTypeEnum.ServicePackage,
-					ProductId = this.Model.Id
+					ProductId = this.Model.ServicePackage.Id
 				}
 			};
 			// The purchase list is handed to the card page through the setup callback before it is
