@@ -2,6 +2,9 @@ using System;
 using System.Net;
 using System.Net.Sockets;
 using ClubServer;
+using Member.Base.Commands;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
 
 namespace Member.Tests.Jobs
 {
@@ -45,6 +48,13 @@ namespace Member.Tests.Jobs
 		{
 			Phone.Menu();
 			Phone.Tap(entry);
+		}
+
+		/// <summary>Pushes a page on the detail page's stack, as an app built on Member.Base would.</summary>
+		public void Push<TPage>(Action<TPage> setup = null) where TPage : global::App.Platform.Forms.Pages.ContentPage
+		{
+			MainThread.Invoke(() => new PushNavigationCommand<TPage>(((FlyoutPage)Phone.Application.MainPage).Detail.Navigation, setup).Execute(null));
+			Phone.Settle();
 		}
 
 		public void Dispose()

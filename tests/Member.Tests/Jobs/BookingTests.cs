@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using ClubServer;
-using Member.Base.Commands;
 using Member.Base.Pages.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
@@ -148,8 +147,7 @@ namespace Member.Tests.Jobs
 		{
 			using (var app = In2030())
 			{
-				MainThread.Invoke(() => new PushNavigationCommand<ActivityCategoriesPage>(((FlyoutPage)app.Phone.Application.MainPage).Detail.Navigation).Execute(null));
-				app.Phone.Settle();
+				app.Push<ActivityCategoriesPage>();
 				Assert.Contains("ActivityCategoriesPage \"Activities\"", app.Screen);
 				Assert.Contains("Search <Search activities>", app.Screen);
 				Assert.Equal(2, app.Screen.Split('\n').Count(line => line == "Row:"));

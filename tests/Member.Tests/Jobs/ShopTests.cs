@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Member.Base.Api.Models;
-using Member.Base.Commands;
 using Member.Base.Pages.Payment;
 using Member.Base.Pages.Workouts;
 using Stripe;
@@ -38,12 +37,6 @@ namespace Member.Tests.Jobs
 			{
 				app.Phone.Type(field, text);
 			}
-		}
-
-		static void Push<TPage>(App app, Action<TPage> setup) where TPage : global::App.Platform.Forms.Pages.ContentPage
-		{
-			MainThread.Invoke(() => new PushNavigationCommand<TPage>(((FlyoutPage)app.Phone.Application.MainPage).Detail.Navigation, setup).Execute(null));
-			app.Phone.Settle();
 		}
 
 		[Fact]
@@ -162,7 +155,7 @@ namespace Member.Tests.Jobs
 			using (var app = SignedIn())
 			{
 				object paid = "not yet";
-				Push<WebViewPaymentPage>(app, page =>
+				app.Push<WebViewPaymentPage>(page =>
 				{
 					page.PaymentLayout = new PaymentLayout { RedirectUrl = app.Server.Url + "pay" };
 					page.OnSuccess = order => paid = order;
@@ -185,7 +178,7 @@ namespace Member.Tests.Jobs
 				app.Open("My workouts");
 				Assert.DoesNotContain("Escape Tabata", app.Screen);
 				var workouts = (WorkoutsPage)app.Phone.CurrentPage;
-				Push<WorkoutLandingPage>(app, page =>
+				app.Push<WorkoutLandingPage>(page =>
 				{
 					page.WorkoutsPage = workouts;
 					page.Model = new Base.Api.Models.Serialize.ContentProviderProduct.Index
