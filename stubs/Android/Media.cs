@@ -58,6 +58,16 @@ namespace Android.Provider
 				/// <summary>The device's playlists by id: a title and the ids of its songs.</summary>
 				public static Dictionary<string, KeyValuePair<string, List<string>>> Playlists { get; } = new Dictionary<string, KeyValuePair<string, List<string>>>();
 
+				/// <summary>Adds each WAV file of the folder as a song, titled by its file name.</summary>
+				public static void Scan(string folder)
+				{
+					foreach (var file in Directory.GetFiles(folder, "*.wav"))
+					{
+						var id = (Songs.Count + 1).ToString();
+						Songs[id] = new Song { Id = id, Title = System.IO.Path.GetFileNameWithoutExtension(file), Artist = "Unknown artist", Album = "Unknown album", Path = file };
+					}
+				}
+
 				public static Song Find(Android.Net.Uri uri)
 				{
 					var prefix = ExternalContentUri.Text + "/";
@@ -90,12 +100,33 @@ namespace Android.Media
 			PlaybackCompleted,
 		}
 
+		/// <summary>The files players started, in order, and the players playing now.</summary>
+		public static List<string> Started { get; } = new List<string>();
+		public static List<MediaPlayer> Playing { get; } = new List<MediaPlayer>();
+
 		MediaStore.Audio.Song song;
 		DateTime startedAt;
 		TimeSpan position;
 		int generation;
 
-		public PlayerState State { get; private set; }
+		PlayerState state;
+
+		public PlayerState State
+		{
+			get => state;
+			private set
+			{
+				state = value;
+				lock (Started)
+				{
+					Playing.Remove(this);
+					if (value == PlayerState.Started)
+					{
+						Playing.Add(this);
+					}
+				}
+			}
+		}
 
 		public event EventHandler Completion;
 
@@ -162,6 +193,7 @@ namespace Android.Media
 				position = TimeSpan.Zero;
 			}
 			State = PlayerState.Started;
+			lock (Started) Started.Add(song.Path);
 			startedAt = DateTime.UtcNow;
 			var run = ++generation;
 			Xamarin.Forms.Device.StartTimer(song.Duration - position > TimeSpan.Zero ? song.Duration - position : TimeSpan.FromMilliseconds(1), () =>
@@ -174,6 +206,8 @@ namespace Android.Media
 				return false;
 			});
 		}
+
+		public string Path => song?.Path;
 
 		public int CurrentPosition => (int)(State == PlayerState.Started ? position + (DateTime.UtcNow - startedAt) : position).TotalMilliseconds;
 

@@ -26,6 +26,10 @@ namespace ClubServer
 			Route("GET", "/api/unified/services/services/{id}.json", call => Show(call, Store.Services, "service", ServiceFor));
 			Route("GET", "/api/unified/media/workouts.json", Workouts);
 			Route("GET", "/api/unified/media/announcements.json", Announcements);
+			Route("GET", "/api/unified/media/announcements/{id}.json", call => Show(call, Store.Announcements, "announcement", AnnouncementFor));
+			Route("GET", "/api/unified/media/workouts/{id}.json", call => Show(call,
+				Store.Workouts.Where(w => !w.Private || call.User.WorkoutIds.Contains(w.Id)).ToList(), "workout", WorkoutShow));
+			Route("GET", "/media/{id}.wav", call => new Answer(200, null) { File = Cue(call.Id) }, open: true);
 		}
 
 		/// <summary>Performs the action for the client when it is the one the client is offered now.</summary>
@@ -202,8 +206,52 @@ namespace ClubServer
 			visibility = workout.Private ? "private" : "public",
 			starred = Starred(call, "Workout", workout.Id),
 			LandingImageUrl = (string)null,
-			total_time = 0,
+			total_time = workout.Exercises.Sum(e => e.Duration),
 		};
+
+		JObject WorkoutShow(Call call, Workout workout)
+		{
+			var show = JObject.FromObject(WorkoutFor(call, workout), Newtonsoft.Json.JsonSerializer.Create(Store.Json));
+			show["excercises"] = JArray.FromObject(workout.Exercises.Select(e => new
+			{
+				e.Id,
+				e.Name,
+				e.Kind,
+				e.Notes,
+				e.Cycles,
+				e.Sessions,
+				e.Prepare,
+				e.Work,
+				e.Rest,
+				thumbnail_url = (string)null,
+				total_time = e.Duration,
+				loop_video = new { player_url = e.Videos ? "https://vimeo.com/" + (100 + e.Id) : null, file_url = e.Videos ? Url + "media/" + e.Id + ".mp4" : null },
+				preview_video = new { player_url = e.Videos ? "https://www.youtube.com/watch?v=ex" + e.Id : null, file_url = (string)null, sub_title = e.Name, description = e.Notes },
+				prepare_audio_file_url = (string)null,
+				work_audio_file_url = e.Cue ? Url + "media/" + e.Id + ".wav" : null,
+				rest_audio_file_url = (string)null,
+			}), Newtonsoft.Json.JsonSerializer.Create(Store.Json));
+			return show;
+		}
+
+		/// <summary>A spoken cue: a one-second WAV file of silence.</summary>
+		static byte[] Cue(long id)
+		{
+			var wav = new byte[44 + 8000];
+			System.Text.Encoding.ASCII.GetBytes("RIFF").CopyTo(wav, 0);
+			BitConverter.GetBytes(wav.Length - 8).CopyTo(wav, 4);
+			System.Text.Encoding.ASCII.GetBytes("WAVEfmt ").CopyTo(wav, 8);
+			BitConverter.GetBytes(16).CopyTo(wav, 16);
+			BitConverter.GetBytes((short)1).CopyTo(wav, 20);
+			BitConverter.GetBytes((short)1).CopyTo(wav, 22);
+			BitConverter.GetBytes(8000).CopyTo(wav, 24);
+			BitConverter.GetBytes(8000).CopyTo(wav, 28);
+			BitConverter.GetBytes((short)1).CopyTo(wav, 32);
+			BitConverter.GetBytes((short)8).CopyTo(wav, 34);
+			System.Text.Encoding.ASCII.GetBytes("data").CopyTo(wav, 36);
+			BitConverter.GetBytes(8000).CopyTo(wav, 40);
+			return wav;
+		}
 
 		/// <summary>Public workouts and the private ones the member bought.</summary>
 		Answer Workouts(Call call) => List("workouts", Searched(call, Store.Workouts, "Workout", w => w.Title, w => w.Id)

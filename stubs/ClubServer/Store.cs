@@ -202,6 +202,26 @@ namespace ClubServer
 		public string Title { get; set; }
 		public string SubTitle { get; set; }
 		public string Description { get; set; }
+		public List<Exercise> Exercises { get; set; } = new List<Exercise>();
+	}
+
+	public class Exercise
+	{
+		public long Id { get; set; }
+		public string Name { get; set; }
+		/// <summary>Tabata, Time, Sets/Reps or Interval; times in seconds.</summary>
+		public string Kind { get; set; }
+		public string Notes { get; set; }
+		public long Cycles { get; set; }
+		public long Sessions { get; set; }
+		public long Prepare { get; set; }
+		public long Work { get; set; }
+		public long Rest { get; set; }
+		/// <summary>Whether it has a loop and a preview video, and a work cue to download.</summary>
+		public bool Videos { get; set; }
+		public bool Cue { get; set; }
+
+		public long Duration => Kind == "Tabata" ? (Prepare + (Work + Rest) * Cycles) * Sessions : Work;
 	}
 
 	public class Announcement

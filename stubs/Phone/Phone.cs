@@ -34,6 +34,7 @@ namespace Phone
 		{
 			lock (PlatformServices.OpenedUris) openedBefore = PlatformServices.OpenedUris.Count;
 			Android.Content.Context.DataDirectory = dataDirectory ?? System.IO.Path.Combine(System.IO.Path.GetTempPath(), "member-phone-" + Guid.NewGuid().ToString("N"));
+			AddSongs(System.IO.Path.Combine(Android.Content.Context.DataDirectory, "music"));
 			MainThread.UnhandledException += e => { lock (errors) errors.Add(e.GetBaseException().Message); };
 			var head = Assembly.Load("Member.OBDAVO.Android");
 			var applicationType = head.ExportedTypes.Single(t => t.GetCustomAttribute<Android.App.ApplicationAttribute>() != null);
@@ -50,6 +51,30 @@ namespace Phone
 				launched?.Invoke(this);
 			});
 			Settle();
+		}
+
+		/// <summary>The phone's music: WAV files in the data folder's music folder, three short silent songs
+		/// unless there are some already.</summary>
+		static void AddSongs(string folder)
+		{
+			if (!System.IO.Directory.Exists(folder))
+			{
+				System.IO.Directory.CreateDirectory(folder);
+				foreach (var (title, seconds) in new[] { ("Morning Run", 180), ("Power Up", 150), ("Cool Down", 120) })
+				{
+					// A WAV header that plays one byte a second, then that many bytes of silence.
+					var wav = new byte[44 + seconds];
+					Encoding.ASCII.GetBytes("RIFF").CopyTo(wav, 0);
+					BitConverter.GetBytes(wav.Length - 8).CopyTo(wav, 4);
+					Encoding.ASCII.GetBytes("WAVEfmt ").CopyTo(wav, 8);
+					new byte[] { 16, 0, 0, 0, 1, 0, 1, 0, 1, 0, 0, 0, 1, 0, 0, 0, 1, 0, 8, 0 }.CopyTo(wav, 16);
+					Encoding.ASCII.GetBytes("data").CopyTo(wav, 36);
+					BitConverter.GetBytes(seconds).CopyTo(wav, 40);
+					System.IO.File.WriteAllBytes(System.IO.Path.Combine(folder, title + ".wav"), wav);
+				}
+			}
+			Android.Provider.MediaStore.Audio.Media.Songs.Clear();
+			Android.Provider.MediaStore.Audio.Media.Scan(folder);
 		}
 
 		/// <summary>Waits until the app has nothing left to do, then shows what changed.</summary>
@@ -121,7 +146,7 @@ namespace Phone
 			return true;
 		}
 
-		/// <summary>Runs one typed command: tap, type, answer, swipe, back, menu, wait or backdoor.</summary>
+		/// <summary>Runs one typed command: tap, type, answer, swipe, back, menu, home, wait or backdoor.</summary>
 		public void Command(string line)
 		{
 			var args = Regex.Matches(line, "\"([^\"]*)\"|(\\S+)").Cast<Match>().Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value).ToList();
@@ -134,6 +159,7 @@ namespace Phone
 				case "swipe": Swipe(rest); break;
 				case "back": Back(); break;
 				case "menu": Menu(); break;
+				case "home": Home(); break;
 				case "wait": Wait(double.Parse(args[1], System.Globalization.CultureInfo.InvariantCulture)); break;
 				case "backdoor": Backdoor(args[1], string.Join(" ", args.Skip(2))); break;
 				default: throw new ArgumentException("Unknown command: " + args[0]);
@@ -316,6 +342,16 @@ namespace Phone
 			});
 		}
 
+		/// <summary>Leaves the app with the home button: its activity is paused, then stopped.</summary>
+		public void Home()
+		{
+			Act(() =>
+			{
+				Activity.PerformPause();
+				Activity.PerformStop();
+			});
+		}
+
 		public void Wait(double seconds)
 		{
 			Thread.Sleep(TimeSpan.FromSeconds(seconds));
@@ -478,6 +514,13 @@ namespace Phone
 						text.AppendLine($"! Sheet \"{sheet.Title}\" [{string.Join("] [", new[] { sheet.Cancel, sheet.Destruction }.Concat(sheet.Buttons).Where(b => b != null))}]");
 					}
 				}
+				lock (Android.Media.MediaPlayer.Started)
+				{
+					foreach (var player in Android.Media.MediaPlayer.Playing)
+					{
+						text.AppendLine("! Playing " + System.IO.Path.GetFileName(player.Path));
+					}
+				}
 				lock (PlatformServices.OpenedUris)
 				{
 					foreach (var uri in PlatformServices.OpenedUris.Skip(openedBefore))
@@ -509,7 +552,8 @@ namespace Phone
 				case SearchBar bar: return $"Search <{bar.Placeholder}>: {bar.Text}";
 				case Switch toggle: return "Switch: " + (toggle.IsToggled ? "on" : "off");
 				case Image image: return image.Source is FileImageSource file && !string.IsNullOrEmpty(file.File) ? "Image: " + file.File : image.Source is UriImageSource uri ? "Image: " + uri.Uri : null;
-				case WebView web: return "Web: " + ((web.Source as UrlWebViewSource)?.Url ?? StripTags((web.Source as HtmlWebViewSource)?.Html));
+				case WebView web: return "Web: " + ((web.Source as UrlWebViewSource)?.Url ?? StripTags((web.Source as HtmlWebViewSource)?.Html))
+					+ string.Concat(Regex.Matches((web.Source as HtmlWebViewSource)?.Html ?? "", "<iframe[^>]*src=\"([^\"]*)\"").Cast<Match>().Select(m => " [frame " + m.Groups[1].Value + "]"));
 				case DatePicker date: return "Date: " + date.Date.ToString("yyyy-MM-dd");
 				case TimePicker time: return "Time: " + time.Time;
 				case Picker picker: return $"Picker <{picker.Title}>: {picker.SelectedItem}";

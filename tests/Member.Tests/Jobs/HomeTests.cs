@@ -233,7 +233,7 @@ namespace Member.Tests.Jobs
 			using (var app = new App())
 			{
 				app.SignIn("anna@example.com", "anna1234");
-				foreach (var (entry, first, second) in new[] { ("My workouts", "Core Blast", "Leg Day"), ("My media", "Timetable changes", "Welcome video") })
+				foreach (var (entry, first, second) in new[] { ("My workouts", "Core Blast", "Leg Day"), ("My media", "Meet the trainers", "Timetable changes") })
 				{
 					app.Phone.Menu();
 					app.Phone.Tap(entry);

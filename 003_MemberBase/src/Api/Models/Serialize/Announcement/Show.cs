@@ -46,7 +46,9 @@ namespace Member.Base.Api.Models.Serialize.Announcement
             [EnumMember(Value = "pdf")]
             Pdf,
             [EnumMember(Value = "text")]
-            Text
+            Text,
+            [EnumMember(Value = "page")]
+            Page
         }
     }
 }

@@ -1,0 +1,181 @@
+using System.Collections.Generic;
+using System.Linq;
+using App.Platform.Utils;
+using global::Member.Base;
+using Member.Base.Models.Settings;
+using Exercise = global::Member.Base.Api.Models.Serialize.Excercise.Show;
+using Workout = global::Member.Base.Api.Models.Serialize.Workout.Show;
+using Xamarin.Forms.Platform.Android;
+using XLabs.Ioc;
+using Xunit;
+using MediaPlayer = Android.Media.MediaPlayer;
+
+namespace Member.Tests.Jobs
+{
+	/// <summary>My media, My workouts, a workout's run with its sounds and music, and the timing engine.</summary>
+	public class WorkoutTests
+	{
+		static App SignedIn(string entry)
+		{
+			var app = new App();
+			app.SignIn("anna@example.com", "anna1234");
+			app.Open(entry);
+			return app;
+		}
+
+		[Fact]
+		public void MediaAreSearchedAndOpenAsAPageOrADocument()
+		{
+			using (var app = SignedIn("My media"))
+			{
+				Assert.Contains("Label: Meet the trainers\nButton [] #Empty Star Button\nRow:\nLabel: Timetable changes", app.Screen);
+				app.Phone.Type("Search media", "zzz");
+				Assert.DoesNotContain("Row:", app.Screen);
+				app.Phone.Type("Search media", "");
+
+				app.Phone.Tap("Meet the trainers");
+				Assert.Contains("AnnouncementPage", app.Screen);
+				Assert.Contains("Label: Meet the trainers\nWeb:  [frame http://www.youtube.com/embed/trainers1]\nLabel: Our team introduces itself.", app.Screen);
+				app.Phone.Back();
+
+				app.Phone.Tap("Timetable changes");
+				Assert.Contains("PreviewPage \"Timetable changes\"\nWeb: https://docs.google.com/viewer?url=https%3A%2F%2Fexample.com%2Ftimetable.pdf", app.Screen);
+				var ticks = app.Server.Store.Stats.Skip(1).Select(t => (string)t["feature_name"] + "/" + (string)t["operation_name"] + "/" + (long)t["data_items"][0]["id"]);
+				Assert.Equal(new[] { "announcements/view/3", "announcements/view/2", "announcements/play/2" }, ticks);
+			}
+		}
+
+		[Fact]
+		public void AWorkoutsOverviewCountsItsExercisesAndKeepsItsSettings()
+		{
+			using (var app = SignedIn("My workouts"))
+			{
+				app.Phone.Tap("Empty Toolbar Star Button");
+				Assert.DoesNotContain("Row:", app.Screen);
+				app.Phone.Tap("Filled Toolbar Star Button");
+
+				app.Phone.Tap("Leg Day");
+				Assert.Contains("Label: 00:00:00\nLabel: Leg Day\nLabel: TOTAL WORKOUT DURATION\nLabel: PREVIEW\nLabel: 00\nLabel: EXERCISES\nLabel: ADD\nLabel: MUSIC TRACKS\nButton [START]", app.Screen);
+				app.Phone.Back();
+				app.Phone.Tap("Core Blast");
+				Assert.Contains("Label: 00:00:21\nLabel: Core Blast\nLabel: TOTAL WORKOUT DURATION\nLabel: PREVIEW\nLabel: 03", app.Screen);
+				var settings = MainThread.Invoke(() => WorkoutSettings.ForWorkout(1)).Result;
+				Assert.NotNull(settings.Id);
+			}
+		}
+
+		[Fact]
+		public void ExercisesArePreviewedWithTheRowsOfTheirKind()
+		{
+			using (var app = SignedIn("My workouts"))
+			{
+				app.Phone.Tap("Core Blast");
+				app.Phone.Tap("EXERCISES");
+				app.Phone.Tap("Plank");
+				Assert.Contains("Web:  [frame http://www.youtube.com/embed/ex1]", app.Screen);
+				Assert.Contains("Label: TIME:\nLabel: 00:05", app.Screen);
+				app.Phone.Back();
+				app.Phone.Tap("Dumbbell rows");
+				Assert.DoesNotContain("Web:", app.Screen);
+				Assert.Contains("Label: SETS:\nLabel: 3\nLabel: REPS:\nLabel: 10\nLabel: WEIGHT:\nLabel: 12 kg", app.Screen);
+			}
+		}
+
+		[Fact]
+		public void AWorkoutRunsWithItsCuesPausesSkipsAndStopsWhenTheAppIsLeft()
+		{
+			using (var app = SignedIn("My workouts"))
+			{
+				var cue = app.Server.Url + "media/1.wav";
+				var cached = MainThread.Invoke(() => Resolver.Resolve<FileDownloader>().DownloadFile(cue)).Result;
+				app.Phone.Tap("Core Blast");
+				lock (MediaPlayer.Started) MediaPlayer.Started.Clear();
+				app.Phone.Tap("START");
+				Assert.Contains("Label: 00:05\nLabel: Plank\nLabel: WORKOUT\nLabel: NEXT: Crunches", app.Screen);
+				Assert.Equal("workouts/play", (string)app.Server.Store.Stats.Last()["feature_name"] + "/" + (string)app.Server.Store.Stats.Last()["operation_name"]);
+				app.Phone.Wait(3.2);
+				Assert.Contains("Label: 00:02\nLabel: Plank", app.Screen);
+
+				app.Phone.Tap("PAUSE");
+				app.Phone.Tap("NextExerciseButton");
+				Assert.Contains("Label: Crunches\nLabel: STANDBY", app.Screen);
+				var paused = app.Screen;
+				app.Phone.Wait(1.5);
+				Assert.Equal(paused, app.Screen);
+				app.Phone.Tap("RESUME");
+				app.Phone.Wait(2.2);
+				Assert.Contains("Label: Crunches\nLabel: WORKOUT", app.Screen);
+
+				app.Phone.Home();
+				Assert.Contains("Button [START]", app.Screen);
+				var played = MediaPlayer.Started.Select(System.IO.Path.GetFileName).ToList();
+				Assert.Equal(System.IO.Path.GetFileName(cached), played.First());
+				Assert.Contains("WorkoutSeconds.mp3", played);
+				Assert.Contains("Start.mp3", played);
+			}
+		}
+
+		[Fact]
+		public void PickedSongsPlayWithTheWorkoutAndCancelKeepsThem()
+		{
+			using (var app = SignedIn("My workouts"))
+			{
+				app.Phone.Tap("Core Blast");
+				app.Phone.Tap("MUSIC TRACKS");
+				Assert.Contains("Label: PICK SONGS", app.Screen);
+				app.Phone.Tap("Morning Run");
+				app.Phone.Tap("DONE");
+				Assert.Contains("Label: 1\nLabel: MUSIC TRACKS", app.Screen);
+
+				app.Phone.Tap("MUSIC TRACKS");
+				app.Phone.Tap("Power Up");
+				app.Phone.Tap("CANCEL");
+				Assert.Contains("Label: 1\nLabel: MUSIC TRACKS", app.Screen);
+
+				app.Phone.Tap("START");
+				Assert.Contains("! Playing Morning Run.wav", app.Screen);
+				app.Phone.Tap("PAUSE");
+				Assert.DoesNotContain("! Playing", app.Screen);
+				app.Phone.Tap("RESUME");
+				Assert.Contains("! Playing Morning Run.wav", app.Screen);
+				app.Phone.Tap("STOP");
+				Assert.DoesNotContain("! Playing", app.Screen);
+			}
+		}
+
+		[Fact]
+		public void TheEngineRunsPhasesAndSecondsInOrder()
+		{
+			var events = new List<string>();
+			var player = new WorkoutPlayer(new Workout
+			{
+				Excercises = new List<Exercise>
+				{
+					new Exercise { Kind = Exercise.KindEnum.Time, Prepare = 0, Work = 2, Rest = 0, Cycles = 3, Sessions = 1 },
+					new Exercise { Kind = Exercise.KindEnum.Tabata, Prepare = 1, Work = 1, Rest = 1, Cycles = 2, Sessions = 1 },
+				},
+			});
+			player.OnExerciseStart += index => events.Add("exercise " + index);
+			player.OnPrepare += (session, cycle) => events.Add($"prepare {session}/{cycle}");
+			player.OnWork += (session, cycle) => events.Add($"work {session}/{cycle}");
+			player.OnRest += (session, cycle) => events.Add($"rest {session}/{cycle}");
+			player.OnPrepareTick += seconds => events.Add("p" + seconds);
+			player.OnWorkTick += seconds => events.Add("w" + seconds);
+			player.OnRestTick += seconds => events.Add("r" + seconds);
+			player.OnDone += () => events.Add("done");
+
+			player.Start();
+			Assert.Equal(2 + 5, player.TimeRemaining);
+			for (var i = 0; i < 8; i++)
+			{
+				player.Tick();
+			}
+
+			Assert.Equal(new[]
+			{
+				"exercise 0", "work 1/1", "w2", "w1",
+				"exercise 1", "prepare 1/0", "p1", "work 1/1", "w1", "rest 1/1", "r1", "work 1/2", "w1", "rest 1/2", "r1", "done",
+			}, events);
+		}
+	}
+}
