@@ -51,6 +51,7 @@ namespace Xamarin.Forms
 			Device.SetIdiom(TargetIdiom.Phone);
 			Device.Info = new Xamarin.Forms.Platform.Android.DeviceInfo();
 			DependencyService.Register<ISystemResourcesProvider, Xamarin.Forms.Platform.Android.SystemResourcesProvider>();
+			ExpressionSearch.Default = new Xamarin.Forms.Platform.Android.ExpressionSearch();
 		}
 	}
 }
@@ -156,6 +157,29 @@ namespace Xamarin.Forms.Platform.Android
 			public override void Post(SendOrPostCallback d, object state) => MainThread.Post(() => d(state));
 			public override void Send(SendOrPostCallback d, object state) => MainThread.Invoke(() => d(state));
 			public override SynchronizationContext CreateCopy() => this;
+		}
+	}
+
+	/// <summary>Finds the objects of a type that an expression reads its members from (the views a
+	/// relative layout constraint depends on).</summary>
+	class ExpressionSearch : System.Linq.Expressions.ExpressionVisitor, IExpressionSearch
+	{
+		readonly List<object> found = new List<object>();
+
+		public List<T> FindObjects<T>(System.Linq.Expressions.Expression expression) where T : class
+		{
+			found.Clear();
+			Visit(expression);
+			return found.OfType<T>().Distinct().ToList();
+		}
+
+		protected override System.Linq.Expressions.Expression VisitMember(System.Linq.Expressions.MemberExpression node)
+		{
+			if (node.Expression is System.Linq.Expressions.ConstantExpression || node.Expression is System.Linq.Expressions.MemberExpression)
+			{
+				found.Add(System.Linq.Expressions.Expression.Lambda(node).Compile().DynamicInvoke());
+			}
+			return base.VisitMember(node);
 		}
 	}
 

@@ -30,6 +30,13 @@ namespace ClubServer
 			Route("GET", "/api/unified/media/workouts/{id}.json", call => Show(call,
 				Store.Workouts.Where(w => !w.Private || call.User.WorkoutIds.Contains(w.Id)).ToList(), "workout", WorkoutShow));
 			Route("GET", "/media/{id}.wav", call => new Answer(200, null) { File = Cue(call.Id) }, open: true);
+			Route("GET", "/media/{id}.mp4", call => new Answer(200, null) { File = Cue(call.Id) }, open: true);
+			Route("GET", "/api/unified/media/announcement_categories.json", call => List("announcement_categories",
+				Searched(call, Store.AnnouncementCategories, "AnnouncementCategory", c => c.Title, c => c.Id).Select(c => new
+				{
+					c.Id, c.Title, c.Description, colour = (string)null, disabled = false, is_overall_category = false, c.Priority, logo_url = (string)null,
+					starred = Starred(call, "AnnouncementCategory", c.Id),
+				})));
 		}
 
 		/// <summary>Performs the action for the client when it is the one the client is offered now.</summary>
@@ -268,6 +275,7 @@ namespace ClubServer
 			starred = Starred(call, "Announcement", announcement.Id),
 		};
 
-		Answer Announcements(Call call) => List("announcements", Searched(call, Store.Announcements, "Announcement", a => a.Name, a => a.Id).Select(a => AnnouncementFor(call, a)));
+		Answer Announcements(Call call) => List("announcements", Searched(call, Store.Announcements, "Announcement", a => a.Name, a => a.Id)
+			.Where(a => (long?)Filters(call)["category_ids"] == null || a.CategoryId == (long?)Filters(call)["category_ids"]).Select(a => AnnouncementFor(call, a)));
 	}
 }

@@ -232,6 +232,15 @@ namespace ClubServer
 		public string Kind { get; set; }
 		public string Description { get; set; }
 		public string Url { get; set; }
+		public long? CategoryId { get; set; }
+	}
+
+	public class AnnouncementCategory
+	{
+		public long Id { get; set; }
+		public string Title { get; set; }
+		public string Description { get; set; }
+		public long Priority { get; set; }
 	}
 
 	public class Star
@@ -309,6 +318,7 @@ namespace ClubServer
 		public List<ContentProviderProduct> ContentProviderProducts { get; set; } = new List<ContentProviderProduct>();
 		public List<Workout> Workouts { get; set; } = new List<Workout>();
 		public List<Announcement> Announcements { get; set; } = new List<Announcement>();
+		public List<AnnouncementCategory> AnnouncementCategories { get; set; } = new List<AnnouncementCategory>();
 		public List<Star> Stars { get; set; } = new List<Star>();
 		/// <summary>Files the app uploaded, served at uploads/{index}.</summary>
 		public List<Upload> Uploads { get; } = new List<Upload>();

@@ -28,7 +28,7 @@ namespace Member.Tests.Jobs
 		{
 			using (var app = SignedIn("My media"))
 			{
-				Assert.Contains("Label: Meet the trainers\nButton [] #Empty Star Button\nRow:\nLabel: Timetable changes", app.Screen);
+				Assert.Contains("Label: Meet the trainers\nButton [] #Empty Star Button\nRow:\nLabel: Stretching basics", app.Screen);
 				app.Phone.Type("Search media", "zzz");
 				Assert.DoesNotContain("Row:", app.Screen);
 				app.Phone.Type("Search media", "");
