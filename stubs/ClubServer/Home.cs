@@ -20,6 +20,8 @@ namespace ClubServer
 				Route("DELETE", occurrence + action + ".json", call => Act(call, action));
 			}
 			Route("PUT", "/api/unified/users/profile.json", UpdateProfile);
+			Route("POST", "/api/unified/users/feedback.json", SendFeedback);
+			Route("GET", "/api/unified/lookups/countries.json", call => Answer.Ok(new { countries = Store.Countries }));
 			Route("GET", "/uploads/{id}", call => call.Id < Store.Uploads.Count ? new Answer(200, null) { File = Store.Uploads[(int)call.Id].Bytes } : Answer.Error(404), open: true);
 			Route("PUT", "/api/unified/tags/stars/touch.json", TouchStar);
 			Route("GET", "/api/unified/services/services.json", Services);
@@ -99,22 +101,72 @@ namespace ClubServer
 			return Answer.Error(422, new JObject { ["occurrence"] = form });
 		}
 
-		/// <summary>Keeps the profile's editable fields and the images uploaded with it; an image sent as
-		/// multipart://uid without a part is unchanged.</summary>
+		/// <summary>Keeps the profile's editable fields and the images uploaded with it (an image sent as
+		/// multipart://uid without a part is unchanged), when the name is given, the phone numbers are
+		/// numbers, the birthdate is past and the country is known.</summary>
 		Answer UpdateProfile(Call call)
 		{
 			var form = (JObject)call.Json["user"];
+			var errors = new JArray();
+			if (string.IsNullOrWhiteSpace((string)form["name"]))
+			{
+				errors.Add(Error("name", "presence"));
+			}
+			foreach (var number in new[] { "mobile_no", "phone_no", "work_no" })
+			{
+				if (!System.Text.RegularExpressions.Regex.IsMatch((string)form[number] ?? "", "^(\\+?[0-9 ]{6,20})?$"))
+				{
+					errors.Add(Error(number, "format"));
+				}
+			}
+			if ((string)form["dob"] != null && DateTime.Parse((string)form["dob"]) >= DateTime.UtcNow.Date)
+			{
+				errors.Add(Error("dob", "invalid"));
+			}
+			if ((long?)form["country_id"] != null && !Store.Countries.Any(c => c.Id == (long?)form["country_id"]))
+			{
+				errors.Add(Error("country_id", "invalid"));
+			}
+			if (errors.Count > 0)
+			{
+				form["errors"] = errors;
+				return Answer.Error(422, new JObject { ["user"] = form });
+			}
 			var user = call.User;
 			user.Title = (string)form["title"];
 			user.Name = (string)form["name"];
 			user.Town = (string)form["town"];
 			user.Postcode = (string)form["postcode"];
 			user.MobileNo = (string)form["mobile_no"];
+			user.PhoneNo = (string)form["phone_no"];
+			user.WorkNo = (string)form["work_no"];
+			user.Address1 = (string)form["address_1"];
+			user.Address2 = (string)form["address_2"];
+			user.Address3 = (string)form["address_3"];
+			user.Sex = (bool?)form["sex"];
+			user.Dob = (string)form["dob"];
+			user.CountryId = (long?)form["country_id"];
 			user.ImageUrl = Uploaded(call, form["image"], user.ImageUrl);
 			user.CoverPhotoUrl = Uploaded(call, form["cover_photo"], user.CoverPhotoUrl);
 			var profile = JObject.FromObject(Profile(user), Newtonsoft.Json.JsonSerializer.Create(Store.Json));
 			profile["errors"] = new JArray();
 			return Answer.Ok(new JObject { ["user"] = profile });
+		}
+
+		/// <summary>Keeps the member's feedback and its attached file; empty text is refused.</summary>
+		Answer SendFeedback(Call call)
+		{
+			var form = (JObject)call.Json["feedback"];
+			var text = (string)form["text"];
+			if (string.IsNullOrWhiteSpace(text))
+			{
+				form["errors"] = new JArray(Error("text", "presence"));
+				return Answer.Error(422, new JObject { ["feedback"] = form });
+			}
+			var file = ((string)form["filename"])?.Substring("multipart://".Length);
+			Store.Feedbacks.Add(new Feedback { UserId = call.User.Id, SendToUserId = (long?)form["send_to_user_id"], Text = text, File = file != null && call.Files.ContainsKey(file) ? call.Files[file] : null });
+			form["errors"] = new JArray();
+			return Answer.Ok(new JObject { ["feedback"] = form });
 		}
 
 		string Uploaded(Call call, JToken value, string current)

@@ -65,6 +65,14 @@ namespace ClubServer
 		public string Town { get; set; }
 		public string Postcode { get; set; }
 		public string MobileNo { get; set; }
+		public string PhoneNo { get; set; }
+		public string WorkNo { get; set; }
+		public string Address1 { get; set; }
+		public string Address2 { get; set; }
+		public string Address3 { get; set; }
+		public bool? Sex { get; set; }
+		public string Dob { get; set; }
+		public long? CountryId { get; set; }
 		public List<long> LinkedClientIds { get; set; } = new List<long>();
 		/// <summary>The private workouts the user has bought.</summary>
 		public List<long> WorkoutIds { get; set; } = new List<long>();
@@ -243,6 +251,22 @@ namespace ClubServer
 		public long Priority { get; set; }
 	}
 
+	public class Country
+	{
+		public long Id { get; set; }
+		public string Name { get; set; }
+		public string Abbr { get; set; }
+		public string DialingCode { get; set; }
+	}
+
+	public class Feedback
+	{
+		public long UserId { get; set; }
+		public long? SendToUserId { get; set; }
+		public string Text { get; set; }
+		public Upload File { get; set; }
+	}
+
 	public class Star
 	{
 		public long UserId { get; set; }
@@ -320,6 +344,8 @@ namespace ClubServer
 		public List<Announcement> Announcements { get; set; } = new List<Announcement>();
 		public List<AnnouncementCategory> AnnouncementCategories { get; set; } = new List<AnnouncementCategory>();
 		public List<Star> Stars { get; set; } = new List<Star>();
+		public List<Country> Countries { get; set; } = new List<Country>();
+		public List<Feedback> Feedbacks { get; } = new List<Feedback>();
 		/// <summary>Files the app uploaded, served at uploads/{index}.</summary>
 		public List<Upload> Uploads { get; } = new List<Upload>();
 

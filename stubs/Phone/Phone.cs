@@ -184,11 +184,18 @@ namespace Phone
 					return;
 				}
 				var elements = Overlays().SelectMany(Elements).Concat(Elements(page)).ToList();
-				var found = elements.FirstOrDefault(e => TextOf(e) == text) ?? elements.FirstOrDefault(e => e.StyleId == text) ?? throw new InvalidOperationException("Nothing to tap: " + text);
+				var found = elements.FirstOrDefault(e => TextOf(e) == text) ?? elements.FirstOrDefault(e => e.StyleId == text) ?? elements.FirstOrDefault(e => e is Button && e.ClassId == text)
+					?? throw new InvalidOperationException("Nothing to tap: " + text);
 				if (found is Button button)
 				{
 					if (!button.IsEnabled) throw new InvalidOperationException("Disabled: " + text);
 					button.SendClicked();
+					return;
+				}
+				// A switch's label toggles it, as a tap on the switch beside it does.
+				if (found is Label && found.Parent is Layout<View> row && row.Children.OfType<Switch>().FirstOrDefault() is Switch toggle)
+				{
+					toggle.IsToggled = !toggle.IsToggled;
 					return;
 				}
 				for (Element element = found; element != null && !(element is Page); element = element.Parent)
@@ -238,8 +245,8 @@ namespace Phone
 		}
 
 		/// <summary>Types into the entry, editor or picker (a time as HH:mm, a date as yyyy-MM-dd) labelled by the
-		/// field in its row, else the one whose placeholder, style id or current text is the field, else the
-		/// first one after the label.</summary>
+		/// field in its row (a hidden picker there opens as its dialog), else the one whose placeholder, style id
+		/// or current text is the field, else the first one after the label.</summary>
 		public void Type(string field, string text)
 		{
 			Act(() =>
@@ -249,12 +256,19 @@ namespace Phone
 				var inputs = elements.Where(isInput).Cast<View>().ToList();
 				var input = inputs.FirstOrDefault(e => e.Parent is Layout<View> row && row.Children.OfType<Label>().Any(l => l.Text?.Trim() == field))
 					?? inputs.FirstOrDefault(e => e.StyleId == field || (e as InputView)?.Text == field || (e is InputView i && Placeholder(i) == field))
+					?? (elements.OfType<Label>().FirstOrDefault(l => l.Text?.Trim() == field)?.Parent as Layout<View>)?.Children.FirstOrDefault(isInput)
 					?? (View)elements.SkipWhile(e => (e as Label)?.Text?.Trim() != field).FirstOrDefault(isInput)
 					?? throw new InvalidOperationException("No field: " + field);
 				switch (input)
 				{
 					case TimePicker time: time.Time = TimeSpan.Parse(text, System.Globalization.CultureInfo.InvariantCulture); break;
-					case DatePicker date: date.Date = DateTime.Parse(text, System.Globalization.CultureInfo.InvariantCulture); break;
+					case DatePicker date:
+						// The date dialog opens, takes the date and closes.
+						var focused = (BindablePropertyKey)typeof(VisualElement).GetField("IsFocusedPropertyKey", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+						((IVisualElementController)date).SetValueFromRenderer(focused, true);
+						date.Date = DateTime.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
+						((IVisualElementController)date).SetValueFromRenderer(focused, false);
+						break;
 					default: ((InputView)input).Text = text; break;
 				}
 			});
@@ -545,7 +559,7 @@ namespace Phone
 			switch (element)
 			{
 				case App.Platform.Forms.Pages.ContentPage.ToolbarLayout toolbar: return toolbar.Children.Count > 0 ? "Toolbar:" : null;
-				case Button button: return $"Button [{button.Text}]" + (string.IsNullOrEmpty(button.Text) && button.StyleId != null ? " #" + button.StyleId : "") + (button.IsEnabled ? "" : " (disabled)");
+				case Button button: return $"Button [{button.Text}]" + (string.IsNullOrEmpty(button.Text) && (button.StyleId ?? button.ClassId) != null ? " #" + (button.StyleId ?? button.ClassId) : "") + (button.IsEnabled ? "" : " (disabled)");
 				case Label label: return string.IsNullOrEmpty(TextOf(label)) ? null : "Label: " + TextOf(label);
 				case Entry entry: return (string.IsNullOrEmpty(entry.Placeholder) && entry.StyleId != null ? "Entry #" + entry.StyleId + ": " : $"Entry <{entry.Placeholder}>: ") + (entry.IsPassword && !string.IsNullOrEmpty(entry.Text) ? new string('*', entry.Text.Length) : entry.Text);
 				case Editor editor: return $"Editor <{editor.Placeholder}>: {editor.Text}";
