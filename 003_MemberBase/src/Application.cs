@@ -676,6 +676,14 @@ namespace Member.Base {
         DeclineButtonText = "I DO NOT ACCEPT"
       };
 
+      localization.TutorialPage = new Localization.TutorialPageLocalization {
+        Pages = new List<Localization.TutorialPagePageLocalization> {
+          new Localization.TutorialPagePageLocalization { Title = "BOOK CLASSES", Text = "See the timetable and join a class in one swipe." },
+          new Localization.TutorialPagePageLocalization { Title = "TRAIN ONE TO ONE", Text = "Find a trainer and book a free time slot." },
+          new Localization.TutorialPagePageLocalization { Title = "WORK OUT ANYWHERE", Text = "Follow your workouts with music and the stopwatch." }
+        }
+      };
+
       localization.TrainersPage = new Localization.TrainersPageLocalization {
         Title = "Trainers",
         SearchPlaceholder = "Search trainers"

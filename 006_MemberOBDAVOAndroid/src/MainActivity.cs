@@ -45,6 +45,8 @@ namespace Member.OBDAVO.Android
 			});
 
 			App = XLabs.Ioc.Resolver.Resolve<App.Platform.Forms.Application>();
+			// Parse registers the device for pushes itself; its installation id is the token.
+			App.PushNotificationTokenRequested += () => App.OnPushNotificationTokenObtained(XLabs.Ioc.Resolver.Resolve<XLabs.Platform.Device.IDevice>().Id);
 			LoadApplication(App);
 			App.OnConfigured();
 			App.OnStarted();

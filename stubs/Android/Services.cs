@@ -34,7 +34,15 @@ namespace Com.Parse
 
 	public class ParseInstallation
 	{
-		public static ParseInstallation CurrentInstallation { get; } = new ParseInstallation();
+		static readonly ParseInstallation current = new ParseInstallation();
+
+		/// <summary>This device's installation; Parse must have been initialised with its keys.</summary>
+		public static ParseInstallation CurrentInstallation => string.IsNullOrEmpty(Parse.ApplicationId) || string.IsNullOrEmpty(Parse.ClientKey)
+			? throw new InvalidOperationException("You must call Parse.initialize() before using the Parse library.")
+			: current;
+
+		/// <summary>What the installation holds, initialised or not (for tests).</summary>
+		public static ParseInstallation Stored => current;
 
 		readonly Dictionary<string, object> pending = new Dictionary<string, object>();
 

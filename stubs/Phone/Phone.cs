@@ -559,7 +559,9 @@ namespace Phone
 			switch (element)
 			{
 				case App.Platform.Forms.Pages.ContentPage.ToolbarLayout toolbar: return toolbar.Children.Count > 0 ? "Toolbar:" : null;
-				case Button button: return $"Button [{button.Text}]" + (string.IsNullOrEmpty(button.Text) && (button.StyleId ?? button.ClassId) != null ? " #" + (button.StyleId ?? button.ClassId) : "") + (button.IsEnabled ? "" : " (disabled)");
+				case Button button:
+					var id = string.IsNullOrEmpty(button.StyleId) ? button.ClassId : button.StyleId;
+					return $"Button [{button.Text}]" + (string.IsNullOrEmpty(button.Text) && !string.IsNullOrEmpty(id) ? " #" + id : "") + (button.IsEnabled ? "" : " (disabled)");
 				case Label label: return string.IsNullOrEmpty(TextOf(label)) ? null : "Label: " + TextOf(label);
 				case Entry entry: return (string.IsNullOrEmpty(entry.Placeholder) && entry.StyleId != null ? "Entry #" + entry.StyleId + ": " : $"Entry <{entry.Placeholder}>: ") + (entry.IsPassword && !string.IsNullOrEmpty(entry.Text) ? new string('*', entry.Text.Length) : entry.Text);
 				case Editor editor: return $"Editor <{editor.Placeholder}>: {editor.Text}";

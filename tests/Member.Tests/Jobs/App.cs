@@ -15,12 +15,37 @@ namespace Member.Tests.Jobs
 	{
 		public App(string data = null)
 		{
+			Server = Server.Start(FreeUrl());
+			Phone = Start(data);
+		}
+
+		/// <summary>An app built on Member.Base: the phone starts as usual, then this Application takes the
+		/// shipped one's place and runs the same start.</summary>
+		public App(Func<global::App.Platform.Forms.Application> application, Action<Phone.Phone> started = null)
+		{
+			Server = Server.Start(FreeUrl());
+			Phone = new Phone.Phone();
+			Phone.Start(null, phone =>
+			{
+				started?.Invoke(phone);
+				ForgetApplications();
+				var app = application();
+				XLabs.Ioc.Resolver.Resolve<XLabs.Ioc.IDependencyContainer>().Register<global::App.Platform.Forms.Application>(app);
+				Xamarin.Forms.Application.Current = app;
+				app.OnConfigured();
+				app.OnStarted();
+				phone.CallBackdoor("setBaseURL", Server.Url);
+			});
+		}
+
+		/// <summary>A localhost address on a free port.</summary>
+		public static string FreeUrl()
+		{
 			var socket = new TcpListener(IPAddress.Loopback, 0);
 			socket.Start();
 			var port = ((IPEndPoint)socket.LocalEndpoint).Port;
 			socket.Stop();
-			Server = Server.Start($"http://localhost:{port}/");
-			Phone = Start(data);
+			return $"http://localhost:{port}/";
 		}
 
 		public Server Server { get; }
@@ -30,6 +55,7 @@ namespace Member.Tests.Jobs
 		/// <summary>Starts the app again on the same phone, as after it was closed.</summary>
 		public Phone.Phone Start(string data)
 		{
+			ForgetApplications();
 			Phone = new Phone.Phone();
 			Phone.Start(data, phone => phone.CallBackdoor("setBaseURL", Server.Url));
 			return Phone;
@@ -37,10 +63,13 @@ namespace Member.Tests.Jobs
 
 		public void SignIn(string email, string password)
 		{
-			Phone.Tap("Get Started");
+			if (Screen.Contains("Button [Get Started]"))
+			{
+				Phone.Tap("Get Started");
+			}
 			Phone.Type("Your e-mail", email);
 			Phone.Type("Your password", password);
-			Phone.Tap("Sign In");
+			Phone.Tap(Screen.Contains("Button [SIGN IN]") ? "SIGN IN" : "Sign In");
 		}
 
 		/// <summary>Opens a side menu entry.</summary>
@@ -57,8 +86,17 @@ namespace Member.Tests.Jobs
 			Phone.Settle();
 		}
 
+		/// <summary>Drops the log-out subscriptions of the apps started so far, as the end of their process
+		/// would: each start adds one to the static event.</summary>
+		static void ForgetApplications()
+		{
+			typeof(global::Member.Base.Events).GetField("UserLogOut", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+				.SetValue(null, (global::Member.Base.Events.NoParamsEventHandler)(() => { }));
+		}
+
 		public void Dispose()
 		{
+			ForgetApplications();
 			Server.Dispose();
 		}
 	}
