@@ -100,9 +100,15 @@ namespace Android.Media
 			PlaybackCompleted,
 		}
 
-		/// <summary>The files players started, in order, and the players playing now.</summary>
+		/// <summary>The app process the players belong to: the host starts a new one with each start of the
+		/// app, and the players of earlier ones are no longer the device's.</summary>
+		public static int Process { get; set; }
+
+		/// <summary>The files this process's players started, in order, and its players playing now.</summary>
 		public static List<string> Started { get; } = new List<string>();
 		public static List<MediaPlayer> Playing { get; } = new List<MediaPlayer>();
+
+		readonly int process = Process;
 
 		MediaStore.Audio.Song song;
 		DateTime startedAt;
@@ -120,7 +126,7 @@ namespace Android.Media
 				lock (Started)
 				{
 					Playing.Remove(this);
-					if (value == PlayerState.Started)
+					if (value == PlayerState.Started && process == Process)
 					{
 						Playing.Add(this);
 					}
@@ -193,7 +199,7 @@ namespace Android.Media
 				position = TimeSpan.Zero;
 			}
 			State = PlayerState.Started;
-			lock (Started) Started.Add(song.Path);
+			lock (Started) if (process == Process) Started.Add(song.Path);
 			startedAt = DateTime.UtcNow;
 			var run = ++generation;
 			Xamarin.Forms.Device.StartTimer(song.Duration - position > TimeSpan.Zero ? song.Duration - position : TimeSpan.FromMilliseconds(1), () =>

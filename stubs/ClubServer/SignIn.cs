@@ -14,6 +14,7 @@ namespace ClubServer
 			Route("GET", api + "versions/check.json", VersionCheck, open: true);
 			Route("POST", api + "sessions/auth.json", Auth, open: true);
 			Route("PUT", api + "sessions/restore_password.json", RestorePassword, open: true);
+			Route("POST", api + "sessions/sign_up.json", SignUp, open: true);
 			Route("PUT", api + "sessions/switch_account.json", SwitchAccount);
 			Route("PUT", api + "sessions/change_password.json", ChangePassword);
 			Route("DELETE", api + "sessions.json", LogOut);
@@ -94,6 +95,24 @@ namespace ClubServer
 		{
 			sessions.Remove(call.Session);
 			return Answer.Ok();
+		}
+
+		/// <summary>A new member with an e-mail nobody uses gets an account and a password by mail.</summary>
+		Answer SignUp(Call call)
+		{
+			var form = (JObject)call.Json["user"] ?? new JObject();
+			var email = ((string)form["email"])?.Trim();
+			if (string.IsNullOrEmpty(email) || Store.Identities.Any(i => string.Equals(i.Email, email, StringComparison.OrdinalIgnoreCase)))
+			{
+				form["errors"] = new JArray(Error("email", string.IsNullOrEmpty(email) ? "presence" : "duplicate"));
+				return Answer.Error(422, new JObject { ["user"] = form });
+			}
+			var user = new User { Id = Store.Users.Max(u => u.Id) + 1, Name = ((string)form["name"])?.Trim(), Email = email, HomeLocationId = Store.Locations.First(l => !l.Hidden).Id };
+			var identity = new Identity { Id = Store.Identities.Max(i => i.Id) + 1, Email = email, Password = Guid.NewGuid().ToString("N").Substring(0, 8), BrasaliaToken = Guid.NewGuid().ToString("N"), UserIds = { user.Id } };
+			Store.Users.Add(user);
+			Store.Identities.Add(identity);
+			Store.Mails.Add(email + ": welcome, your password is " + identity.Password);
+			return Answer.Ok(new { user = new { user.Id, user.Name, user.Email, errors = new object[0] } });
 		}
 
 		/// <summary>A known e-mail gets a temporary password by mail, to be replaced after the next sign-in.</summary>

@@ -35,6 +35,12 @@ namespace Phone
 			lock (PlatformServices.OpenedUris) openedBefore = PlatformServices.OpenedUris.Count;
 			Android.Content.Context.DataDirectory = dataDirectory ?? System.IO.Path.Combine(System.IO.Path.GetTempPath(), "member-phone-" + Guid.NewGuid().ToString("N"));
 			AddSongs(System.IO.Path.Combine(Android.Content.Context.DataDirectory, "music"));
+			lock (Android.Media.MediaPlayer.Started)
+			{
+				Android.Media.MediaPlayer.Process++;
+				Android.Media.MediaPlayer.Started.Clear();
+				Android.Media.MediaPlayer.Playing.Clear();
+			}
 			MainThread.UnhandledException += e => { lock (errors) errors.Add(e.GetBaseException().Message); };
 			var head = Assembly.Load("Member.OBDAVO.Android");
 			var applicationType = head.ExportedTypes.Single(t => t.GetCustomAttribute<Android.App.ApplicationAttribute>() != null);

@@ -21,11 +21,11 @@ namespace Member.Tests.Jobs
 
 		/// <summary>An app built on Member.Base: the phone starts as usual, then this Application takes the
 		/// shipped one's place and runs the same start.</summary>
-		public App(Func<global::App.Platform.Forms.Application> application, Action<Phone.Phone> started = null)
+		public App(Func<global::App.Platform.Forms.Application> application, Action<Phone.Phone> started = null, string data = null)
 		{
 			Server = Server.Start(FreeUrl());
 			Phone = new Phone.Phone();
-			Phone.Start(null, phone =>
+			Phone.Start(data, phone =>
 			{
 				started?.Invoke(phone);
 				ForgetApplications();
