@@ -102,7 +102,7 @@ namespace Phone
 			var quietSince = DateTime.UtcNow;
 			while (DateTime.UtcNow < deadline && DateTime.UtcNow - quietSince < TimeSpan.FromMilliseconds(150))
 			{
-				if (!MainThread.WaitIdle(TimeSpan.FromSeconds(15), TimeSpan.FromMilliseconds(50)) || ModernHttpClient.NativeMessageHandler.InFlight > 0 || MainThread.Animating)
+				if (!MainThread.WaitIdle(TimeSpan.FromSeconds(15), TimeSpan.FromMilliseconds(50)) || ModernHttpClient.NativeMessageHandler.InFlight > 0 || SQLite.Net.Async.SQLiteAsyncConnection.InFlight > 0 || MainThread.Animating)
 				{
 					quietSince = DateTime.UtcNow;
 				}

@@ -79,14 +79,27 @@ namespace SQLite.Net.Async
 			this.connectionFactory = connectionFactory;
 		}
 
+		static int inFlight;
+
+		/// <summary>How many database calls are running (the phone waits for them as for the network).</summary>
+		public static int InFlight => System.Threading.Volatile.Read(ref inFlight);
+
 		internal Task<T> RunAsync<T>(Func<SQLiteConnectionWithLock, T> work)
 		{
 			var connection = connectionFactory();
+			System.Threading.Interlocked.Increment(ref inFlight);
 			return Task.Run(() =>
 			{
-				lock (connection.Lock)
+				try
 				{
-					return work(connection);
+					lock (connection.Lock)
+					{
+						return work(connection);
+					}
+				}
+				finally
+				{
+					System.Threading.Interlocked.Decrement(ref inFlight);
 				}
 			});
 		}
