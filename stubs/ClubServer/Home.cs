@@ -96,7 +96,7 @@ namespace ClubServer
 
 		Answer Refused(Occurrence occurrence, User client, string on, string type)
 		{
-			var form = JObject.FromObject(OccurrenceFor(occurrence, client), Newtonsoft.Json.JsonSerializer.Create(Store.Json));
+			var form = JObject.FromObject(OccurrenceFor(occurrence, client), Store.Serializer);
 			form["errors"] = new JArray(Error(on, type));
 			return Answer.Error(422, new JObject { ["occurrence"] = form });
 		}
@@ -148,7 +148,7 @@ namespace ClubServer
 			user.CountryId = (long?)form["country_id"];
 			user.ImageUrl = Uploaded(call, form["image"], user.ImageUrl);
 			user.CoverPhotoUrl = Uploaded(call, form["cover_photo"], user.CoverPhotoUrl);
-			var profile = JObject.FromObject(Profile(user), Newtonsoft.Json.JsonSerializer.Create(Store.Json));
+			var profile = JObject.FromObject(Profile(user), Store.Serializer);
 			profile["errors"] = new JArray();
 			return Answer.Ok(new JObject { ["user"] = profile });
 		}
@@ -211,7 +211,7 @@ namespace ClubServer
 		Answer Show<T>(Call call, List<T> items, string name, Func<Call, T, object> shape)
 		{
 			var item = items.SingleOrDefault(i => (long)typeof(T).GetProperty("Id").GetValue(i) == call.Id);
-			return item == null ? Answer.Error(404) : Answer.Ok(new JObject { [name] = JObject.FromObject(shape(call, item), Newtonsoft.Json.JsonSerializer.Create(Store.Json)) });
+			return item == null ? Answer.Error(404) : Answer.Ok(new JObject { [name] = JObject.FromObject(shape(call, item), Store.Serializer) });
 		}
 
 		/// <summary>The items whose text holds the asked fulltext, only the user's starred ones when asked,
@@ -228,7 +228,7 @@ namespace ClubServer
 		static Answer List(string name, IEnumerable<object> items)
 		{
 			var list = items.ToList();
-			return Answer.Ok(new JObject { [name] = JArray.FromObject(list, Newtonsoft.Json.JsonSerializer.Create(Store.Json)), ["count"] = list.Count });
+			return Answer.Ok(new JObject { [name] = JArray.FromObject(list, Store.Serializer), ["count"] = list.Count });
 		}
 
 		object ServiceFor(Call call, Service service) => new
@@ -270,7 +270,7 @@ namespace ClubServer
 
 		JObject WorkoutShow(Call call, Workout workout)
 		{
-			var show = JObject.FromObject(WorkoutFor(call, workout), Newtonsoft.Json.JsonSerializer.Create(Store.Json));
+			var show = JObject.FromObject(WorkoutFor(call, workout), Store.Serializer);
 			show["excercises"] = JArray.FromObject(workout.Exercises.Select(e => new
 			{
 				e.Id,
@@ -289,7 +289,7 @@ namespace ClubServer
 				prepare_audio_file_url = (string)null,
 				work_audio_file_url = e.Cue ? Url + "media/" + e.Id + ".wav" : null,
 				rest_audio_file_url = (string)null,
-			}), Newtonsoft.Json.JsonSerializer.Create(Store.Json));
+			}), Store.Serializer);
 			return show;
 		}
 

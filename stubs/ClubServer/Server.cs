@@ -42,7 +42,7 @@ namespace ClubServer
 		public Answer(int status, object body)
 		{
 			Status = status;
-			Body = body as JObject ?? JObject.FromObject(body ?? new object(), JsonSerializer.Create(Store.Json));
+			Body = body as JObject ?? JObject.FromObject(body ?? new object(), Store.Serializer);
 		}
 
 		public int Status { get; }

@@ -35,7 +35,7 @@ namespace ClubServer
 			custom_price = package.Price,
 			package.Disabled,
 			user_visibility = new[] { "Client" },
-		}, Newtonsoft.Json.JsonSerializer.Create(Store.Json));
+		}, Store.Serializer);
 
 		static JObject PackageShow(ServicePackage package)
 		{

@@ -322,6 +322,9 @@ namespace ClubServer
 			ContractResolver = new DefaultContractResolver { NamingStrategy = new SnakeCaseNamingStrategy() },
 		};
 
+		/// <summary>Writes answers with the store's names.</summary>
+		public static readonly JsonSerializer Serializer = JsonSerializer.Create(Json);
+
 		public Club Club { get; set; }
 		public List<Location> Locations { get; set; } = new List<Location>();
 		public List<ServiceCategory> ServiceCategories { get; set; } = new List<ServiceCategory>();

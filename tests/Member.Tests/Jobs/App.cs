@@ -72,6 +72,18 @@ namespace Member.Tests.Jobs
 			Phone.Tap(Screen.Contains("Button [SIGN IN]") ? "SIGN IN" : "Sign In");
 		}
 
+		/// <summary>A new app with anna signed in, on the side menu entry when one is given.</summary>
+		public static App SignedIn(string entry = null)
+		{
+			var app = new App();
+			app.SignIn("anna@example.com", "anna1234");
+			if (entry != null)
+			{
+				app.Open(entry);
+			}
+			return app;
+		}
+
 		/// <summary>Opens a side menu entry.</summary>
 		public void Open(string entry)
 		{

@@ -10,21 +10,10 @@ namespace Member.Tests.Jobs
 	/// <summary>Stopwatch, settings, profile, password, feedback, messaging a trainer and the social feeds.</summary>
 	public class SettingsTests
 	{
-		static App SignedIn(string entry = null)
-		{
-			var app = new App();
-			app.SignIn("anna@example.com", "anna1234");
-			if (entry != null)
-			{
-				app.Open(entry);
-			}
-			return app;
-		}
-
 		[Fact]
 		public void TheStopwatchTimesLapsAndResets()
 		{
-			using (var app = SignedIn("Stopwatch"))
+			using (var app = App.SignedIn("Stopwatch"))
 			{
 				lock (MediaPlayer.Started) MediaPlayer.Started.Clear();
 				app.Phone.Tap("START");
@@ -48,7 +37,7 @@ namespace Member.Tests.Jobs
 		[Fact]
 		public void TheCountdownSwitchIsKeptAndCountsFiveToOneBeforeTiming()
 		{
-			using (var app = SignedIn("Stopwatch"))
+			using (var app = App.SignedIn("Stopwatch"))
 			{
 				app.Phone.Tap("SettingsButton");
 				Assert.Contains("StopwatchSettingsPage \"Stopwatch settings\"\nLabel: 5 second countdown\nSwitch: off", app.Screen);
@@ -71,7 +60,7 @@ namespace Member.Tests.Jobs
 		[Fact]
 		public void TheProfileIsEditedThroughItsOptionPagesAndKeptByTheServer()
 		{
-			using (var app = SignedIn())
+			using (var app = App.SignedIn())
 			{
 				app.Phone.Menu();
 				app.Phone.Tap("Settings Button");
@@ -106,7 +95,7 @@ namespace Member.Tests.Jobs
 		[Fact]
 		public void APasswordIsChangedOnlyWithTheCurrentOneAndAMatchingConfirmation()
 		{
-			using (var app = SignedIn())
+			using (var app = App.SignedIn())
 			{
 				app.Phone.Menu();
 				app.Phone.Tap("Settings Button");
@@ -138,7 +127,7 @@ namespace Member.Tests.Jobs
 		[Fact]
 		public void FeedbackIsSentWithItsAttachmentAndEmptyTextIsRefused()
 		{
-			using (var app = SignedIn("Feedback"))
+			using (var app = App.SignedIn("Feedback"))
 			{
 				var gallery = Path.Combine(global::Android.Content.Context.DataDirectory, "gallery");
 				Directory.CreateDirectory(gallery);
@@ -171,7 +160,7 @@ namespace Member.Tests.Jobs
 		[Fact]
 		public void AMessageGoesToTheTrainer()
 		{
-			using (var app = SignedIn("Trainers"))
+			using (var app = App.SignedIn("Trainers"))
 			{
 				app.Phone.Tap("Dan Brown");
 				app.Phone.Tap("M");
@@ -186,7 +175,7 @@ namespace Member.Tests.Jobs
 		[Fact]
 		public void TheSocialFeedsSwitchInPlaceAndBackReturnsHome()
 		{
-			using (var app = SignedIn())
+			using (var app = App.SignedIn())
 			{
 				app.Phone.Tap("Images/FacebookHomeButton.png");
 				Assert.Contains("FacebookPage", app.Screen);

@@ -18,13 +18,6 @@ namespace Member.Tests.Jobs
 			StripeClient.TokenForNextCard = null;
 		}
 
-		static App SignedIn()
-		{
-			var app = new App();
-			app.SignIn("anna@example.com", "anna1234");
-			return app;
-		}
-
 		static void OpenMemberships(App app)
 		{
 			app.Open("Packages");
@@ -42,7 +35,7 @@ namespace Member.Tests.Jobs
 		[Fact]
 		public void PackagesAreListedForTheCategoryTrainerAndLocation()
 		{
-			using (var app = SignedIn())
+			using (var app = App.SignedIn())
 			{
 				OpenMemberships(app);
 				Assert.Contains("Label: 10 class pass\nLabel: £ 80.00\nBUY\nRow:\nLabel: Open gym day", app.Screen);
@@ -69,7 +62,7 @@ namespace Member.Tests.Jobs
 		[Fact]
 		public void ACardPurchaseGrantsThePackageAndARepurchaseUsesTheSavedCard()
 		{
-			using (var app = SignedIn())
+			using (var app = App.SignedIn())
 			{
 				OpenMemberships(app);
 				app.Phone.Tap("10 class pass");
@@ -99,7 +92,7 @@ namespace Member.Tests.Jobs
 		[Fact]
 		public void APurchaseFailsWithoutAPaymentWithAMisconfiguredPackageAndWithABadCard()
 		{
-			using (var app = SignedIn())
+			using (var app = App.SignedIn())
 			{
 				OpenMemberships(app);
 				app.Phone.Tap("10 class pass");
@@ -135,7 +128,7 @@ namespace Member.Tests.Jobs
 		[Fact]
 		public void MyPurchasesAreGroupedByDateAndAFreePackageHasNoPrice()
 		{
-			using (var app = SignedIn())
+			using (var app = App.SignedIn())
 			{
 				app.Open("My purchases");
 				var screen = app.Screen;
@@ -152,7 +145,7 @@ namespace Member.Tests.Jobs
 		[Fact]
 		public void ABaseAppsWebPaymentFinishesOnItsSuccessAddress()
 		{
-			using (var app = SignedIn())
+			using (var app = App.SignedIn())
 			{
 				object paid = "not yet";
 				app.Push<WebViewPaymentPage>(page =>
@@ -173,7 +166,7 @@ namespace Member.Tests.Jobs
 		[Fact]
 		public void ABaseAppsWorkoutLandingPageBuysAContentProduct()
 		{
-			using (var app = SignedIn())
+			using (var app = App.SignedIn())
 			{
 				app.Open("My workouts");
 				Assert.DoesNotContain("Escape Tabata", app.Screen);

@@ -5,18 +5,10 @@ namespace Member.Tests.Jobs
 {
 	public class TrainersTests
 	{
-		static App SignedIn()
-		{
-			var app = new App();
-			app.SignIn("anna@example.com", "anna1234");
-			app.Open("Trainers");
-			return app;
-		}
-
 		[Fact]
 		public void TrainersAreListedByNameForTheLocationAndSearched()
 		{
-			using (var app = SignedIn())
+			using (var app = App.SignedIn("Trainers"))
 			{
 				Assert.Contains("TrainersPage \"Personal Training\"", app.Screen);
 				Assert.Contains("Row:\nImage: " + app.Server.Url + "images/trainers/1.png\nLabel: Dan Brown\nRow:\nImage: Images/TrainerProfileImagePlaceholder.png\nLabel: Eva Green\n", app.Screen);
@@ -43,7 +35,7 @@ namespace Member.Tests.Jobs
 		[Fact]
 		public void AProfileExpandsEntitiesHidesAnEmptyBiographyAndOpensItsPages()
 		{
-			using (var app = SignedIn())
+			using (var app = App.SignedIn("Trainers"))
 			{
 				app.Phone.Tap("Eva Green");
 				Assert.DoesNotContain("BIOGRAPHY", app.Screen);
@@ -65,7 +57,7 @@ namespace Member.Tests.Jobs
 		[Fact]
 		public void ATrainersActivitiesAreFilteredByStarAndOpenTheirSlots()
 		{
-			using (var app = SignedIn())
+			using (var app = App.SignedIn("Trainers"))
 			{
 				app.Server.Store.Stars.Add(new Star { UserId = 1, Type = "Service", Id = 9 });
 				app.Phone.Tap("Dan Brown");

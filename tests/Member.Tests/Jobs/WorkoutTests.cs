@@ -15,18 +15,10 @@ namespace Member.Tests.Jobs
 	/// <summary>My media, My workouts, a workout's run with its sounds and music, and the timing engine.</summary>
 	public class WorkoutTests
 	{
-		static App SignedIn(string entry)
-		{
-			var app = new App();
-			app.SignIn("anna@example.com", "anna1234");
-			app.Open(entry);
-			return app;
-		}
-
 		[Fact]
 		public void MediaAreSearchedAndOpenAsAPageOrADocument()
 		{
-			using (var app = SignedIn("My media"))
+			using (var app = App.SignedIn("My media"))
 			{
 				Assert.Contains("Label: Meet the trainers\nButton [] #Empty Star Button\nRow:\nLabel: Stretching basics", app.Screen);
 				app.Phone.Type("Search media", "zzz");
@@ -48,7 +40,7 @@ namespace Member.Tests.Jobs
 		[Fact]
 		public void AWorkoutsOverviewCountsItsExercisesAndKeepsItsSettings()
 		{
-			using (var app = SignedIn("My workouts"))
+			using (var app = App.SignedIn("My workouts"))
 			{
 				app.Phone.Tap("Empty Toolbar Star Button");
 				Assert.DoesNotContain("Row:", app.Screen);
@@ -67,7 +59,7 @@ namespace Member.Tests.Jobs
 		[Fact]
 		public void ExercisesArePreviewedWithTheRowsOfTheirKind()
 		{
-			using (var app = SignedIn("My workouts"))
+			using (var app = App.SignedIn("My workouts"))
 			{
 				app.Phone.Tap("Core Blast");
 				app.Phone.Tap("EXERCISES");
@@ -84,7 +76,7 @@ namespace Member.Tests.Jobs
 		[Fact]
 		public void AWorkoutRunsWithItsCuesPausesSkipsAndStopsWhenTheAppIsLeft()
 		{
-			using (var app = SignedIn("My workouts"))
+			using (var app = App.SignedIn("My workouts"))
 			{
 				var cue = app.Server.Url + "media/1.wav";
 				var cached = MainThread.Invoke(() => Resolver.Resolve<FileDownloader>().DownloadFile(cue)).Result;
@@ -118,7 +110,7 @@ namespace Member.Tests.Jobs
 		[Fact]
 		public void PickedSongsPlayWithTheWorkoutAndCancelKeepsThem()
 		{
-			using (var app = SignedIn("My workouts"))
+			using (var app = App.SignedIn("My workouts"))
 			{
 				app.Phone.Tap("Core Blast");
 				app.Phone.Tap("MUSIC TRACKS");
