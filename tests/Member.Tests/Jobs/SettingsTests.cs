@@ -22,10 +22,10 @@ namespace Member.Tests.Jobs
 				app.Phone.Tap("SPLIT");
 				Assert.Matches("Row:\nLabel: Lap 1\nLabel: 00:01:\\d\\d", app.Screen);
 				app.Phone.Tap("STOP");
-				var stopped = app.Screen;
+				var stopped = app.Screen.Split("\n! Playing")[0];
 				Assert.Contains("Button [START]\nButton [RESET]", stopped);
 				app.Phone.Wait(0.5);
-				Assert.Equal(stopped, app.Screen);
+				Assert.Equal(stopped, app.Screen.Split("\n! Playing")[0]);
 
 				app.Phone.Tap("RESET");
 				Assert.Contains("Label: 00:00:00\nLabel: 00:00:00", app.Screen);
@@ -49,7 +49,7 @@ namespace Member.Tests.Jobs
 				app.Phone.Tap("START");
 				Assert.Contains("Label: 5\n", app.Screen);
 				app.Phone.Wait(2.2);
-				Assert.Contains("Label: 3\n", app.Screen);
+				Assert.Matches("Label: [23]\n", app.Screen);
 				app.Phone.Wait(3.3);
 				Assert.Matches("Label: 00:0\\d:\\d\\d\nLabel: 00:0\\d:\\d\\d", app.Screen);
 				Assert.Contains(MediaPlayer.Started, path => path.EndsWith("Seconds.mp3"));

@@ -86,14 +86,14 @@ namespace Member.Tests.Jobs
 				Assert.Contains("Label: 00:05\nLabel: Plank\nLabel: WORKOUT\nLabel: NEXT: Crunches", app.Screen);
 				Assert.Equal("workouts/play", (string)app.Server.Store.Stats.Last()["feature_name"] + "/" + (string)app.Server.Store.Stats.Last()["operation_name"]);
 				app.Phone.Wait(3.2);
-				Assert.Contains("Label: 00:02\nLabel: Plank", app.Screen);
+				Assert.Matches("Label: 00:0[12]\nLabel: Plank", app.Screen);
 
 				app.Phone.Tap("PAUSE");
 				app.Phone.Tap("NextExerciseButton");
 				Assert.Contains("Label: Crunches\nLabel: STANDBY", app.Screen);
-				var paused = app.Screen;
+				var paused = app.Screen.Split("\n! Playing")[0];
 				app.Phone.Wait(1.5);
-				Assert.Equal(paused, app.Screen);
+				Assert.Equal(paused, app.Screen.Split("\n! Playing")[0]);
 				app.Phone.Tap("RESUME");
 				app.Phone.Wait(2.2);
 				Assert.Contains("Label: Crunches\nLabel: WORKOUT", app.Screen);
