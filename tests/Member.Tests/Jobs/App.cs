@@ -51,6 +51,8 @@ namespace Member.Tests.Jobs
 		public Server Server { get; }
 		public Phone.Phone Phone { get; private set; }
 		public string Screen => Phone.Screen();
+		/// <summary>The screen without the players playing now: a short sound ends on its own between two reads.</summary>
+		public string StillScreen => System.Text.RegularExpressions.Regex.Replace(Screen, "\n! Playing [^\n]*", "");
 
 		/// <summary>Starts the app again on the same phone, as after it was closed.</summary>
 		public Phone.Phone Start(string data)

@@ -22,10 +22,10 @@ namespace Member.Tests.Jobs
 				app.Phone.Tap("SPLIT");
 				Assert.Matches("Row:\nLabel: Lap 1\nLabel: 00:01:\\d\\d", app.Screen);
 				app.Phone.Tap("STOP");
-				var stopped = app.Screen.Split("\n! Playing")[0];
+				var stopped = app.StillScreen;
 				Assert.Contains("Button [START]\nButton [RESET]", stopped);
 				app.Phone.Wait(0.5);
-				Assert.Equal(stopped, app.Screen.Split("\n! Playing")[0]);
+				Assert.Equal(stopped, app.StillScreen);
 
 				app.Phone.Tap("RESET");
 				Assert.Contains("Label: 00:00:00\nLabel: 00:00:00", app.Screen);

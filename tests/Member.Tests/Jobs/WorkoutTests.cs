@@ -91,9 +91,9 @@ namespace Member.Tests.Jobs
 				app.Phone.Tap("PAUSE");
 				app.Phone.Tap("NextExerciseButton");
 				Assert.Contains("Label: Crunches\nLabel: STANDBY", app.Screen);
-				var paused = app.Screen.Split("\n! Playing")[0];
+				var paused = app.StillScreen;
 				app.Phone.Wait(1.5);
-				Assert.Equal(paused, app.Screen.Split("\n! Playing")[0]);
+				Assert.Equal(paused, app.StillScreen);
 				app.Phone.Tap("RESUME");
 				app.Phone.Wait(2.2);
 				Assert.Contains("Label: Crunches\nLabel: WORKOUT", app.Screen);
