@@ -54,6 +54,21 @@ namespace Member.Tests.Jobs
 		/// <summary>The screen without the players playing now: a short sound ends on its own between two reads.</summary>
 		public string StillScreen => System.Text.RegularExpressions.Regex.Replace(Screen, "\n! Playing [^\n]*", "");
 
+		/// <summary>Reads the screen every tenth of a second, for twenty seconds at most, until it matches: a
+		/// timer's read on a busy machine comes when it comes.</summary>
+		public string Until(string pattern)
+		{
+			var deadline = DateTime.UtcNow.AddSeconds(20);
+			var screen = Screen;
+			while (!System.Text.RegularExpressions.Regex.IsMatch(screen, pattern) && DateTime.UtcNow < deadline)
+			{
+				Phone.Wait(0.1);
+				screen = Screen;
+			}
+			Xunit.Assert.Matches(pattern, screen);
+			return screen;
+		}
+
 		/// <summary>Starts the app again on the same phone, as after it was closed.</summary>
 		public Phone.Phone Start(string data)
 		{

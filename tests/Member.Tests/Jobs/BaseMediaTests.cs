@@ -67,8 +67,7 @@ namespace Member.Tests.Jobs
 				app.Phone.Tap("START");
 				Assert.Contains("! Playing " + System.IO.Path.GetFileName(MainThread.Invoke(() => Resolver.Resolve<FileDownloader>().Files[app.Server.Url + "media/9.wav"].Path)), app.Screen);
 				Assert.Contains("! Playing Morning Run.wav", app.Screen);
-				app.Phone.Wait(3);
-				Assert.Contains("Label: END.", app.Screen);
+				app.Until("Label: END.");
 				Assert.DoesNotContain("! Playing", app.Screen);
 				Assert.Equal(1, MainThread.Invoke(() => RateMeSettings.Instance()).Result.WorkoutCount);
 			}

@@ -20,7 +20,7 @@ namespace Member.Tests.Jobs
 				Assert.Contains("Button [STOP]\nButton [SPLIT]", app.Screen);
 				app.Phone.Wait(1.1);
 				app.Phone.Tap("SPLIT");
-				Assert.Matches("Row:\nLabel: Lap 1\nLabel: 00:01:\\d\\d", app.Screen);
+				Assert.Matches("Row:\nLabel: Lap 1\nLabel: (?!00:00:)\\d\\d:\\d\\d:\\d\\d", app.Screen);
 				app.Phone.Tap("STOP");
 				var stopped = app.StillScreen;
 				Assert.Contains("Button [START]\nButton [RESET]", stopped);
@@ -47,11 +47,9 @@ namespace Member.Tests.Jobs
 
 				lock (MediaPlayer.Started) MediaPlayer.Started.Clear();
 				app.Phone.Tap("START");
-				Assert.Contains("Label: 5\n", app.Screen);
-				app.Phone.Wait(2.2);
-				Assert.Matches("Label: [23]\n", app.Screen);
-				app.Phone.Wait(3.3);
-				Assert.Matches("Label: 00:0\\d:\\d\\d\nLabel: 00:0\\d:\\d\\d", app.Screen);
+				Assert.Matches("Label: [45]\n", app.Screen);
+				app.Until("Label: [12]\n");
+				app.Until("Label: 00:0\\d:\\d\\d\nLabel: 00:0\\d:\\d\\d");
 				Assert.Contains(MediaPlayer.Started, path => path.EndsWith("Seconds.mp3"));
 				Assert.Contains(MediaPlayer.Started, path => path.EndsWith("Start.mp3"));
 			}

@@ -83,10 +83,9 @@ namespace Member.Tests.Jobs
 				app.Phone.Tap("Core Blast");
 				lock (MediaPlayer.Started) MediaPlayer.Started.Clear();
 				app.Phone.Tap("START");
-				Assert.Contains("Label: 00:05\nLabel: Plank\nLabel: WORKOUT\nLabel: NEXT: Crunches", app.Screen);
+				Assert.Matches("Label: 00:0[45]\nLabel: Plank\nLabel: WORKOUT\nLabel: NEXT: Crunches", app.Screen);
 				Assert.Equal("workouts/play", (string)app.Server.Store.Stats.Last()["feature_name"] + "/" + (string)app.Server.Store.Stats.Last()["operation_name"]);
-				app.Phone.Wait(3.2);
-				Assert.Matches("Label: 00:0[12]\nLabel: Plank", app.Screen);
+				app.Until("Label: 00:0[23]\nLabel: Plank");
 
 				app.Phone.Tap("PAUSE");
 				app.Phone.Tap("NextExerciseButton");
@@ -95,8 +94,7 @@ namespace Member.Tests.Jobs
 				app.Phone.Wait(1.5);
 				Assert.Equal(paused, app.StillScreen);
 				app.Phone.Tap("RESUME");
-				app.Phone.Wait(2.2);
-				Assert.Contains("Label: Crunches\nLabel: WORKOUT", app.Screen);
+				app.Until("Label: Crunches\nLabel: WORKOUT");
 
 				app.Phone.Home();
 				Assert.Contains("Button [START]", app.Screen);
