@@ -58,13 +58,13 @@ namespace Android.Provider
 				/// <summary>The device's playlists by id: a title and the ids of its songs.</summary>
 				public static Dictionary<string, KeyValuePair<string, List<string>>> Playlists { get; } = new Dictionary<string, KeyValuePair<string, List<string>>>();
 
-				/// <summary>Adds each WAV file of the folder as a song, titled by its file name.</summary>
+				/// <summary>Adds each WAV file of the folder as a song, titled by its file name, as long as its header gives.</summary>
 				public static void Scan(string folder)
 				{
 					foreach (var file in Directory.GetFiles(folder, "*.wav"))
 					{
 						var id = (Songs.Count + 1).ToString();
-						Songs[id] = new Song { Id = id, Title = System.IO.Path.GetFileNameWithoutExtension(file), Artist = "Unknown artist", Album = "Unknown album", Path = file };
+						Songs[id] = new Song { Id = id, Title = System.IO.Path.GetFileNameWithoutExtension(file), Artist = "Unknown artist", Album = "Unknown album", Path = file, Duration = Android.Media.MediaPlayer.WavDuration(file) };
 					}
 				}
 
@@ -156,7 +156,7 @@ namespace Android.Media
 			State = PlayerState.Initialized;
 		}
 
-		static TimeSpan WavDuration(string path)
+		internal static TimeSpan WavDuration(string path)
 		{
 			var bytes = File.ReadAllBytes(path);
 			if (bytes.Length < 44 || System.Text.Encoding.ASCII.GetString(bytes, 0, 4) != "RIFF")

@@ -68,19 +68,24 @@ namespace Phone
 				System.IO.Directory.CreateDirectory(folder);
 				foreach (var (title, seconds) in new[] { ("Morning Run", 180), ("Power Up", 150), ("Cool Down", 120) })
 				{
-					// A WAV header that plays one byte a second, then that many bytes of silence.
-					var wav = new byte[44 + seconds];
-					Encoding.ASCII.GetBytes("RIFF").CopyTo(wav, 0);
-					BitConverter.GetBytes(wav.Length - 8).CopyTo(wav, 4);
-					Encoding.ASCII.GetBytes("WAVEfmt ").CopyTo(wav, 8);
-					new byte[] { 16, 0, 0, 0, 1, 0, 1, 0, 1, 0, 0, 0, 1, 0, 0, 0, 1, 0, 8, 0 }.CopyTo(wav, 16);
-					Encoding.ASCII.GetBytes("data").CopyTo(wav, 36);
-					BitConverter.GetBytes(seconds).CopyTo(wav, 40);
-					System.IO.File.WriteAllBytes(System.IO.Path.Combine(folder, title + ".wav"), wav);
+					System.IO.File.WriteAllBytes(System.IO.Path.Combine(folder, title + ".wav"), SilentWav(seconds));
 				}
 			}
 			Android.Provider.MediaStore.Audio.Media.Songs.Clear();
 			Android.Provider.MediaStore.Audio.Media.Scan(folder);
+		}
+
+		/// <summary>A WAV header that plays one byte a second, then that many bytes of silence.</summary>
+		public static byte[] SilentWav(int seconds)
+		{
+			var wav = new byte[44 + seconds];
+			Encoding.ASCII.GetBytes("RIFF").CopyTo(wav, 0);
+			BitConverter.GetBytes(wav.Length - 8).CopyTo(wav, 4);
+			Encoding.ASCII.GetBytes("WAVEfmt ").CopyTo(wav, 8);
+			new byte[] { 16, 0, 0, 0, 1, 0, 1, 0, 1, 0, 0, 0, 1, 0, 0, 0, 1, 0, 8, 0 }.CopyTo(wav, 16);
+			Encoding.ASCII.GetBytes("data").CopyTo(wav, 36);
+			BitConverter.GetBytes(seconds).CopyTo(wav, 40);
+			return wav;
 		}
 
 		/// <summary>Waits until the app has nothing left to do, then shows what changed.</summary>

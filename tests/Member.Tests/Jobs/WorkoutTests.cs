@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using App.Platform.Utils;
 using global::Member.Base;
@@ -130,6 +132,30 @@ namespace Member.Tests.Jobs
 				Assert.Contains("! Playing Morning Run.wav", app.Screen);
 				app.Phone.Tap("STOP");
 				Assert.DoesNotContain("! Playing", app.Screen);
+			}
+		}
+
+		[Fact]
+		public void TwoPickedSongsPlayOneAfterTheOtherEachForItsLength()
+		{
+			var data = Path.Combine(Path.GetTempPath(), "member-phone-" + Guid.NewGuid().ToString("N"));
+			var music = Directory.CreateDirectory(Path.Combine(data, "music")).FullName;
+			File.WriteAllBytes(Path.Combine(music, "Intro.wav"), Phone.Phone.SilentWav(2));
+			File.WriteAllBytes(Path.Combine(music, "Outro.wav"), Phone.Phone.SilentWav(60));
+			using (var app = new App(data))
+			{
+				app.SignIn("anna@example.com", "anna1234");
+				app.Open("My workouts");
+				app.Phone.Tap("Core Blast");
+				app.Phone.Tap("MUSIC TRACKS");
+				app.Phone.Tap("Intro");
+				app.Phone.Tap("Outro");
+				app.Phone.Tap("DONE");
+				var started = DateTime.UtcNow;
+				app.Phone.Tap("START");
+				Assert.Contains("! Playing Intro.wav", app.Screen);
+				Assert.DoesNotContain("! Playing Intro.wav", app.Until("! Playing Outro.wav"));
+				Assert.True(DateTime.UtcNow - started >= TimeSpan.FromSeconds(2));
 			}
 		}
 
