@@ -580,7 +580,7 @@ namespace Phone
 				case Switch toggle: return "Switch: " + (toggle.IsToggled ? "on" : "off");
 				case Image image: return image.Source is FileImageSource file && !string.IsNullOrEmpty(file.File) ? "Image: " + file.File : image.Source is UriImageSource uri ? "Image: " + uri.Uri : null;
 				case WebView web: return "Web: " + ((web.Source as UrlWebViewSource)?.Url ?? StripTags((web.Source as HtmlWebViewSource)?.Html))
-					+ string.Concat(Regex.Matches((web.Source as HtmlWebViewSource)?.Html ?? "", "<iframe[^>]*src=\"([^\"]*)\"").Cast<Match>().Select(m => " [frame " + m.Groups[1].Value + "]"));
+					+ string.Concat(Regex.Matches((web.Source as HtmlWebViewSource)?.Html ?? "", "<(iframe|a)\\s[^>]*(?:src|href)=\"([^\"]*)\"").Cast<Match>().Select(m => (m.Groups[1].Value == "a" ? " [link " : " [frame ") + m.Groups[2].Value + "]"));
 				case DatePicker date: return "Date: " + date.Date.ToString("yyyy-MM-dd");
 				case TimePicker time: return "Time: " + time.Time;
 				case Picker picker: return $"Picker <{picker.Title}>: {picker.SelectedItem}";

@@ -178,10 +178,12 @@ namespace Member.Tests.Jobs
 				app.Phone.Tap("Images/FacebookHomeButton.png");
 				Assert.Contains("FacebookPage", app.Screen);
 				Assert.Contains("[frame https://www.facebook.com/v2.3/plugins/page.php?", app.Screen);
+				Assert.Contains("&href=https://www.facebook.com/examplefitclub&", app.Screen);
 				app.Phone.Tap("Left");
 				app.Phone.Tap("Twitter");
 				Assert.Contains("TwitterPage", app.Screen);
 				Assert.Contains("platform.twitter.com/widgets.js", app.Screen);
+				Assert.Contains("[link https://twitter.com/examplefitclub]", app.Screen);
 				app.Phone.Back();
 				Assert.Contains("HomePage \"Home\"", app.Screen);
 			}
