@@ -131,6 +131,8 @@ namespace Member.Tests.Jobs
 				Directory.CreateDirectory(gallery);
 				File.WriteAllBytes(Path.Combine(gallery, "clip.mp4"), new byte[] { 1, 2, 3 });
 				File.WriteAllBytes(Path.Combine(gallery, "photo.jpg"), new byte[] { 4, 5 });
+				var camera = Directory.CreateDirectory(Path.Combine(global::Android.Content.Context.DataDirectory, "camera")).FullName;
+				File.WriteAllBytes(Path.Combine(camera, "snap.jpg"), new byte[] { 6 });
 
 				app.Phone.Tap("Send");
 				Assert.Contains("! Alert \"Error\": Unkown error", app.Screen);
@@ -145,13 +147,16 @@ namespace Member.Tests.Jobs
 				app.Phone.Tap("Attach");
 				app.Phone.Answer("Pick video");
 				Assert.Contains("Label: Video", app.Screen);
+				app.Phone.Tap("Modify");
+				app.Phone.Answer("Take image");
+				Assert.Contains("Label: Image", app.Screen);
 				app.Phone.Type("Write your feedback here...", "The new bikes are great.");
 				app.Phone.Tap("Send");
 				Assert.Contains("! Alert \"Success\": Thank you for your feedback.", app.Screen);
 
 				var feedback = app.Server.Store.Feedbacks.Single();
-				Assert.Equal(("The new bikes are great.", (long?)null, "clip.mp4"), (feedback.Text, feedback.SendToUserId, feedback.File.FileName));
-				Assert.Equal(new byte[] { 1, 2, 3 }, feedback.File.Bytes);
+				Assert.Equal(("The new bikes are great.", (long?)null, "snap.jpg"), (feedback.Text, feedback.SendToUserId, feedback.File.FileName));
+				Assert.Equal(new byte[] { 6 }, feedback.File.Bytes);
 			}
 		}
 

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -8,17 +7,16 @@ using XLabs.Platform.Services.Media;
 namespace App.Platform.Android.Media.Images
 {
 	/// <summary>
-	/// Picks the newest photo or video of the device's gallery, a folder in the app's data; there
-	/// is no camera, so taking one fails.
+	/// Picks the newest photo or video of the device's gallery, a folder in the app's data; the
+	/// camera is a plain stand-in that takes the newest photo or video of the data's camera folder.
 	/// </summary>
 	[Provides(typeof(IMediaPicker), Singleton = true)]
 	public class MediaPicker : IMediaPicker
 	{
-		public static string GalleryPath => Directory.CreateDirectory(Path.Combine(global::Android.Content.Context.DataDirectory, "gallery")).FullName;
-
-		protected Task<MediaFile> SelectAsync(params string[] extensions)
+		/// <summary>The newest file of the data's folder with one of the extensions.</summary>
+		protected Task<MediaFile> SelectAsync(string folder, params string[] extensions)
 		{
-			var file = new DirectoryInfo(GalleryPath).GetFiles()
+			var file = Directory.CreateDirectory(Path.Combine(global::Android.Content.Context.DataDirectory, folder)).GetFiles()
 				.Where(f => extensions.Contains(f.Extension.ToLowerInvariant()))
 				.OrderByDescending(f => f.LastWriteTimeUtc)
 				.FirstOrDefault();
@@ -27,22 +25,22 @@ namespace App.Platform.Android.Media.Images
 
 		public Task<MediaFile> SelectPhotoAsync(CameraMediaStorageOptions options)
 		{
-			return SelectAsync(".jpg", ".jpeg", ".png");
+			return SelectAsync("gallery", ".jpg", ".jpeg", ".png");
 		}
 
 		public Task<MediaFile> SelectVideoAsync(VideoMediaStorageOptions options)
 		{
-			return SelectAsync(".mp4", ".3gp", ".mov");
+			return SelectAsync("gallery", ".mp4", ".3gp", ".mov");
 		}
 
 		public Task<MediaFile> TakePhotoAsync(CameraMediaStorageOptions options)
 		{
-			return Task.FromException<MediaFile>(new NotSupportedException("No camera"));
+			return SelectAsync("camera", ".jpg", ".jpeg", ".png");
 		}
 
 		public Task<MediaFile> TakeVideoAsync(VideoMediaStorageOptions options)
 		{
-			return Task.FromException<MediaFile>(new NotSupportedException("No camera"));
+			return SelectAsync("camera", ".mp4", ".3gp", ".mov");
 		}
 	}
 }
