@@ -165,7 +165,7 @@ namespace ClubServer
 				return Answer.Error(422, new JObject { ["user"] = form });
 			}
 			identity.Password = password;
-			// A new password ends the sessions saved on other devices: their tokens are refused.
+			// A new password replaces the account's one token, so every saved sign-in is refused.
 			identity.BrasaliaToken = Guid.NewGuid().ToString("N");
 			foreach (var confirmation in Store.Confirmations.Where(c => c.UserId == call.User.Id && c.Type == "temporary_password"))
 			{
