@@ -32,6 +32,10 @@ namespace Phone
 		/// once the app is up, before its first page shows (where tests call the backdoor hooks).</summary>
 		public void Start(string dataDirectory = null, Action<Phone> launched = null)
 		{
+			// The phone's waits block the thread they are called on, a pool thread under a test runner; with
+			// threads at hand the app's timers and continuations don't queue behind them while the pool grows.
+			ThreadPool.GetMinThreads(out var workers, out var completions);
+			ThreadPool.SetMinThreads(Math.Max(workers, 16), completions);
 			lock (PlatformServices.OpenedUris) openedBefore = PlatformServices.OpenedUris.Count;
 			Android.Content.Context.DataDirectory = dataDirectory ?? System.IO.Path.Combine(System.IO.Path.GetTempPath(), "member-phone-" + Guid.NewGuid().ToString("N"));
 			AddSongs(System.IO.Path.Combine(Android.Content.Context.DataDirectory, "music"));
