@@ -89,10 +89,11 @@ namespace Member.Tests.Jobs
 			Phone.Tap(Screen.Contains("Button [SIGN IN]") ? "SIGN IN" : "Sign In");
 		}
 
-		/// <summary>A new app with anna signed in, on the side menu entry when one is given.</summary>
-		public static App SignedIn(string entry = null)
+		/// <summary>A new app with anna signed in, on the side menu entry when one is given, its data in the
+		/// given folder (a new one by default).</summary>
+		public static App SignedIn(string entry = null, string data = null)
 		{
-			var app = new App();
+			var app = new App(data);
 			app.SignIn("anna@example.com", "anna1234");
 			if (entry != null)
 			{

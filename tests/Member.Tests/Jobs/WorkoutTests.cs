@@ -142,10 +142,8 @@ namespace Member.Tests.Jobs
 			var music = Directory.CreateDirectory(Path.Combine(data, "music")).FullName;
 			File.WriteAllBytes(Path.Combine(music, "Intro.wav"), Phone.Phone.SilentWav(2));
 			File.WriteAllBytes(Path.Combine(music, "Outro.wav"), Phone.Phone.SilentWav(60));
-			using (var app = new App(data))
+			using (var app = App.SignedIn("My workouts", data))
 			{
-				app.SignIn("anna@example.com", "anna1234");
-				app.Open("My workouts");
 				app.Phone.Tap("Core Blast");
 				app.Phone.Tap("MUSIC TRACKS");
 				app.Phone.Tap("Intro");
