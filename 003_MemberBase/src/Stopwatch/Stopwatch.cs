@@ -79,11 +79,9 @@ namespace Member.Base.Stopwatch
 						return Duration.Zero;
 					}
 
-					// Paused time is added here while Split subtracts it, so a 10 s run with 3 s
-					// paused shows 13 s total but a 7 s lap.
 					return DateNow
 						.Minus(StartTime.Value)
-						.Plus(PauseTotalTime)
+						.Minus(PauseTotalTime)
 					;
 
 				}
@@ -100,7 +98,7 @@ namespace Member.Base.Stopwatch
 					// covers it.
 					return DateNow
 						.Minus(LapStartTime.Value)
-						.Plus(LapPauseTotalTime)
+						.Minus(LapPauseTotalTime)
 					;
 
 				}
@@ -152,6 +150,7 @@ namespace Member.Base.Stopwatch
 				LapPauseTotalTime = Duration.Zero;
 
 				PauseTotalTime = Duration.Zero;
+				prepareTime = 0;
 
 				DateNow = Clock.Now;
 

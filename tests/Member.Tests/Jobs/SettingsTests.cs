@@ -16,6 +16,7 @@ namespace Member.Tests.Jobs
 			using (var app = App.SignedIn("Stopwatch"))
 			{
 				lock (MediaPlayer.Started) MediaPlayer.Started.Clear();
+				var started = System.DateTime.UtcNow;
 				app.Phone.Tap("START");
 				Assert.Contains("Button [STOP]\nButton [SPLIT]", app.Screen);
 				app.Phone.Wait(1.1);
@@ -24,13 +25,22 @@ namespace Member.Tests.Jobs
 				app.Phone.Tap("STOP");
 				var stopped = app.StillScreen;
 				Assert.Contains("Button [START]\nButton [RESET]", stopped);
-				app.Phone.Wait(0.5);
+				app.Phone.Wait(3);
 				Assert.Equal(stopped, app.StillScreen);
+
+				// The total and the lap count only the time it ran, three seconds or more less than
+				// the time since the first START.
+				app.Phone.Tap("START");
+				app.Phone.Tap("STOP");
+				var ran = System.DateTime.UtcNow - started - System.TimeSpan.FromSeconds(3);
+				var screen = app.Screen;
+				var times = System.Text.RegularExpressions.Regex.Match(screen, "Label: (\\d\\d:\\d\\d):(\\d\\d)\nLabel: (\\d\\d:\\d\\d):(\\d\\d)").Groups;
+				Assert.True(System.TimeSpan.Parse($"00:{times[1]}.{times[2]}") <= ran && System.TimeSpan.Parse($"00:{times[3]}.{times[4]}") <= ran, screen);
 
 				app.Phone.Tap("RESET");
 				Assert.Contains("Label: 00:00:00\nLabel: 00:00:00", app.Screen);
 				Assert.DoesNotContain("Lap 1", app.Screen);
-				Assert.Equal(4, MediaPlayer.Started.Count(path => path.EndsWith("ButtonClick.wav")));
+				Assert.Equal(6, MediaPlayer.Started.Count(path => path.EndsWith("ButtonClick.wav")));
 			}
 		}
 
@@ -45,9 +55,14 @@ namespace Member.Tests.Jobs
 				Assert.True(MainThread.Invoke(() => Stopwatch.Instance()).Result.Countdown);
 				app.Phone.Back();
 
+				app.Phone.Tap("START");
+				app.Phone.Tap("STOP");
+				app.Phone.Tap("RESET");
+				Assert.Contains("Label: 00:00:00\nLabel: 00:00:00\nButton [] #SettingsButton", app.Screen);
+
 				lock (MediaPlayer.Started) MediaPlayer.Started.Clear();
 				app.Phone.Tap("START");
-				Assert.Matches("Label: [45]\n", app.Screen);
+				Assert.Matches("Label: 5\n", app.Screen);
 				app.Until("Label: [12]\n");
 				app.Until("Label: 00:0\\d:\\d\\d\nLabel: 00:0\\d:\\d\\d");
 				Assert.Contains(MediaPlayer.Started, path => path.EndsWith("Seconds.mp3"));
