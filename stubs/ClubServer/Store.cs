@@ -217,7 +217,7 @@ namespace ClubServer
 	{
 		public long Id { get; set; }
 		public string Name { get; set; }
-		/// <summary>Tabata, Time, Sets/Reps or Interval; times in seconds.</summary>
+		/// <summary>Tabata, Time or Sets/Reps; times in seconds.</summary>
 		public string Kind { get; set; }
 		public string Notes { get; set; }
 		public long Cycles { get; set; }

@@ -69,6 +69,9 @@ namespace Member.Tests.Jobs
 				Assert.Contains("Web:  [frame http://www.youtube.com/embed/ex1]", app.Screen);
 				Assert.Contains("Label: TIME:\nLabel: 00:05", app.Screen);
 				app.Phone.Back();
+				app.Phone.Tap("Crunches");
+				Assert.Contains("Label: PREP TIME:\nLabel: 00:02\nLabel: WORK TIME:\nLabel: 00:03\nLabel: REST TIME:\nLabel: 00:02\nLabel: SESSIONS:\nLabel: 1\nLabel: CYCLES:\nLabel: 2", app.Screen);
+				app.Phone.Back();
 				app.Phone.Tap("Dumbbell rows");
 				Assert.DoesNotContain("Web:", app.Screen);
 				Assert.Contains("Label: SETS:\nLabel: 3\nLabel: REPS:\nLabel: 10\nLabel: WEIGHT:\nLabel: 12 kg", app.Screen);

@@ -23,7 +23,7 @@ namespace Member.Base.Pages.Workouts
 
         public WebView WebView;
         /// <summary>
-        /// Fixed row count; the Interval kind fills all five rows, so this must stay at least 5.
+        /// Fixed row count; the Tabata kind fills all five rows, so this must stay at least 5.
         /// </summary>
         public const int NUMBER_OF_LABELS = 5;
         public StackLayout LabelsLayout;
@@ -157,7 +157,7 @@ namespace Member.Base.Pages.Workouts
                 // only, so the hour part of an hour or more is not shown.
                 ValueLabels [0].Text = Duration.FromSeconds (Model.Work).ToString ("mm:ss", null);
 
-            } else if (Model.Kind == Show.KindEnum.Interval) {
+            } else if (Model.Kind == Show.KindEnum.Tabata) {
                 TitleLabels [0].Text = "PREP TIME:";
                 ValueLabels [0].Text = Duration.FromSeconds (Model.Prepare).ToString ("mm:ss", null);
                 TitleLabels [1].Text = "WORK TIME:";

@@ -29,7 +29,6 @@ namespace Member.Base.Api.Models.Serialize.Excercise
             /// identifier.
             /// </summary>
             [EnumMember(Value = "Sets/Reps")]   Sets_Reps = 2,
-            [EnumMember(Value = "Interval")]    Interval = 3,
         }
 
 
