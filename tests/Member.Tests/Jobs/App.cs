@@ -102,11 +102,15 @@ namespace Member.Tests.Jobs
 			return app;
 		}
 
-		/// <summary>Opens a side menu entry.</summary>
-		public void Open(string entry)
+		/// <summary>Opens a side menu entry, and the category it offers when one is given.</summary>
+		public void Open(string entry, string category = null)
 		{
 			Phone.Menu();
 			Phone.Tap(entry);
+			if (category != null)
+			{
+				Phone.Tap(category);
+			}
 		}
 
 		/// <summary>Pushes a page on the detail page's stack, as an app built on Member.Base would.</summary>

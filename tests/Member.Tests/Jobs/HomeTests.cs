@@ -19,7 +19,7 @@ namespace Member.Tests.Jobs
 
 				var pages = new[]
 				{
-					("Timetable", "ClubSchedulePage"), ("Trainers", "TrainersPage"), ("Classes", "ServicesPage"),
+					("Trainers", "TrainersPage"), ("Classes", "ServicesPage"),
 					("My bookings", "MySchedulePage"), ("My purchases", "ClientServicePackagesPage"), ("My media", "AnnouncementsPage"),
 					("My workouts", "WorkoutsPage"), ("Stopwatch", "StopwatchPage"), ("Feedback", "FeedbackPage"),
 					("Settings Button", "SettingsPage"), ("Home", "HomePage"),
@@ -50,6 +50,12 @@ namespace Member.Tests.Jobs
 				app.Phone.Tap("Packages");
 				app.Phone.Tap("Memberships");
 				Assert.Contains("ServicePackagesPage \"Memberships\"", app.Screen);
+
+				app.Phone.Menu();
+				app.Phone.Tap("Timetable");
+				Assert.Contains("-- Overlay\nButton [Classes]\nButton [Personal Training]", app.Screen);
+				app.Phone.Tap("Personal Training");
+				Assert.Contains("ClubSchedulePage \"Personal Training\"", app.Screen);
 			}
 		}
 
@@ -212,6 +218,7 @@ namespace Member.Tests.Jobs
 				app.SignIn("anna@example.com", "anna1234");
 				app.Phone.Menu();
 				app.Phone.Tap("Timetable");
+				app.Phone.Tap("Classes");
 				app.Phone.Tap("Booking Clients Button");
 				app.Phone.Tap("Close");
 				Assert.Contains("Label: Anna Smith", app.Screen);

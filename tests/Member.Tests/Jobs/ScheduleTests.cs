@@ -30,7 +30,7 @@ namespace Member.Tests.Jobs
 		{
 			using (var app = In2030())
 			{
-				app.Open("Timetable");
+				app.Open("Timetable", "Classes");
 				var screen = app.Screen;
 				Assert.Contains("Label: Week of 04/03/2030", screen);
 				Assert.Contains("Label: Tuesday 05 March 2030\nRow: #Occurrence Cell\nLabel: 18:00\nLabel: Spin at Riverside\nLabel: Dan Brown\nLabel: 10 empty\nspaces", screen);
@@ -71,7 +71,7 @@ namespace Member.Tests.Jobs
 		{
 			using (var app = In2030())
 			{
-				app.Open("Timetable");
+				app.Open("Timetable", "Classes");
 				app.Phone.Swipe("Yoga at Riverside");
 				app.Phone.Tap("WAIT");
 				Assert.Contains("Row: #Waiting Occurrence Cell\nLabel: 18:00\nLabel: Yoga at Riverside\nLabel: Eva Green\nLabel: #1 on wait\nlist", app.Screen);
@@ -126,7 +126,7 @@ namespace Member.Tests.Jobs
 			{
 				app.Server.Store.Occurrences.Single(o => o.Id == 101).ServiceDescription = "Forty-five minutes on the bike.";
 				app.Server.Store.Occurrences.Single(o => o.Id == 101).AttendeeIds.Add(1);
-				app.Open("Timetable");
+				app.Open("Timetable", "Classes");
 				app.Phone.Tap("Spin at Riverside");
 				Assert.Contains("Label: Spin\nLabel: 18:00 Tuesday, 05/03/2030\nLabel: Spin\nLabel: at Riverside\nButton [LEAVE]\nLabel: 60 Mins, \nLabel: 10 Attendees\nLabel: Forty-five minutes on the bike.", app.Screen);
 
@@ -158,7 +158,7 @@ namespace Member.Tests.Jobs
 		{
 			using (var app = In2030())
 			{
-				app.Open("Timetable");
+				app.Open("Timetable", "Classes");
 				app.Phone.Tap("Spin at Riverside");
 				foreach (var action in new[] { "JOIN", "LEAVE", "JOIN", "LEAVE" })
 				{
@@ -184,7 +184,7 @@ namespace Member.Tests.Jobs
 			using (var app = In2030())
 			{
 				SetCount(app, 2);
-				app.Open("Timetable");
+				app.Open("Timetable", "Classes");
 				app.Phone.Tap("Spin at Riverside");
 				app.Phone.Tap("JOIN");
 				app.Phone.Answer("Yes");
@@ -208,7 +208,7 @@ namespace Member.Tests.Jobs
 			{
 				app.Phone.Backdoor("setClock", "2016-03-07T10:00:00Z");
 				app.SignIn("anna@example.com", "anna1234");
-				app.Open("Timetable");
+				app.Open("Timetable", "Classes");
 				Assert.Contains("Label: Week of 07/03/2016", app.Screen);
 				Assert.Contains("Label: Tuesday 08 March 2016", app.Screen);
 				Assert.Contains("Spin at Riverside", app.Screen);

@@ -34,7 +34,7 @@ namespace Member.OBDAVO.Pages.Menu
 				{
 					Title = this.Localization.HomePage.Title,
 				},
-				this.PageItemWithServiceCategories<ClubSchedulePage>(Base.Api.Models.Serialize.MobileApplicationSection.Section.Classes, this.Localization.SchedulePage.ClubScheduleTitle),
+				this.PageItemWithServiceCategories<ClubSchedulePage>(Base.Api.Models.Serialize.MobileApplicationSection.Section.Timetable, this.Localization.SchedulePage.ClubScheduleTitle),
 				this.PageItemWithServiceCategories<Base.Pages.Trainers.TrainersPage>(Base.Api.Models.Serialize.MobileApplicationSection.Section.Trainers, this.Localization.TrainersPage.Title),
 				this.PageItemWithServiceCategories<ServicesPage>(Base.Api.Models.Serialize.MobileApplicationSection.Section.Services, this.Localization.ServicesPage.Title),
 				this.PageItemWithServiceCategories<ServicePackagesPage>(Base.Api.Models.Serialize.MobileApplicationSection.Section.Packages, this.Localization.ServicePackagesPage.Title),
