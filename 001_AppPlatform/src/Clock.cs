@@ -36,9 +36,7 @@ namespace App.Platform
 
 		public LocalDate Today {
 			get {
-				// Uses the UTC date, not TimeZone, so near midnight it can differ from
-				// LocalNow.Date.
-				return Now.InZone(DateTimeZone.Utc).Date;
+				return LocalNow.Date;
 			}
 
 		}

@@ -212,6 +212,11 @@ namespace Member.Tests.Jobs
 				Assert.Contains("Label: Week of 07/03/2016", app.Screen);
 				Assert.Contains("Label: Tuesday 08 March 2016", app.Screen);
 				Assert.Contains("Spin at Riverside", app.Screen);
+
+				// Monday 00:30 in London is still Sunday in UTC.
+				app.Phone.Backdoor("setClock", "2030-06-30T23:30:00Z");
+				app.Open("Timetable", "Classes");
+				Assert.Contains("Label: Week of 01/07/2030", app.Screen);
 			}
 		}
 	}
