@@ -89,6 +89,7 @@ namespace Member.Tests.Jobs
 				app.Phone.Swipe("Spin at Riverside");
 				app.Phone.Tap("JOIN");
 				Assert.Contains("Row: #Joined Occurrence Cell\nLabel: 18:00\nLabel: Spin at Riverside\nLabel: Dan Brown\nLabel: 9 empty", app.Screen);
+				Assert.Equal(2, Settings(app).BookingCount);
 			}
 		}
 

@@ -143,8 +143,8 @@ namespace Member.Base.Pages.Schedule {
                     DisplayAlert("CAN'T JOIN",
                         "IT APPEARS THAT YOU CANNOT JOIN THIS EVENT. PLEASE CHECK IF YOU HAVE ENOUGH CREDITS AND YOU DON'T PARTICIPATE IN OTHER APPOINTMENTS AT THE SAME TIME.",
                         "OK");
-            } else if(action == Occurrence.Action.AddToWaitlist || action == Occurrence.Action.Wait) {
-                // Only waitlist and wait actions that succeed count as a successful booking.
+            } else if(action == Occurrence.Action.Book || action == Occurrence.Action.Wait) {
+                // Only join and wait actions that succeed count as a successful booking.
                 await Resolver.Resolve<RateMe>().EventSuccessfullBooking();
             }
             OccurrenceActionView.Locked = false;

@@ -21,7 +21,6 @@ namespace Member.Base.Api.Models.Serialize.Occurrence
         LateCancel,
         [EnumMember(Value = "wait")]
         Wait,
-        Book = Join,
-        AddToWaitlist = Wait
+        Book = Join
     }
 }
