@@ -61,7 +61,8 @@ namespace Member.Tests.Jobs
 				Assert.Contains("Label: Monday 04 March 2030\nRow:\nLabel: 09:00 - 17:00", app.Screen);
 				app.Phone.Tap("NextPeriod");
 				Assert.Contains("Label: Week of 11/03/2030\nButton [] #NextPeriod\nButton [Today]\nRow:\nLabel: Monday 11 March 2030", app.Screen);
-				app.Phone.Tap("PreviousPeriod");
+				app.Phone.Tap("Today");
+				Assert.Contains("Label: Week of 04/03/2030\nButton [] #NextPeriod\nButton [Today]\nRow:\nLabel: Monday 04 March 2030", app.Screen);
 
 				app.Phone.Tap("09:00 - 17:00");
 				Assert.Contains("Button [Find Trainers]", app.Screen);

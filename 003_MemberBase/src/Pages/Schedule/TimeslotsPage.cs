@@ -45,8 +45,9 @@ namespace Member.Base.Pages.Schedule
 			base.SetupControls();
 
 			PeriodView = new PeriodView();
-			// Changing week reloads slots through UpdateView.
+			// Changing week, or going back to today's, reloads slots through UpdateView.
 			PeriodView.CurrentWeekChanged += (view, date) => UpdateView();
+			PeriodView.TodayClicked += view => UpdateView();
 
 			ListView.GroupHeaderHeight = 25;
 			ListView.HasUnevenRows = true;
