@@ -95,10 +95,10 @@ namespace Member.Base.Cells
 				};
 				optionView.UpdateView();
 				await navigation.PushAsync(optionView);
-				// Waits until the page closes with Done or Cancel, then copies back the value
-				// chosen there.
-				await optionView.WaitForResult();
-				SelectedOption = optionView.SelectedOption;
+				// Waits until the page closes, then copies back the value chosen there on Done only.
+				if (await optionView.WaitForResult()) {
+					SelectedOption = optionView.SelectedOption;
+				}
 			};
 
 			layout.GestureRecognizers.Add(tapGestureRecognizer);

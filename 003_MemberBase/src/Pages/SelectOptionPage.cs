@@ -68,13 +68,13 @@ namespace Member.Base.Pages
 
 		protected override void SetupToolbar()
 		{
-			// Done and Cancel both only close, so the last tapped option is kept either way.
+			// Done answers true, so the last tapped option is kept; Cancel answers false.
 			var doneButton = new Button() {
-					Command = new Command(Close),
+					Command = new Command(() => Close(true)),
 					Text = "Done"
 				};
 			var cancelButton = new Button () {
-				Command = new Command (Close),
+				Command = new Command (() => Close(false)),
 				Text = "Cancel"
 			};
 
@@ -82,12 +82,12 @@ namespace Member.Base.Pages
 			ToolbarElements.Add(cancelButton);
 		}
 
-		protected void Close()
+		protected void Close(bool result)
 		{
 			Navigation.PopAsync();
 			// SetResult throws if the source has already completed, so Close must run only once
 			// per page.
-			taskSource.SetResult(true);
+			taskSource.SetResult(result);
 		}
 
 		public async Task<bool> WaitForResult()

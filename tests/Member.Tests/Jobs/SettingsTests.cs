@@ -82,6 +82,10 @@ namespace Member.Tests.Jobs
 				Assert.Contains("SelectOptionPage \"SELECT OPTION PAGE\"", app.Screen);
 				app.Phone.Tap("Female");
 				app.Phone.Tap("Cancel");
+				Assert.DoesNotContain("Label: Gender\nLabel: Female", app.Screen);
+				app.Phone.Tap("Gender");
+				app.Phone.Tap("Female");
+				app.Phone.Tap("Done");
 				app.Phone.Tap("Country");
 				app.Phone.Tap("Ireland");
 				app.Phone.Tap("Done");
