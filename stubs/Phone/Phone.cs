@@ -488,7 +488,7 @@ namespace Phone
 				case EntryCell cell: return cell.Label;
 				case SwitchCell cell: return cell.Text;
 				case SearchBar bar: return bar.Placeholder;
-				case Image image: return (image.Source as FileImageSource)?.File;
+				case Image image: return (image.Source as FileImageSource)?.File ?? (image.Source as UriImageSource)?.Uri.ToString();
 				default: return null;
 			}
 		}

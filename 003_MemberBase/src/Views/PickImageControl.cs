@@ -100,8 +100,16 @@ namespace Member.Base.Views
                 localization.FeedbackPage.BottomMenu.PickImage
             );
 
-            // Any choice other than pick or take leaves photo null, so nothing changes.
+            // Cancel changes nothing; Remove saves an attachment flagged for removal, which shows the
+            // placeholder.
             if (source == localization.FeedbackPage.BottomMenu.Cancel) return;
+
+            if (source == localization.FeedbackPage.BottomMenu.Remove)
+            {
+                Attachment = new Attachment { Remove = true };
+                if ( ImageChanged != null ) ImageChanged();
+                return;
+            }
 
             var mediaPicker = Resolver.Resolve<IMediaPicker>();
 

@@ -185,6 +185,14 @@ namespace Member.Tests.Jobs
 				Assert.Equal(new byte[] { 0xff, 0xd8, 1, 2, 3 }, app.Server.Store.Uploads.Single().Bytes);
 				Assert.Equal(app.Server.Url + "uploads/0", app.Server.Store.User(1).CoverPhotoUrl);
 				Assert.Equal("Anna Smith", app.Server.Store.User(1).Name);
+
+				app.Start(global::Android.Content.Context.DataDirectory);
+				app.Phone.Tap(app.Server.Url + "uploads/0");
+				app.Phone.Answer("Remove");
+				Assert.Contains("Image: Images/MemberCoverImagePlaceholder.png", app.Screen);
+				Assert.Null(app.Server.Store.User(1).CoverPhotoUrl);
+				app.Start(global::Android.Content.Context.DataDirectory);
+				Assert.Contains("Image: Images/MemberCoverImagePlaceholder.png", app.Screen);
 			}
 		}
 
