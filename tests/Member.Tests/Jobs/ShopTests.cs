@@ -130,8 +130,12 @@ namespace Member.Tests.Jobs
 		{
 			using (var app = App.SignedIn())
 			{
+				// Both assigned in the same second: newest first is the higher id.
+				app.Server.Store.ClientServicePackages.Single(p => p.Id == 3).Id = 9;
+				app.Server.Store.ClientServicePackages.Single(p => p.Id == 5).Id = 10;
 				app.Open("My purchases");
 				var screen = app.Screen;
+				Assert.Matches("Free taster[\\s\\S]*Cash pass", screen);
 				Assert.Matches("Label: Riverside Fitness \\d\\d/\\d\\d/\\d\\d\nRow:\nLabel: 10 class pass\nLabel: 6 / 10 remaining\nLabel: £ 80.00\nLabel: Expires at \\d\\d/\\d\\d/\\d\\d\nRow:\nLabel: Riverside Fitness", screen);
 				Assert.Contains("Label: Free taster\nLabel: 0 / 1 remaining\nLabel: Free", screen);
 

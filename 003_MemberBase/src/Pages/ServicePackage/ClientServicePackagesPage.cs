@@ -80,12 +80,11 @@ namespace Member.Base.Pages.ServicePackage
                 throw new Exception ();
             }
 
-            // Sorts on the text "AssignedAt.Id", then reverses for newest first. Comparison is on
-            // the text, so within one AssignedAt id 9 sorts after 10. GroupBy keeps first-seen key
-            // order and element order, so days and the items within them stay descending.
+            // Sorts by AssignedAt, then Id, then reverses for newest first. GroupBy keeps first-seen
+            // key order and element order, so days and the items within them stay descending.
             ListView.ItemsSource = response
                 .ClientServicePackages
-                .OrderBy(x => $"{x.AssignedAt}.{x.Id}")
+                .OrderBy(x => x.AssignedAt).ThenBy(x => x.Id)
                 .Reverse()
                 .GroupBy(x => x.AssignedAt.ToLocal().Date)
                 .Select(
