@@ -139,9 +139,8 @@ namespace App.Platform.Forms
             var url = argument as string;
 			this.PlayButton.IsVisible = false;
 
-            // Only plain http URLs stream; https and every other string are treated as a local
-            // file path.
-            if (url.StartsWith("http://"))
+            // http and https URLs stream; every other string is treated as a local file path.
+            if (url.StartsWith("http"))
             {				
                 await this.VideoView.PlayAsync(url);
             }

@@ -54,14 +54,14 @@ namespace Member.Base.Cells {
 		}
 
 		/// <summary>
-		/// Every cell's ClassId is first set to the tapped item's ClassId, then " Current" is
-		/// appended to this cell's own ClassId.
+		/// Every cell's ClassId is first set back to its own item's ClassId, then " Current" is
+		/// appended to this cell's.
 		/// </summary>
 		protected override void OnTapped () {
 			base.OnTapped ();
 
 			foreach (MenuCell cell in AllMenuCells) {
-				cell.ClassId = (Model as Item).ClassId;
+				cell.ClassId = (cell.Model as Item).ClassId;
 			}
 
 			ClassId += " Current";

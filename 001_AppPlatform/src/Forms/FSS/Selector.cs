@@ -53,7 +53,7 @@ namespace App.Platform.Forms.FSS {
 			}
 			if (Attributes.ContainsKey ("iPhone5")) {
 				var device = XLabs.Ioc.Resolver.Resolve<IDevice> ();
-				if (Device.OS != TargetPlatform.iOS || Device.Idiom != TargetIdiom.Tablet || device.DisplayHeight != 1136 || device.DisplayWidth != 640) {
+				if (Device.OS != TargetPlatform.iOS || Device.Idiom != TargetIdiom.Phone || device.DisplayHeight != 1136 || device.DisplayWidth != 640) {
 					return false;
 				}
 			}

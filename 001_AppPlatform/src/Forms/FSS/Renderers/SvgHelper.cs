@@ -38,8 +38,8 @@ namespace App.Platform.Forms.FSS.Renderers
 		}
 
 		public object Render(string image, Xamarin.Forms.Aspect aspect, ScaleMode scaleMode, Size requestedSize, Thickness padding, Xamarin.Forms.Color? tintColor) {
-			// The key leaves out aspect and scale mode, so two calls that differ only in those
-			// share one cached bitmap.
+			// The key leaves out scale mode, so two calls that differ only in it share one cached
+			// bitmap.
 			string imageDescription = ComputeImageDescription(image, aspect, requestedSize, padding, tintColor);
 			return OnBitmapChanged(imageDescription, () => {
 				PreloadSVGImage(image);
@@ -59,9 +59,9 @@ namespace App.Platform.Forms.FSS.Renderers
 
 		public string ComputeImageDescription(string image, Xamarin.Forms.Aspect aspect, Size size, Thickness padding, Xamarin.Forms.Color? tintColor) {
 			return string.Format(
-				"{0}: {1}x{2} + ({3}, {4}, {5}, {6}) + ({7})", 
+				"{0}: {1}x{2} + ({3}, {4}, {5}, {6}) + ({7}) + {8}", 
 				image, size.Width, size.Height, padding.Left, padding.Top, padding.Right, padding.Bottom, 
-				tintColor != null ? tintColor.Value.ToString() : "No Tint");
+				tintColor != null ? tintColor.Value.ToString() : "No Tint", aspect);
 		}
 
 		/// <summary>

@@ -1,0 +1,39 @@
+using App.Platform.Forms;
+using App.Platform.Forms.FSS;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using XLabs.Ioc;
+using Xunit;
+
+namespace Member.Tests.Platform
+{
+	/// <summary>The platform's video view and icon bitmaps, in the running app.</summary>
+	public class FormsTests
+	{
+		[Fact]
+		public void AnHttpsVideoIsStreamedAndAPathIsPlayedAsAFile()
+		{
+			using (new Jobs.App())
+			{
+				var streamed = MainThread.Invoke(() => new SmartVideoView { Autoplay = true, Url = "https://example.com/tour.mp4" });
+				Assert.Equal(("https://example.com/tour.mp4", false), (streamed.VideoView.Source, streamed.VideoView.IsFile));
+				var file = MainThread.Invoke(() => new SmartVideoView { Autoplay = true, Url = "/sdcard/tour.mp4" });
+				Assert.True(file.VideoView.IsFile);
+			}
+		}
+
+		[Fact]
+		public void AnIconIsDrawnOnceForEachAspectAtTheSameSize()
+		{
+			using (new Jobs.App())
+			{
+				var icons = Resolver.Resolve<ISvgImageProvider>();
+				var fit = MainThread.Invoke(() => icons.Render("Images/Buttons/Cog.svg", Aspect.AspectFit, ScaleMode.ScaleToFit, new Size(40, 20), new Thickness(0), null));
+				var fill = MainThread.Invoke(() => icons.Render("Images/Buttons/Cog.svg", Aspect.Fill, ScaleMode.ScaleToFit, new Size(40, 20), new Thickness(0), null));
+				Assert.NotNull(fit);
+				Assert.NotSame(fit, fill);
+				Assert.Same(fit, MainThread.Invoke(() => icons.Render("Images/Buttons/Cog.svg", Aspect.AspectFit, ScaleMode.ScaleToFit, new Size(40, 20), new Thickness(0), null)));
+			}
+		}
+	}
+}
