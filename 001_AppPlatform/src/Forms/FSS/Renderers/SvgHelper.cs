@@ -22,8 +22,8 @@ namespace App.Platform.Forms.FSS.Renderers
 	public abstract class SvgHelper : ISvgImageProvider {
 
 		/// <summary>
-		/// Keyed by the string from ComputeImageDescription, so each distinct size, padding and
-		/// tint gets its own entry; entries are never removed.
+		/// Keyed by the string from ComputeImageDescription, so each distinct size, aspect, padding
+		/// and tint gets its own entry; entries are never removed.
 		/// </summary>
 		protected Dictionary<string, object> bitmapCache = new Dictionary<string, object>();
 		protected Dictionary<string, Graphic> svgCache = new Dictionary<string, Graphic>();
