@@ -28,11 +28,11 @@ namespace Member.Tests.Platform
 			using (new Jobs.App())
 			{
 				var icons = Resolver.Resolve<ISvgImageProvider>();
-				var fit = MainThread.Invoke(() => icons.Render("Images/Buttons/Cog.svg", Aspect.AspectFit, ScaleMode.ScaleToFit, new Size(40, 20), new Thickness(0), null));
-				var fill = MainThread.Invoke(() => icons.Render("Images/Buttons/Cog.svg", Aspect.Fill, ScaleMode.ScaleToFit, new Size(40, 20), new Thickness(0), null));
+				object Draw(Aspect aspect) => MainThread.Invoke(() => icons.Render("Images/Buttons/Cog.svg", aspect, ScaleMode.ScaleToFit, new Size(40, 20), new Thickness(0), null));
+				var fit = Draw(Aspect.AspectFit);
 				Assert.NotNull(fit);
-				Assert.NotSame(fit, fill);
-				Assert.Same(fit, MainThread.Invoke(() => icons.Render("Images/Buttons/Cog.svg", Aspect.AspectFit, ScaleMode.ScaleToFit, new Size(40, 20), new Thickness(0), null)));
+				Assert.NotSame(fit, Draw(Aspect.Fill));
+				Assert.Same(fit, Draw(Aspect.AspectFit));
 			}
 		}
 	}
