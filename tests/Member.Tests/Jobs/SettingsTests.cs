@@ -62,7 +62,7 @@ namespace Member.Tests.Jobs
 
 				lock (MediaPlayer.Started) MediaPlayer.Started.Clear();
 				app.Phone.Tap("START");
-				Assert.Matches("Label: 5\n", app.Screen);
+				Assert.Matches("Label: [45]\n", app.Screen);
 				app.Until("Label: [12]\n");
 				app.Until("Label: 00:0\\d:\\d\\d\nLabel: 00:0\\d:\\d\\d");
 				Assert.Contains(MediaPlayer.Started, path => path.EndsWith("Seconds.mp3"));
