@@ -230,7 +230,7 @@ namespace Android.Media
 
 		public void Stop()
 		{
-			Require(PlayerState.Initialized, PlayerState.Prepared, PlayerState.Started, PlayerState.Paused, PlayerState.Stopped, PlayerState.PlaybackCompleted);
+			Require(PlayerState.Prepared, PlayerState.Started, PlayerState.Paused, PlayerState.Stopped, PlayerState.PlaybackCompleted);
 			generation++;
 			State = PlayerState.Stopped;
 		}

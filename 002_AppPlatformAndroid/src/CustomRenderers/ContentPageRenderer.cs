@@ -125,9 +125,9 @@ namespace App.Platform.Android.CustomRenderers {
 			protected override void OnLayout(bool changed, int l, int t, int r, int b) {
                 float density = Xamarin.Forms.Forms.Context.Resources.DisplayMetrics.Density;
 
-                // Width is unbounded so the toolbar reports its natural width; the height passed
-                // here is in pixels, not units.
-                SizeRequest sr = toolbarLayout.Measure(Double.PositiveInfinity, b - t);
+                // Width is unbounded so the toolbar reports its natural width; the height is
+                // converted to units.
+                SizeRequest sr = toolbarLayout.Measure(Double.PositiveInfinity, (b - t) / density);
 				int androidToolbarWidth = (int) ((sr.Request.Width) * density);
 
 				androidTitleLayout.Layout(0, 0, r - l - androidToolbarWidth, b - t);

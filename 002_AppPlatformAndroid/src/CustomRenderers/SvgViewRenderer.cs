@@ -66,9 +66,9 @@ namespace App.Platform.Android.CustomRenderers
                 }
                 else
                 {
-                    if(backingCanvas == null)
+                    if(backingCanvas == null || backingCanvas.Size.Width != canvas.Width || backingCanvas.Size.Height != canvas.Height)
                     {
-                        // Built only once, at the size of the first canvas drawn, at scale 1.
+                        // Built again whenever the canvas size changes, at scale 1.
                         backingCanvas = new AndroidPlatform().CreateImageCanvas(new NGraphics.Custom.Models.Size((double)canvas.Width, (double)canvas.Height), 1, true);
                     }
                     // Clearing must come before drawing because the same bitmap is reused on every

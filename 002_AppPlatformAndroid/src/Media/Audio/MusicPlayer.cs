@@ -94,7 +94,9 @@ namespace App.Platform.Android.Media.Audio {
 			}
 
 			public void Stop() {
-				foreach (MediaPlayer mp in MediaPlayers) {
+				// Only the players up to the current one have been prepared; the later ones are
+				// still initialized, where Stop is illegal.
+				foreach (MediaPlayer mp in MediaPlayers.Take(MediaPlayers.IndexOf(CurrentMediaPlayer) + 1)) {
 					mp.Stop();
 				}
 				// Clearing the current player makes Pause, Resume and completion handling no-ops
