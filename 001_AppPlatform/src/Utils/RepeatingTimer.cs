@@ -18,8 +18,11 @@ namespace App.Platform.Utils
 
 		public void Start()
 		{
-			// Each Start creates a new handle; a handle replaced without calling Stop keeps
-			// firing.
+			// Each Start creates a new handle; a running one is stopped first, so only the new
+			// handle fires.
+			if (handle != null) {
+				Stop();
+			}
 			handle = new RepeatingTimerHandle(interval, callback);
 		}
 

@@ -58,11 +58,11 @@ namespace App.Platform.Forms.FSS {
 				}
 			}
 
-			// Id matching removes spaces from StyleId, and class matching is a substring test on
-			// ClassId, so class "big" also matches "bigger".
+			// Id matching removes spaces from StyleId, and class matching looks for whole words in
+			// ClassId, so class "big" matches "big title" but not "bigger".
 			return (string.IsNullOrEmpty (TagName) || CropGenericTypenameSuffix (element.GetType ().Name) == TagName) && 
 			       (string.IsNullOrEmpty (Id) || (element.StyleId ?? string.Empty).Replace (" ", string.Empty) == Id) &&
-			       (Classes == null ? true : Classes.TrueForAll (name => (element.ClassId ?? string.Empty).Contains (name)));
+			       (Classes == null ? true : Classes.TrueForAll (name => (element.ClassId ?? string.Empty).Split (' ').Contains (name)));
 		}
 
 		public Selector Clone () {
@@ -89,7 +89,7 @@ namespace App.Platform.Forms.FSS {
 		}
 
 		/// <summary>
-		/// Classes are compared one way only, as a subset of the other's classes, and not by count.
+		/// Classes are compared in order, as the hash joins them.
 		/// </summary>
 		public override bool Equals (object obj) {
 			if (obj == null) {
@@ -104,7 +104,7 @@ namespace App.Platform.Forms.FSS {
 				Attributes.Count == other.Attributes.Count &&
 				Immediate == other.Immediate &&
 				Attributes.Keys.ToList ().TrueForAll (k => other.Attributes.ContainsKey (k) && other.Attributes[k] == Attributes[k]) &&
-				Classes.TrueForAll (c => other.Classes.Contains (c));
+				Classes.SequenceEqual (other.Classes);
 		}
 	}
 }
