@@ -50,7 +50,7 @@ namespace App.Platform.Utils
 
 			updateProgress ();
 
-			await Task.WhenAll(tasks);
+			var paths = await Task.WhenAll(tasks);
 
 			if (progressLambda != null) 
 			{
@@ -58,7 +58,14 @@ namespace App.Platform.Utils
 				progressLambda (1.0);
 			}
 
-			return null;
+			// Each URL maps to its local path; a null URL has no entry.
+			var files = new Dictionary<string, string> ();
+			for (int i = 0; i < urls.Count; i++) {
+				if (urls [i] != null) {
+					files [urls [i]] = paths [i];
+				}
+			}
+			return files;
 		}
 	}
 }

@@ -201,7 +201,9 @@ namespace App.Platform.Utils
 
                 Action<Task<HttpResponseMessage>> continuation = (task) =>
                 {
-                    if (task.Status == TaskStatus.RanToCompletion)
+                    // An error status, such as 404, is retried like a failed send instead of being
+                    // saved as the file.
+                    if (task.Status == TaskStatus.RanToCompletion && task.Result.IsSuccessStatusCode)
                     {
                         // With ResponseHeadersRead the body is still streaming here; it is copied
                         // to the cache path in 8192-byte chunks.

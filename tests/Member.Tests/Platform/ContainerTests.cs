@@ -33,6 +33,12 @@ namespace Member.Tests.Platform
 			container.RegisterEx(new Container.RegistrationSettings { Type = typeof(IShape), ImplementationType = typeof(Shape), SpecificWins = true, ResolveFunc = (r, s) => new Shape() });
 
 			Assert.IsType<Square>(container.GetResolver().Resolve<IShape>());
+
+			// Among registrations of the same type, the newest still wins.
+			var newest = new Shape();
+			container.RegisterEx(new Container.RegistrationSettings { Type = typeof(Shape), ImplementationType = typeof(Shape), SpecificWins = true, ResolveFunc = (r, s) => new Shape() });
+			container.RegisterEx(new Container.RegistrationSettings { Type = typeof(Shape), ImplementationType = typeof(Shape), SpecificWins = true, ResolveFunc = (r, s) => newest });
+			Assert.Same(newest, container.GetResolver().Resolve<Shape>());
 		}
 
 		[Fact]

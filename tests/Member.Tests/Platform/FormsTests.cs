@@ -1,5 +1,8 @@
 using App.Platform.Forms;
 using App.Platform.Forms.FSS;
+using App.Platform.Utils;
+using System.IO;
+using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using XLabs.Ioc;
@@ -7,7 +10,7 @@ using Xunit;
 
 namespace Member.Tests.Platform
 {
-	/// <summary>The platform's video view and icon bitmaps, in the running app.</summary>
+	/// <summary>The platform's video view, icon bitmaps and file downloads, in the running app.</summary>
 	public class FormsTests
 	{
 		[Fact]
@@ -28,11 +31,24 @@ namespace Member.Tests.Platform
 			using (new Jobs.App())
 			{
 				var icons = Resolver.Resolve<ISvgImageProvider>();
-				object Draw(Aspect aspect) => MainThread.Invoke(() => icons.Render("Images/Buttons/Cog.svg", aspect, ScaleMode.ScaleToFit, new Size(40, 20), new Thickness(0), null));
+				object Draw(Aspect aspect, ScaleMode scaleMode = ScaleMode.ScaleToFit) => MainThread.Invoke(() => icons.Render("Images/Buttons/Cog.svg", aspect, scaleMode, new Size(40, 20), new Thickness(0), null));
 				var fit = Draw(Aspect.AspectFit);
 				Assert.NotNull(fit);
 				Assert.NotSame(fit, Draw(Aspect.Fill));
+				Assert.NotSame(fit, Draw(Aspect.AspectFit, ScaleMode.NinePatch));
 				Assert.Same(fit, Draw(Aspect.AspectFit));
+			}
+		}
+
+		[Fact]
+		public void AFileTheServerDoesNotHaveIsNotSavedInItsPlace()
+		{
+			using (var app = new Jobs.App())
+			{
+				var downloader = Resolver.Resolve<FileDownloader>();
+				var missing = MainThread.Invoke(() => downloader.DownloadFile(app.Server.Url + "media/missing.png"));
+				Assert.True(File.Exists(MainThread.Invoke(() => downloader.DownloadFile(app.Server.Url + "media/1.wav")).Result));
+				Assert.NotSame(missing, Task.WhenAny(missing, Task.Delay(3000)).Result);
 			}
 		}
 	}

@@ -561,6 +561,8 @@ namespace App.Platform.Forms.FSS
       return
           style.BackgroundColor.Equals(BackgroundColor) &&
           style.TextColor.Equals(TextColor) &&
+          style.PlaceholderTextColor.Equals(PlaceholderTextColor) &&
+          style.Margin.Equals(Margin) &&
           style.BackgroundImage == BackgroundImage &&
           style.Image == Image &&
           style.Padding.Equals(Padding) &&

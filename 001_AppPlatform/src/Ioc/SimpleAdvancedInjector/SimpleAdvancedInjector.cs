@@ -336,9 +336,10 @@ namespace App.Platform.Ioc.SimpleAdvancedInjector
             if (registrationSettings.SpecificWins)
             {
                 var list = settings.ToList();
-                // The comparer puts a base type after its subtype; it never returns 0, so for
-                // unrelated or identical types the resulting order is not stable.
-                list.Sort((first, second) => first.ImplementationType.GetTypeInfo().IsAssignableFrom(second.ImplementationType.GetTypeInfo()) ? 1 : -1);
+                // Each registration is ranked by how many registered types derive from it, so a base
+                // type goes after its subtypes; the sort is stable, so equal ranks keep the newest
+                // first.
+                list = list.OrderBy(first => list.Count(second => second.ImplementationType != first.ImplementationType && first.ImplementationType.GetTypeInfo().IsAssignableFrom(second.ImplementationType.GetTypeInfo()))).ToList();
                 // The list is rebuilt as a new LinkedList, so any enumeration already holding the
                 // old list keeps seeing the old order.
                 settings = new LinkedList<RegistrationSettings>(list);

@@ -22,8 +22,8 @@ namespace App.Platform.Forms.FSS.Renderers
 	public abstract class SvgHelper : ISvgImageProvider {
 
 		/// <summary>
-		/// Keyed by the string from ComputeImageDescription, so each distinct size, aspect, padding
-		/// and tint gets its own entry; entries are never removed.
+		/// Keyed by the string from ComputeImageDescription and the scale mode, so each distinct
+		/// size, aspect, padding, tint and scale mode gets its own entry; entries are never removed.
 		/// </summary>
 		protected Dictionary<string, object> bitmapCache = new Dictionary<string, object>();
 		protected Dictionary<string, Graphic> svgCache = new Dictionary<string, Graphic>();
@@ -38,9 +38,9 @@ namespace App.Platform.Forms.FSS.Renderers
 		}
 
 		public object Render(string image, Xamarin.Forms.Aspect aspect, ScaleMode scaleMode, Size requestedSize, Thickness padding, Xamarin.Forms.Color? tintColor) {
-			// The key leaves out scale mode, so two calls that differ only in it share one cached
-			// bitmap.
-			string imageDescription = ComputeImageDescription(image, aspect, requestedSize, padding, tintColor);
+			// The scale mode is added to the key, so two calls that differ only in it get their own
+			// bitmaps.
+			string imageDescription = ComputeImageDescription(image, aspect, requestedSize, padding, tintColor) + " + " + scaleMode;
 			return OnBitmapChanged(imageDescription, () => {
 				PreloadSVGImage(image);
 				Graphic svg = null;

@@ -17,6 +17,7 @@ namespace App.Platform.Forms.Pages.Music
 		protected enum SelectedTabEnum
 		{
 			Current,
+			Albums,
 			Songs,
 			Artists,
 			Playlists
@@ -206,9 +207,9 @@ namespace App.Platform.Forms.Pages.Music
 			this.SelectedTab = SelectedTabEnum.Songs;
 
 			var songs = default (System.Collections.Generic.IEnumerable<Song>);
-			// With no intent, the Songs tab lists the entire library. With an intent, Album takes
-			// precedence over Playlist.
-			if (this.Intent == null) {
+			// With no album or playlist in the intent, the Songs tab lists the entire library.
+			// Otherwise Album takes precedence over Playlist.
+			if (this.Intent == null || (this.Intent.Album == null && this.Intent.Playlist == null)) {
 				songs = await XLabs.Ioc.Resolver.Resolve<IAudioLibrary> ().QuerySongsAsync ();
 			}
 			else if (this.Intent.Album != null) {
@@ -263,8 +264,10 @@ namespace App.Platform.Forms.Pages.Music
 
 		protected async Task LoadAlbums ()
 		{
-			// The flag makes sure the album reload handler is attached only once, however often
+			// The Albums tab has no case in the search handler, so only the album reload handler
+			// below answers a search. The flag makes sure it is attached only once, however often
 			// LoadAlbums runs.
+			this.SelectedTab = SelectedTabEnum.Albums;
 			if (!this.albumSearchSubscribed) {
 				this.albumSearchSubscribed = true;
 				this.SearchBar.TextChanged += async (object sender, TextChangedEventArgs e) => await this.LoadAlbums ();
@@ -283,8 +286,9 @@ namespace App.Platform.Forms.Pages.Music
 		protected void Done ()
 		{
 			// Hands back the root page's live SelectedSongs list rather than a copy. The task from
-			// PickSongs completes only here.
-			this.rootSongsPage.SelectionCompletionSource.SetResult (this.rootSongsPage.SelectedSongs);
+			// PickSongs completes only here; a tap before PickSongs has made its source, or after
+			// the result was given, does nothing.
+			this.rootSongsPage.SelectionCompletionSource?.TrySetResult (this.rootSongsPage.SelectedSongs);
 		}
 
 		public async Task<IEnumerable<string>> PickSongs (IEnumerable<string> currentSelectedIds)

@@ -38,7 +38,7 @@ namespace App.Platform.Forms.Pages.Music
 			await LoadSongs ();
 
 			// Created after loading, so a button click before LoadSongs finishes finds no
-			// completion source.
+			// completion source and does nothing.
 			selectionCompletionSource = new TaskCompletionSource<IEnumerable<string>> ();
 
 			return await selectionCompletionSource.Task;
@@ -59,12 +59,12 @@ namespace App.Platform.Forms.Pages.Music
 
 			DoneButton.Clicked += (sender, e) => {
 				// Result is the ids of rows whose Selected flag the cells toggled, not the
-				// original currentSelectedIds.
-				selectionCompletionSource.SetResult (listSource.Where (s => s.Selected).Select (s => s.Song.Id).ToList ());
+				// original currentSelectedIds. Only the first of DONE and CANCEL gives the result.
+				selectionCompletionSource?.TrySetResult (listSource.Where (s => s.Selected).Select (s => s.Song.Id).ToList ());
 			};
 
 			CancelButton.Clicked += (sender, e) => {
-				selectionCompletionSource.SetResult (null);
+				selectionCompletionSource?.TrySetResult (null);
 			};
 		}
 
