@@ -69,12 +69,14 @@ namespace Member.Base.Pages
             ListView = new ListView();
             ListView.ItemTapped += async (sender, e) => {
                 // Ignores further taps until the current handler finishes, so one tap cannot push
-                // a page twice. If OnItemTapped throws, the guard stays set and later taps are
-                // ignored.
+                // a page twice. The guard is cleared even if OnItemTapped throws.
                 if (!doubleTapGuard) {
                     doubleTapGuard = true;
-                    await OnItemTapped(e.Item);
-                    doubleTapGuard = false;
+                    try {
+                        await OnItemTapped(e.Item);
+                    } finally {
+                        doubleTapGuard = false;
+                    }
                 }
             };
 

@@ -15,9 +15,9 @@ namespace Member.Base.Views
 
         async public System.Threading.Tasks.Task ShowAsync()
         {
-            // Children is cleared so itemsLayout is the only child, but itemsLayout keeps its own
-            // children from any earlier call.
+            // Children and itemsLayout are cleared, so a second call shows the entries once.
             Children.Clear();
+            itemsLayout.Children.Clear();
             Children.Add(itemsLayout);
             if (!string.IsNullOrEmpty(Title))
             {

@@ -63,12 +63,20 @@ namespace Member.Tests.Jobs
 				app.Phone.Tap("ADD");
 				Assert.Contains("ModernSongsPage \"MODIFY MUSIC\"", app.Screen);
 				app.Phone.Tap("Morning Run");
+				var songs = (global::App.Platform.Forms.Pages.Music.ModernSongsPage)app.Phone.CurrentPage;
 				app.Phone.Tap("DONE");
+				MainThread.Invoke(() => songs.DoneButton.Command.Execute(null));
 				app.Phone.Tap("START");
 				Assert.Contains("! Playing " + System.IO.Path.GetFileName(MainThread.Invoke(() => Resolver.Resolve<FileDownloader>().Files[app.Server.Url + "media/9.wav"].Path)), app.Screen);
 				Assert.Contains("! Playing Morning Run.wav", app.Screen);
 				app.Until("Label: END.");
 				Assert.DoesNotContain("! Playing", app.Screen);
+				var workout = (EscapeWorkoutPage)app.Phone.CurrentPage;
+				Assert.Equal(global::App.Platform.Forms.Controls.VideoView.PlaybackState.Playing, MainThread.Invoke(() =>
+				{
+					workout.StartButton.Command.Execute(null);
+					return workout.VideoView.VideoView.State;
+				}));
 				Assert.Equal(1, MainThread.Invoke(() => RateMeSettings.Instance()).Result.WorkoutCount);
 			}
 		}

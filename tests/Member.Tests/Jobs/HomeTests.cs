@@ -261,6 +261,10 @@ namespace Member.Tests.Jobs
 				app.Phone.Menu();
 				app.Phone.Tap("Classes");
 				app.Phone.Tap("Yoga");
+				app.Server.Unavailable = true;
+				app.Phone.Tap("Empty Toolbar Star Button");
+				Assert.Contains("#Empty Toolbar Star Button", app.Screen);
+				app.Server.Unavailable = false;
 				app.Phone.Tap("Empty Toolbar Star Button");
 				app.Phone.Back();
 				app.Phone.Tap("Empty Toolbar Star Button");

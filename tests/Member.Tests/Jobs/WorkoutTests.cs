@@ -36,6 +36,14 @@ namespace Member.Tests.Jobs
 				Assert.Contains("PreviewPage \"Timetable changes\"\nWeb: https://docs.google.com/viewer?url=https%3A%2F%2Fexample.com%2Ftimetable.pdf", app.Screen);
 				var ticks = app.Server.Store.Stats.Skip(1).Select(t => (string)t["feature_name"] + "/" + (string)t["operation_name"] + "/" + (long)t["data_items"][0]["id"]);
 				Assert.Equal(new[] { "announcements/view/3", "announcements/view/2", "announcements/play/2" }, ticks);
+
+				// A tap that failed while the server was away doesn't stop the next one.
+				app.Phone.Back();
+				app.Server.Unavailable = true;
+				app.Phone.Tap("Timetable changes");
+				app.Server.Unavailable = false;
+				app.Phone.Tap("Timetable changes");
+				Assert.Contains("PreviewPage \"Timetable changes\"", app.Screen);
 			}
 		}
 
@@ -68,6 +76,7 @@ namespace Member.Tests.Jobs
 				app.Phone.Tap("Plank");
 				Assert.Contains("Web:  [frame http://www.youtube.com/embed/ex1]", app.Screen);
 				Assert.Contains("Label: TIME:\nLabel: 00:05", app.Screen);
+				Assert.Contains("Label: Plank\nLabel: Keep your back straight.", app.Screen);
 				app.Phone.Back();
 				app.Phone.Tap("Crunches");
 				Assert.Contains("Label: PREP TIME:\nLabel: 00:02\nLabel: WORK TIME:\nLabel: 00:03\nLabel: REST TIME:\nLabel: 00:02\nLabel: SESSIONS:\nLabel: 1\nLabel: CYCLES:\nLabel: 2", app.Screen);
@@ -127,6 +136,14 @@ namespace Member.Tests.Jobs
 				app.Phone.Tap("CANCEL");
 				Assert.Contains("Label: 1\nLabel: MUSIC TRACKS", app.Screen);
 
+				// DONE and CANCEL tapped together: the first one gives the pick.
+				app.Phone.Tap("MUSIC TRACKS");
+				app.Phone.Tap("Power Up");
+				var buttons = MainThread.Invoke(() => Phone.Phone.Elements(app.Phone.CurrentPage).OfType<Xamarin.Forms.Button>().ToList());
+				MainThread.Invoke(() => new[] { "DONE", "CANCEL" }.ToList().ForEach(text => ((Xamarin.Forms.IButtonController)buttons.Single(b => b.Text == text)).SendClicked()));
+				app.Phone.Settle();
+				Assert.Contains("Label: 2\nLabel: MUSIC TRACKS", app.Screen);
+
 				app.Phone.Tap("START");
 				Assert.Contains("! Playing Morning Run.wav", app.Screen);
 				app.Phone.Tap("PAUSE");
@@ -135,6 +152,7 @@ namespace Member.Tests.Jobs
 				Assert.Contains("! Playing Morning Run.wav", app.Screen);
 				app.Phone.Tap("STOP");
 				Assert.DoesNotContain("! Playing", app.Screen);
+				Assert.DoesNotContain("! Error", app.Screen);
 			}
 		}
 

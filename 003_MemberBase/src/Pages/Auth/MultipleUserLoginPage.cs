@@ -111,8 +111,8 @@ namespace Member.Base.Pages.Auth
                         Command = new Command(async (param) =>
                         {
                             // Each row captures its own user, so the tap switches to the account
-                            // shown in that row.
-                            taskSource.SetResult(await new SessionsController().SwitchAccountAsync(new Api.Models.Sessions.SwitchAccount.Request
+                            // shown in that row; only the first answer is taken.
+                            taskSource.TrySetResult(await new SessionsController().SwitchAccountAsync(new Api.Models.Sessions.SwitchAccount.Request
                             {
                                 UserId = user.Id
                             }));

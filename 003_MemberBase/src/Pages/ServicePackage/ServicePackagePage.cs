@@ -153,6 +153,9 @@ namespace Member.Base.Pages.ServicePackage
         {
 
             Api.Models.ServicePackages.Show.Response servicePackage = await new ServicePackagesController().ShowAsync(ModelId, null);
+            // Any status other than OK throws, so the page shows its failure state.
+            if (servicePackage.StatusCode != App.Platform.Api.StatusCode.OK)
+                throw new Exception();
 
             Model = servicePackage.ServicePackage;
         }

@@ -124,6 +124,7 @@ namespace Member.Base.Pages.Services
                     {
                         Children =
                         {
+                            VideoView,
                             TitleLabel,
                             new StackLayout
                             {
@@ -156,16 +157,16 @@ namespace Member.Base.Pages.Services
             };
         }
         /// <summary>
-        /// Declared async void because it is the body of a Command; an exception thrown by the star
-        /// call is not returned to any caller and the loading indicator stays on.
+        /// Declared async void because it is the body of a Command.
         /// </summary>
         protected async void ToggleStarred()
         {
             ToolbarStarButtonLoadingStackLayout.IsLoading = true;
-            // The flag is flipped locally before the request and is not reverted if the call
-            // fails, so the icon can show a state the server never stored.
+            // The flag is flipped locally before the request and flipped back if the call fails,
+            // so the icon shows the state the server stored.
             Model.Starred = !Model.Starred;
-            await new StarsController().StarService(Model.Id, Model.Starred);
+            if ((await new StarsController().StarService(Model.Id, Model.Starred)).StatusCode != StatusCode.OK)
+                Model.Starred = !Model.Starred;
             ToolbarStarButtonLoadingStackLayout.IsLoading = false;
             // Re-running OnPageLoaded repaints every label and swaps the star button style to
             // match the new Starred value.

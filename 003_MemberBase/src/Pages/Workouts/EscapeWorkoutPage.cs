@@ -653,7 +653,8 @@ namespace Member.Base.Pages.Workouts
 		protected async Task ShowVideoForExercise(int index)
 		{
 			// This guard skips reloading when the video for this index was already loaded ahead
-			// during the previous exercise's final rest.
+			// during the previous exercise's final rest. Stop and done clear it, so the next start
+			// loads its first video again.
 			if (currentExerciseVideo != index) {
 				currentExerciseVideo = index;
 
@@ -706,6 +707,7 @@ namespace Member.Base.Pages.Workouts
 
 			// Workout finished all the exercises or user has stopped it
 			workoutPlayer.OnStop += () => {
+				currentExerciseVideo = -1;
 				VideoView.VideoView.StopAsync();
 			};
 
@@ -721,6 +723,7 @@ namespace Member.Base.Pages.Workouts
 
 			// Workout finished all the exercises
 			workoutPlayer.OnDone += () => {
+				currentExerciseVideo = -1;
 				VideoView.VideoView.StopAsync();
 			};
 		}

@@ -60,7 +60,9 @@ namespace Member.Base.Pages.Workouts
                 ClassId = "LabelsLayout",
                 Children = 
                 {
-                    NameLabel
+                    NameLabel,
+                    SubtitleLabel,
+                    DescriptionLabel
                 }
             };
            
@@ -68,8 +70,8 @@ namespace Member.Base.Pages.Workouts
         }
 
         /// <summary>
-        /// Rows are created here, after SetupControls, and appended to LabelsLayout below
-        /// NameLabel. UpdateView relies on both arrays being filled.
+        /// Rows are created here, after SetupControls, and appended to LabelsLayout below the
+        /// name, subtitle and description. UpdateView relies on both arrays being filled.
         /// </summary>
         protected override void SetupLayout ()
         {

@@ -358,8 +358,9 @@ namespace Member.Base.Pages.Workouts
 			};
 
 			// Because Model is now an Index, this takes the workout path and shows the start
-			// button.
+			// button. The image then fades in.
 			OnPageLoaded();
+			SplashAnimation();
 		}
 
 
