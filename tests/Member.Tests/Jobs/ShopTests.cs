@@ -95,6 +95,11 @@ namespace Member.Tests.Jobs
 			using (var app = App.SignedIn())
 			{
 				OpenMemberships(app);
+				app.Server.Unavailable = true;
+				app.Phone.Tap("10 class pass");
+				Assert.Contains("Label: Failed to load data", app.Screen);
+				app.Server.Unavailable = false;
+				app.Phone.Back();
 				app.Phone.Tap("10 class pass");
 				app.Phone.Tap("BUY");
 				TypeCard(app);
@@ -117,6 +122,11 @@ namespace Member.Tests.Jobs
 				app.Phone.Answer("Ok");
 
 				app.Open("My purchases");
+				app.Server.Unavailable = true;
+				app.Phone.Tap("Cash pass");
+				Assert.DoesNotContain("! Error", app.Screen);
+				app.Server.Unavailable = false;
+				app.Phone.Back();
 				app.Phone.Tap("Cash pass");
 				app.Phone.Tap("REPURCHASE");
 				app.Phone.Tap("BUY");
@@ -158,9 +168,19 @@ namespace Member.Tests.Jobs
 					page.OnSuccess = order => paid = order;
 				});
 				Assert.Contains("Web: " + app.Server.Url + "pay", app.Screen);
-				MainThread.Invoke(() => ((IWebViewController)Phone.Phone.Elements(app.Phone.CurrentPage).OfType<WebView>().Single())
-					.SendNavigating(new WebNavigatingEventArgs(WebNavigationEvent.NewPage, null, WebViewPaymentPage.SuccessUrl)));
-				app.Phone.Settle();
+				var web = (IWebViewController)MainThread.Invoke(() => Phone.Phone.Elements(app.Phone.CurrentPage).OfType<WebView>().Single());
+				void Navigate(string url)
+				{
+					MainThread.Invoke(() => web.SendNavigating(new WebNavigatingEventArgs(WebNavigationEvent.NewPage, null, url)));
+					app.Phone.Settle();
+				}
+				Navigate(WebViewPaymentPage.SuccessUrl);
+				Assert.Contains("! Alert \"Purchase completed\"", app.Screen);
+				app.Phone.Answer("Ok");
+				Assert.Null(paid);
+
+				paid = "not yet";
+				Navigate("https://pay.payments.example/home/bridge?bridge_payload=order7#success");
 				Assert.Contains("! Alert \"Purchase completed\"", app.Screen);
 				app.Phone.Answer("Ok");
 				Assert.Null(paid);
@@ -193,6 +213,12 @@ namespace Member.Tests.Jobs
 
 				Assert.Contains("WorkoutLandingPage", app.Screen);
 				Assert.Contains("Button [START]", app.Screen);
+				var landing = (WorkoutLandingPage)app.Phone.CurrentPage;
+				for (var wait = 0; wait < 200 && MainThread.Invoke(() => landing.BackgroundImageControl.Opacity) < 1; wait++)
+				{
+					app.Phone.Wait(0.1);
+				}
+				Assert.Equal(1, MainThread.Invoke(() => landing.BackgroundImageControl.Opacity));
 				Assert.Contains(3L, app.Server.Store.User(1).WorkoutIds);
 				app.Phone.Back();
 				Assert.Contains("Label: Escape Tabata", app.Screen);

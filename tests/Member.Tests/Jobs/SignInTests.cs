@@ -132,7 +132,14 @@ namespace Member.Tests.Jobs
 				Assert.Contains("Label: Ben Jones\n", app.Screen);
 				Assert.Contains("Label: Ben Jones (Family)", app.Screen);
 
-				app.Phone.Tap("Ben Jones (Family)");
+				var row = MainThread.Invoke(() => Phone.Phone.Elements(app.Phone.CurrentPage).OfType<Xamarin.Forms.Label>().Single(l => l.Text == "Ben Jones (Family)").Parent.Parent as Xamarin.Forms.View);
+				MainThread.Invoke(() =>
+				{
+					row.GestureRecognizers.OfType<Xamarin.Forms.TapGestureRecognizer>().Single().Command.Execute(null);
+					row.GestureRecognizers.OfType<Xamarin.Forms.TapGestureRecognizer>().Single().Command.Execute(null);
+				});
+				app.Phone.Settle();
+				Assert.DoesNotContain("! Error", app.Screen);
 
 				Assert.Contains("HomePage \"Home\"", app.Screen);
 				Assert.Contains("Welcome\nBen Jones (Family)", app.Screen);
@@ -147,6 +154,10 @@ namespace Member.Tests.Jobs
 				app.SignIn("carol@example.com", "carol123");
 				Assert.Contains("CommitmentPage", app.Screen);
 				Assert.Contains("I agree to the club rules.", app.Screen);
+				app.Server.Unavailable = true;
+				app.Phone.Tap("I ACCEPT");
+				Assert.Contains("I agree to the club rules.", app.Screen);
+				app.Server.Unavailable = false;
 				app.Phone.Tap("I ACCEPT");
 				Assert.Contains("I consent to the club keeping my details.", app.Screen);
 				app.Phone.Tap("I ACCEPT");
@@ -177,7 +188,13 @@ namespace Member.Tests.Jobs
 			using (var app = new App())
 			{
 				app.SignIn("carol@example.com", "carol123");
-				app.Phone.Tap("I DO NOT ACCEPT");
+				var agreement = (global::Member.Base.Pages.Commitment.BaseCommitmentPage)app.Phone.CurrentPage;
+				MainThread.Invoke(() =>
+				{
+					agreement.DeclineButton.Command.Execute(null);
+					agreement.DeclineButton.Command.Execute(null);
+				});
+				app.Phone.Settle();
 
 				Assert.Contains("GettingStartedPage", app.Screen);
 				Assert.DoesNotContain(app.Server.Store.Confirmations, c => c.Confirmed);

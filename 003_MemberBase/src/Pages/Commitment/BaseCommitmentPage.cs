@@ -60,7 +60,7 @@ namespace Member.Base.Pages.Commitment
 			// right away.
 			if (this.Confirmation == null)
 			{
-				this.taskSource.SetResult(true);
+				this.taskSource.TrySetResult(true);
 			}
 			else
 			{
@@ -74,14 +74,16 @@ namespace Member.Base.Pages.Commitment
 					}
 				}).ContinueWith(result =>
 						{
-							this.taskSource.SetResult(true);
+							// A failed confirmation leaves the page open, so the user can accept again.
+							if (result.Result.StatusCode == App.Platform.Api.StatusCode.OK)
+								this.taskSource.TrySetResult(true);
 						});
 			}
 		}
 
 		protected virtual void DeclineEula()
 		{
-			this.taskSource.SetResult(false);
+			this.taskSource.TrySetResult(false);
 		}
 
 		public async Task<bool> WaitForResult()

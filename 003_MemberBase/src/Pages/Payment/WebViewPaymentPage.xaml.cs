@@ -66,6 +66,10 @@ namespace Member.Base.Pages.Payment
                         OnSuccess(null);
                     }
                 }
+                else if (args.Url == WebViewPaymentPage.FailureUrl)
+                {
+                    await DisplayAlert("Error", Localization.CreditCardPage.ErrorDuringServicePackageCheckout, "Ok");
+                }
             };
 
 		}
@@ -82,7 +86,7 @@ namespace Member.Base.Pages.Payment
             return (string.Equals(host, "payments.example", StringComparison.OrdinalIgnoreCase)
                     || host.EndsWith(".payments.example", StringComparison.OrdinalIgnoreCase))
                 && uri.AbsolutePath == "/home/bridge"
-                && uri.Query == "?bridge_payload="
+                && uri.Query.StartsWith("?bridge_payload=", StringComparison.Ordinal)
                 && uri.Fragment == "#success";
         }
 

@@ -286,9 +286,8 @@ namespace Member.Base.Pages.Schedule
 			else
 			{
 				LocalTime bookTime 		= new LocalTime(EmbeddedFrom.Time.Hours, EmbeddedFrom.Time.Minutes);
-				// End time is start plus service duration; LocalTime wraps past midnight, so Till
-				// can land before Since on the same date.
-				LocalTime endTime 		= new LocalTime(EmbeddedFrom.Time.Hours, EmbeddedFrom.Time.Minutes).PlusHours(TimeSlot.TrainerActivity.Service.DurationInHours).PlusMinutes(TimeSlot.TrainerActivity.Service.DurationInMinutes);
+				// End time is start plus service duration, on the next date when it passes midnight.
+				LocalDateTime endTime 		= TimeSlot.Since.ToLocal().Date.At(bookTime).PlusHours(TimeSlot.TrainerActivity.Service.DurationInHours).PlusMinutes(TimeSlot.TrainerActivity.Service.DurationInMinutes);
 
 				new PushNavigationCommand<BookingTrainersPage>(Navigation,
 					page => {
@@ -296,7 +295,7 @@ namespace Member.Base.Pages.Schedule
 						// same activity.
 						page.TimeSlot = new Member.Base.Api.Models.Serialize.TimeSlot.Index {
 							Since = TimeSlot.Since.ToLocal().Date.At(bookTime).ToUtc().ToInstant(),
-							Till = TimeSlot.Since.ToLocal().Date.At(endTime).ToUtc().ToInstant(),
+							Till = endTime.ToUtc().ToInstant(),
 							TrainerActivity = TimeSlot.TrainerActivity
 						};
 					}).Execute(null);

@@ -189,6 +189,9 @@ namespace Member.Base.Pages.ServicePackage
 		{
 			var response = await new ClientServicePackagesController().ShowAsync(
 				id: this.ModelId);
+			// A failed request leaves the page as it was.
+			if (response.StatusCode != App.Platform.Api.StatusCode.OK)
+				return;
 			this.Model = response.ClientServicePackage;
 
 			OnPageLoaded();

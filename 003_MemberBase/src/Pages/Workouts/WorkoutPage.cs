@@ -98,8 +98,9 @@ namespace Member.Base.Pages.Workouts
 
       public void StopWorkout()
       {
-         // The timer is left running here; only the player is told to stop.
+         // The timer stops with the player; the next StartWorkout creates a new one.
          this.workoutPlayer.Stop();
+         this.timer.Stop();
       }
 
       public void PrevExercise()

@@ -13,7 +13,7 @@ namespace Member.Base.Api.Models.Serialize.Location
             {
                 // Two-letter badge from the name: first letters of the first two words, else the
                 // first two characters. "North Park" gives "NP", "Downtown" gives "DO".
-                var parts = Name.Split(' ');
+                var parts = Name.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                 if (parts.Length > 1)
                     return (parts[0].Substring(0, 1) + parts[1].Substring(0, 1)).ToUpper();
                 // A single-word name shorter than two characters throws here.
