@@ -132,11 +132,11 @@ namespace Member.Tests.Jobs
 				Assert.Contains("Label: Ben Jones\n", app.Screen);
 				Assert.Contains("Label: Ben Jones (Family)", app.Screen);
 
-				var row = MainThread.Invoke(() => Phone.Phone.Elements(app.Phone.CurrentPage).OfType<Xamarin.Forms.Label>().Single(l => l.Text == "Ben Jones (Family)").Parent.Parent as Xamarin.Forms.View);
+				var row = MainThread.Invoke(() => ((Xamarin.Forms.View)Phone.Phone.Elements(app.Phone.CurrentPage).OfType<Xamarin.Forms.Label>().Single(l => l.Text == "Ben Jones (Family)").Parent.Parent).GestureRecognizers.OfType<Xamarin.Forms.TapGestureRecognizer>().Single().Command);
 				MainThread.Invoke(() =>
 				{
-					row.GestureRecognizers.OfType<Xamarin.Forms.TapGestureRecognizer>().Single().Command.Execute(null);
-					row.GestureRecognizers.OfType<Xamarin.Forms.TapGestureRecognizer>().Single().Command.Execute(null);
+					row.Execute(null);
+					row.Execute(null);
 				});
 				app.Phone.Settle();
 				Assert.DoesNotContain("! Error", app.Screen);
