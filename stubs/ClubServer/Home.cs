@@ -238,7 +238,7 @@ namespace ClubServer
 			duration_in_hours = service.DurationInMinutes / 60,
 			duration_in_minutes = service.DurationInMinutes % 60,
 			service.Declaration,
-			VideoUrl = (string)null,
+			service.VideoUrl,
 			service.ServiceTitle,
 			starred = Starred(call, "Service", service.Id),
 		};

@@ -99,6 +99,7 @@ namespace ClubServer
 		public long GroupSize { get; set; }
 		public long DurationInMinutes { get; set; } = 60;
 		public long? ActivityCategoryId { get; set; }
+		public string VideoUrl { get; set; }
 	}
 
 	public class ActivityCategory

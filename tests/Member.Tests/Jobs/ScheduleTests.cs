@@ -57,8 +57,10 @@ namespace Member.Tests.Jobs
 		{
 			using (var app = In2030())
 			{
+				app.Server.Store.Services.Single(s => s.ServiceTitle == "Spin").VideoUrl = "https://vimeo.com/321";
 				app.Open("Classes");
 				app.Phone.Tap("Spin");
+				Assert.Contains("Web:  [frame http://player.vimeo.com/video/321", app.Screen);
 				app.Phone.Tap("BOOK");
 				Assert.Contains("ClubSchedulePage", app.Screen);
 				Assert.Contains("Spin at Riverside", app.Screen);
