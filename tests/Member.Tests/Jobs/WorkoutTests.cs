@@ -140,7 +140,11 @@ namespace Member.Tests.Jobs
 				app.Phone.Tap("MUSIC TRACKS");
 				app.Phone.Tap("Power Up");
 				var buttons = MainThread.Invoke(() => Phone.Phone.Elements(app.Phone.CurrentPage).OfType<Xamarin.Forms.Button>().ToList());
-				MainThread.Invoke(() => new[] { "DONE", "CANCEL" }.ToList().ForEach(text => ((Xamarin.Forms.IButtonController)buttons.Single(b => b.Text == text)).SendClicked()));
+				MainThread.Invoke(() =>
+				{
+					((Xamarin.Forms.IButtonController)buttons.Single(b => b.Text == "DONE")).SendClicked();
+					((Xamarin.Forms.IButtonController)buttons.Single(b => b.Text == "CANCEL")).SendClicked();
+				});
 				app.Phone.Settle();
 				Assert.Contains("Label: 2\nLabel: MUSIC TRACKS", app.Screen);
 
