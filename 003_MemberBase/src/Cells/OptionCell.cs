@@ -43,9 +43,11 @@ namespace Member.Base.Cells
 			// The model must expose a bool Selected property, or this cast throws.
 			var selected = (bool)model.GetPropertyValue("Selected");
 
-			// Only selected rows get a colour; nothing resets it, so a reused cell may stay green.
+			// Only selected rows get a colour; a reused cell is reset for an unselected option.
 			if (selected) {
 				(View as StackLayout).BackgroundColor = Color.Green;
+			} else {
+				(View as StackLayout).BackgroundColor = Color.Default;
 			}
 		}
 	}

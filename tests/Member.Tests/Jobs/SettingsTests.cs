@@ -85,6 +85,10 @@ namespace Member.Tests.Jobs
 				Assert.DoesNotContain("Label: Gender\nLabel: Female", app.Screen);
 				app.Phone.Tap("Gender");
 				app.Phone.Tap("Female");
+				var cells = MainThread.Invoke(() => Phone.Phone.Elements(app.Phone.CurrentPage).OfType<global::Member.Base.Cells.OptionCell>().ToList());
+				Assert.Equal(Xamarin.Forms.Color.Green, cells[1].View.BackgroundColor);
+				MainThread.Invoke(() => cells[1].BindingContext = cells[0].BindingContext);
+				Assert.Equal(Xamarin.Forms.Color.Default, cells[1].View.BackgroundColor);
 				app.Phone.Tap("Done");
 				app.Phone.Tap("Country");
 				app.Phone.Tap("Ireland");
