@@ -217,10 +217,10 @@ namespace App.Platform.Utils
                                     using (var writer = Resolver.Resolve<IFileUtils>().GetStreamWriter(downloadedFile.Path))
                                     {
                                         var buffer = new byte[8192];
-                                        long bytesRead;
+                                        int bytesRead;
                                         while ((bytesRead = contentTask.Result.Read(buffer, 0, 8192)) > 0)
                                         {
-                                            writer.BaseStream.Write(buffer, 0, (int) bytesRead);
+                                            writer.BaseStream.Write(buffer, 0, bytesRead);
                                         }
                                     }
                                 }
@@ -228,7 +228,7 @@ namespace App.Platform.Utils
                                 {
                                     // A failed write schedules a retry and leaves the completion
                                     // source pending.
-                                    this.RestartDonwload(url);
+                                    this.RestartDownload(url);
                                     return;
                                 }
 
@@ -248,7 +248,7 @@ namespace App.Platform.Utils
                     }
                     else
                     {
-                        this.RestartDonwload(url);
+                        this.RestartDownload(url);
                     }
                 };
 
@@ -260,7 +260,7 @@ namespace App.Platform.Utils
             }
             catch (Exception)
             {
-                this.RestartDonwload(url);
+                this.RestartDownload(url);
             }
         }
 
@@ -268,7 +268,7 @@ namespace App.Platform.Utils
         /// Frees the slot, waits three seconds and re-queues, so callers keep waiting on the same
         /// task until a download succeeds.
         /// </summary>
-        protected async void RestartDonwload(string url)
+        protected async void RestartDownload(string url)
         {
             lock (this)
             {

@@ -42,7 +42,7 @@ namespace App.Platform.Utils
 		/// <summary>
 		/// Ticks are 100 ns units, so the result is in seconds: 15,000,000 ticks * 100 / 1e9 = 1.5.
 		/// </summary>
-		public static double ToTicks(this Instant instant)
+		public static double ToSeconds(this Instant instant)
 		{
 			double t = instant.ToUnixTimeTicks();
 			return (t * 100d) / 1000000000d;

@@ -80,7 +80,7 @@ namespace App.Platform.Utils
 			JObject result = JObject.Parse(contents);
 			string sha = result["sha"].ToString();
 			// The stylesheet is rebuilt only when the server's sha changes.
-			if (!(sha == latestSha))
+			if (sha != latestSha)
 			{
 				latestSha = sha;
 				JToken dataEntries = result["data"];
@@ -90,12 +90,12 @@ namespace App.Platform.Utils
 				// Stylers are touched on the main thread because they update the UI.
 				Device.BeginInvokeOnMainThread(() => 
 				{
-					foreach (WeakReference<Styler> styler in stylers)
+					foreach (WeakReference<Styler> reference in stylers)
 					{
-						Styler theStyler = null;
-						if (styler.TryGetTarget(out theStyler))
+						Styler styler = null;
+						if (reference.TryGetTarget(out styler))
 						{
-							theStyler.ReplaceStylesheet(node);
+							styler.ReplaceStylesheet(node);
 						}
 					}					
 				});

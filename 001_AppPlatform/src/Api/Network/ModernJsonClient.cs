@@ -108,7 +108,7 @@ namespace App.Platform.Api.Network
 			{
 				var response = await ExecuteRequest<IVoidMessage>(path, method, null);
 
-				var json = await response.Content.ReadAsStringAsync();
+				await response.Content.ReadAsStringAsync();
 			}
 			catch(Exception e)
 			{

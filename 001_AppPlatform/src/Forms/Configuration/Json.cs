@@ -21,7 +21,7 @@ namespace App.Platform.Forms.Configuration
 	{
 		public Json(string resourceMask, IEnumerable<Assembly> assemblies)
 		{
-			LoadResouces(resourceMask, assemblies);
+			LoadResources(resourceMask, assemblies);
 			// Merging must come before resolving because references are looked up in the merged
 			// Data.
 			MergeJsonObjects();
@@ -44,7 +44,7 @@ namespace App.Platform.Forms.Configuration
 			return JsonConvert.DeserializeObject<T>(Data.ToString());
 		}			
 
-		protected void LoadResouces(string resourceMask, IEnumerable<Assembly> assemblies)
+		protected void LoadResources(string resourceMask, IEnumerable<Assembly> assemblies)
 		{
 			foreach (Assembly assembly in assemblies)
 			{

@@ -429,13 +429,13 @@ namespace App.Platform.Forms.FSS
 
       if (element is ExtendedStackLayout)
       {
-        var image = element as ExtendedStackLayout;
-        image.ShadowColor = ShadowColor ?? image.ShadowColor;
-        image.ShadowRadius = ShadowRadius ?? image.ShadowRadius;
-        image.ShadowOpacity = ShadowOpacity ?? image.ShadowOpacity;
-        image.BorderColor = BorderColor ?? image.BorderColor;
-        image.BorderWidth = BorderWidth ?? image.BorderWidth;
-        image.BorderRadius = BorderRadius ?? image.BorderRadius;
+        var stackLayout = element as ExtendedStackLayout;
+        stackLayout.ShadowColor = ShadowColor ?? stackLayout.ShadowColor;
+        stackLayout.ShadowRadius = ShadowRadius ?? stackLayout.ShadowRadius;
+        stackLayout.ShadowOpacity = ShadowOpacity ?? stackLayout.ShadowOpacity;
+        stackLayout.BorderColor = BorderColor ?? stackLayout.BorderColor;
+        stackLayout.BorderWidth = BorderWidth ?? stackLayout.BorderWidth;
+        stackLayout.BorderRadius = BorderRadius ?? stackLayout.BorderRadius;
       }
 
       // This runs after the type-specific blocks above, so for a Label the BackgroundColor is

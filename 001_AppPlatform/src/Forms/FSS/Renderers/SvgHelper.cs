@@ -88,13 +88,13 @@ namespace App.Platform.Forms.FSS.Renderers
 		/// A null result from renderAction is cached too, so the render is not tried again for that
 		/// description.
 		/// </summary>
-		protected object OnBitmapChanged(string imageDesription, Func<object> renderAction) {
+		protected object OnBitmapChanged(string imageDescription, Func<object> renderAction) {
 			object bitmap = null;
-			if (bitmapCache.TryGetValue(imageDesription, out bitmap)) {
+			if (bitmapCache.TryGetValue(imageDescription, out bitmap)) {
 				return bitmap;
 			}
 			bitmap = renderAction();
-			bitmapCache[imageDesription] = bitmap;
+			bitmapCache[imageDescription] = bitmap;
 			return bitmap;
 		}
 
@@ -151,10 +151,10 @@ namespace App.Platform.Forms.FSS.Renderers
 
 			var paths = svg.Children.Where((child) => child is Path).Cast<Path>().ToList();
 
-			var arcsToPathes = paths.SelectMany((path) => path.Operations.Where((op) => op is ArcTo)).Cast<ArcTo>().ToList();
-			var curveToPathes = paths.SelectMany((path) => path.Operations.Where((op) => op is CurveTo)).Cast<CurveTo>().ToList();
-			var LinesToPathes = paths.SelectMany((path) => path.Operations.Where((op) => op is LineTo)).Cast<LineTo>().ToList();
-			var moveToPathes = paths.SelectMany((path) => path.Operations.Where((op) => op is MoveTo)).Cast<MoveTo>().ToList();
+			var arcOperations = paths.SelectMany((path) => path.Operations.Where((op) => op is ArcTo)).Cast<ArcTo>().ToList();
+			var curveOperations = paths.SelectMany((path) => path.Operations.Where((op) => op is CurveTo)).Cast<CurveTo>().ToList();
+			var lineOperations = paths.SelectMany((path) => path.Operations.Where((op) => op is LineTo)).Cast<LineTo>().ToList();
+			var moveOperations = paths.SelectMany((path) => path.Operations.Where((op) => op is MoveTo)).Cast<MoveTo>().ToList();
 
 			// The order is padding offset, then centring offset, then scaling.
 			var scaleTransform = Transform.Translate(padding.Left, padding.Top) * Transform.Translate(deltaX * 0.5, deltaY * 0.5) * Transform.Scale(scaleX, scaleY);
@@ -187,21 +187,21 @@ namespace App.Platform.Forms.FSS.Renderers
 				path.Transform = scaleTransformInverted;
 			}
 
-			foreach (var arc in arcsToPathes) {
+			foreach (var arc in arcOperations) {
 				arc.Point = transformPoint(arc.Point);
 				arc.Radius = new NGraphics.Custom.Models.Size(scaleX * arc.Radius.Width, scaleY * arc.Radius.Height);
 			}
-			foreach (var curve in curveToPathes) {
+			foreach (var curve in curveOperations) {
 				curve.Start = transformPoint(curve.Start);
 				curve.End = transformPoint(curve.End);
 				curve.FirstControlPoint = transformPoint(curve.FirstControlPoint);
 				curve.SecondControlPoint = transformPoint(curve.SecondControlPoint);
 			}
-			foreach (var line in LinesToPathes) {
+			foreach (var line in lineOperations) {
 				line.Start = transformPoint(line.Start);
 				line.End = transformPoint(line.End);
 			}
-			foreach (var move in moveToPathes) {
+			foreach (var move in moveOperations) {
 				move.Start = transformPoint(move.Start);
 				move.End = transformPoint(move.End);
 			}

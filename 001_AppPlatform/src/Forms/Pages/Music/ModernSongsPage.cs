@@ -206,7 +206,7 @@ namespace App.Platform.Forms.Pages.Music
 		{
 			this.SelectedTab = SelectedTabEnum.Songs;
 
-			var songs = default (System.Collections.Generic.IEnumerable<Song>);
+			IEnumerable<Song> songs = null;
 			// With no album or playlist in the intent, the Songs tab lists the entire library.
 			// Otherwise Album takes precedence over Playlist.
 			if (this.Intent == null || (this.Intent.Album == null && this.Intent.Playlist == null)) {
@@ -237,11 +237,11 @@ namespace App.Platform.Forms.Pages.Music
 			this.SelectedTab = SelectedTabEnum.Artists;
 
 			var artists = await XLabs.Ioc.Resolver.Resolve<IAudioLibrary> ().QueryArtistsAsync ();
-			var artistsWithSelectedStatus = from artist in artists
+			var filteredArtists = from artist in artists
 				where this.SearchFilter (artist.Title)
 				select artist
 			;
-			this.SongsList.ItemsSource = artistsWithSelectedStatus;
+			this.SongsList.ItemsSource = filteredArtists;
 
 			this.ShowNoSongsLabel (false);
 			this.UpdateTabBarButtons ();
@@ -252,11 +252,11 @@ namespace App.Platform.Forms.Pages.Music
 			this.SelectedTab = SelectedTabEnum.Playlists;
 
 			var playlists = await XLabs.Ioc.Resolver.Resolve<IAudioLibrary> ().QueryPlaylistsAsync ();
-			var playlistsWithSelectedStatus = from playlist in playlists
+			var filteredPlaylists = from playlist in playlists
 				where this.SearchFilter (playlist.Title)
 				select playlist
 			;
-			this.SongsList.ItemsSource = playlistsWithSelectedStatus;
+			this.SongsList.ItemsSource = filteredPlaylists;
 
 			this.ShowNoSongsLabel (false);
 			this.UpdateTabBarButtons ();
