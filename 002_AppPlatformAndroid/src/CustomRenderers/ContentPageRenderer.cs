@@ -83,7 +83,7 @@ namespace App.Platform.Android.CustomRenderers {
 			if (actionBar != null) {
 				actionBar.SetDisplayShowCustomEnabled(true);
 				actionBar.SetDisplayShowTitleEnabled(true);
-				((Element) TitleLabelLayout).Parent = Page;
+				TitleLabelLayout.Parent = Page;
 				Page.Styler.RestyleSubtree(TitleLabelLayout);
 				Page.Styler.RestyleSubtree(Page.ToolbarStackLayout);
 				// A new CustomActionBar is built on every call, replacing the previous custom

@@ -25,12 +25,12 @@ namespace App.Platform.Android.CustomRenderers {
 
 			if (e.NewElement != null)
 			{
-				var entryWithPlaceholder = e.NewElement as EditorWithPlaceholder;
+				var editorWithPlaceholder = e.NewElement as EditorWithPlaceholder;
 
-				Control.Hint = entryWithPlaceholder.Placeholder;
-				Control.SetHintTextColor(entryWithPlaceholder.PlaceholderTextColor.ToAndroid());
-				Control.SetTextColor(entryWithPlaceholder.TextColor.ToAndroid());
-				Control.SetBackgroundColor(entryWithPlaceholder.BackgroundColor.ToAndroid());
+				Control.Hint = editorWithPlaceholder.Placeholder;
+				Control.SetHintTextColor(editorWithPlaceholder.PlaceholderTextColor.ToAndroid());
+				Control.SetTextColor(editorWithPlaceholder.TextColor.ToAndroid());
+				Control.SetBackgroundColor(editorWithPlaceholder.BackgroundColor.ToAndroid());
 			}
 		}
 
@@ -39,25 +39,25 @@ namespace App.Platform.Android.CustomRenderers {
 
 			// The cast assumes the element is an EditorWithPlaceholder, as registered by
 			// ExportRenderer above.
-			var entryWithPlaceholder = Element as EditorWithPlaceholder;
+			var editorWithPlaceholder = Element as EditorWithPlaceholder;
 
 			// Changing the placeholder text also reapplies its colour, so the hint keeps the
 			// element's placeholder colour.
 			if (e.PropertyName == EditorWithPlaceholder.PlaceholderProperty.PropertyName) {
-				Control.Hint = entryWithPlaceholder.Placeholder;
-				Control.SetHintTextColor(entryWithPlaceholder.PlaceholderTextColor.ToAndroid());
+				Control.Hint = editorWithPlaceholder.Placeholder;
+				Control.SetHintTextColor(editorWithPlaceholder.PlaceholderTextColor.ToAndroid());
 			}
             
 			if (e.PropertyName == EditorWithPlaceholder.PlaceholderTextColorProperty.PropertyName) {
-				Control.SetHintTextColor(entryWithPlaceholder.PlaceholderTextColor.ToAndroid());
+				Control.SetHintTextColor(editorWithPlaceholder.PlaceholderTextColor.ToAndroid());
 			}
             
 			if (e.PropertyName == Editor.TextColorProperty.PropertyName) {
-				Control.SetTextColor(entryWithPlaceholder.TextColor.ToAndroid());
+				Control.SetTextColor(editorWithPlaceholder.TextColor.ToAndroid());
 			}
             
 			if (e.PropertyName == VisualElement.BackgroundColorProperty.PropertyName) {
-				Control.SetBackgroundColor(entryWithPlaceholder.BackgroundColor.ToAndroid());
+				Control.SetBackgroundColor(editorWithPlaceholder.BackgroundColor.ToAndroid());
 			}
 		}
 	}

@@ -69,7 +69,7 @@ namespace App.Platform.Android.CustomRenderers
                     if(backingCanvas == null || backingCanvas.Size.Width != canvas.Width || backingCanvas.Size.Height != canvas.Height)
                     {
                         // Built again whenever the canvas size changes, at scale 1.
-                        backingCanvas = new AndroidPlatform().CreateImageCanvas(new NGraphics.Custom.Models.Size((double)canvas.Width, (double)canvas.Height), 1, true);
+                        backingCanvas = new AndroidPlatform().CreateImageCanvas(new NGraphics.Custom.Models.Size(canvas.Width, canvas.Height), 1, true);
                     }
                     // Clearing must come before drawing because the same bitmap is reused on every
                     // draw.

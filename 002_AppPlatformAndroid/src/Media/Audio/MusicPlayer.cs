@@ -10,10 +10,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 
-using System;
-using System.Collections.Generic;
-using System.Linq;
-
 using Xamarin.Forms;
 
 using ProgressDialog = Android.App.ProgressDialog;
@@ -72,7 +68,7 @@ namespace App.Platform.Android.Media.Audio {
 			/// </summary>
 			public async Task PlayAsync() {
 				if (MediaPlayers.Count > 0) {
-					CurrentMediaPlayer = CurrentMediaPlayer ?? (from it in MediaPlayers select it).First();
+					CurrentMediaPlayer = CurrentMediaPlayer ?? MediaPlayers.First();
 
 					await MediaPlayerTasks[CurrentMediaPlayer];
 
