@@ -61,8 +61,8 @@ namespace Member.Base.Cells
 
             View = new SwipeToView(contents)
             {
-                GetActionsView = () => ((App.Platform.Forms.Controls.ListView)(object)Parent).ActionViewForModel(Model),
-                ActionViewTapped = () => ((App.Platform.Forms.Controls.ListView)(object)Parent).TriggerActionViewTapped(Model)
+                GetActionsView = () => ((App.Platform.Forms.Controls.ListView)Parent).ActionViewForModel(Model),
+                ActionViewTapped = () => ((App.Platform.Forms.Controls.ListView)Parent).TriggerActionViewTapped(Model)
             };
         }
 

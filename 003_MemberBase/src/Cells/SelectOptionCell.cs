@@ -55,7 +55,7 @@ namespace Member.Base.Cells
 
 		public object SelectedOption {
 			get {
-				return (object) GetValue(SelectedOptionProperty);
+				return GetValue(SelectedOptionProperty);
 			}
 			set {
 				SetValue(SelectedOptionProperty, value);

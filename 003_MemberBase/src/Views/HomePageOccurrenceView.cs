@@ -47,8 +47,8 @@ namespace Member.Base.Views
             // redrawn for the same occurrence, with no request sent and no reload.
             if (action == Api.Models.Serialize.Occurrence.Action.LateCancel)
             {
-                var answe = await parentPage.DisplayAlert("Warning", Resolver.Resolve<Localization>().SchedulePage.LateCancelWarning, "OK", "Cancel");
-                if (!answe)
+                var answer = await parentPage.DisplayAlert("Warning", Resolver.Resolve<Localization>().SchedulePage.LateCancelWarning, "OK", "Cancel");
+                if (!answer)
                 {
                     ActionView.Locked = false;
                     ActionView.UpdateView(occurrence);
@@ -135,7 +135,7 @@ namespace Member.Base.Views
             // Forced relayout only when the page content is a RelativeLayout, so the changed
             // visibility is picked up.
             if (parentPage.Content is RelativeLayout)
-                ((parentPage.Content as RelativeLayout) as Layout).ForceLayout();
+                (parentPage.Content as RelativeLayout).ForceLayout();
         }
 
         private static void goToClubSchedule()

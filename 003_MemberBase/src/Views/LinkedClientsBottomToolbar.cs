@@ -37,7 +37,7 @@ namespace Member.Base.Views
 		{
 			// Declared before the items so the Close command can capture it; it is assigned before
 			// the menu is shown.
-			var submenu = default(Submenu);
+			Submenu submenu = null;
 			var items = Resolver.Resolve<LinkedClients>().All.Select(client => new Submenu.SubmenuItem {
 				Title = processUserName(client.Name),
 				Command = new Command(() => {

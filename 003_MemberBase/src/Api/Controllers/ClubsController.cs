@@ -17,16 +17,14 @@ namespace Member.Base.Api.Controllers
 		}
 
 
-		public async Task<Response> SettingsAsync(Request request = default(Request))
+		public async Task<Response> SettingsAsync(Request request = null)
 		{
-			Response response = default(Response);
-
 			// A missing request is replaced with a default one, so callers may omit it.
 			request = request ?? new Request();
 			var url = "/api/unified/clubs/settings";
 			url += ".json";
 
-			response = await this.ServiceClient.SendAsync<Request, Response>(url, HttpMethod.Get, request);
+			var response = await this.ServiceClient.SendAsync<Request, Response>(url, HttpMethod.Get, request);
 
 			return response;
 		}

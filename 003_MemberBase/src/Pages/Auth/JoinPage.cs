@@ -225,19 +225,19 @@ namespace Member.Base.Pages.Auth
       // alert finishes.
       JoinButtonLoadingStackLayout.IsLoading = true;
 
-      SignUp.Request lReq = new SignUp.Request();
+      SignUp.Request request = new SignUp.Request();
 
       // The name is sent as first name and surname joined by one space. A blank field still leaves
       // the space in place.
-      lReq.User = new SignUp.Request.UserHash
+      request.User = new SignUp.Request.UserHash
       {
         Name = FirstNameEntry.Text + " " + SurnameEntry.Text,
         Email = EmailEntry.Text
       };
 
-      SignUp.Response lRes = await new SessionsController().SignUpAsync(lReq);
+      SignUp.Response response = await new SessionsController().SignUpAsync(request);
 
-      if (lRes.StatusCode == App.Platform.Api.StatusCode.OK)
+      if (response.StatusCode == App.Platform.Api.StatusCode.OK)
       {
         // On success the confirmation page replaces the navigation root, so back does not return
         // to this form.

@@ -131,12 +131,12 @@ namespace Member.Base.Pages.Schedule
 			
 				// End = start + service duration, e.g. 9:30 plus 1 h 15 min gives 10:45; past
 				// midnight the Hours part keeps counting (23:30 + 1 h gives 24:30).
-				TimeSpan timee = value.Add(new TimeSpan((int)TimeSlot.TrainerActivity.Service.DurationInHours,
+				TimeSpan endTime = value.Add(new TimeSpan((int)TimeSlot.TrainerActivity.Service.DurationInHours,
 					(int)TimeSlot.TrainerActivity.Service.DurationInMinutes,
 					0));
 
 				// Minutes padded to two digits, hours not: 9:05, not 09:05.
-				EndTimeLabel.Text = timee.Hours + ":" + timee.Minutes.ToString("00");
+				EndTimeLabel.Text = endTime.Hours + ":" + endTime.Minutes.ToString("00");
 			}
 		}
 

@@ -80,12 +80,12 @@ namespace Member.Base.Pages.Workouts
 					Inactive = false,
 				};
 
-				var responseproductsForThesePages = await new Api.Controllers.Shop.Products.ContentProviderProductsController().IndexAsync(requestProductsForThesePages);
+				var responseProductsForThesePages = await new Api.Controllers.Shop.Products.ContentProviderProductsController().IndexAsync(requestProductsForThesePages);
 
-				if (responseproductsForThesePages.StatusCode != App.Platform.Api.StatusCode.OK)
+				if (responseProductsForThesePages.StatusCode != App.Platform.Api.StatusCode.OK)
 					throw new Exception();
 
-				WorkoutsAndProducts.AddRange(responseproductsForThesePages.ContentProviderProducts);
+				WorkoutsAndProducts.AddRange(responseProductsForThesePages.ContentProviderProducts);
 			}
 		}
 

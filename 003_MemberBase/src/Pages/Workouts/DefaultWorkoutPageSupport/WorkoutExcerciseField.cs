@@ -2,7 +2,7 @@ using System;
 using Xamarin.Forms;
 using Member.Base;                  
 
-namespace Member.Base.Pages.   Workouts.DefaultWorkoutPageSupport
+namespace Member.Base.Pages.Workouts.DefaultWorkoutPageSupport
 {
     
 
