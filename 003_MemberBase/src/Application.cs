@@ -363,7 +363,7 @@ namespace Member.Base {
       // Uses the settings response already registered in the container. With no sections at all,
       // every default title stays as it is.
       var applicationSettingsResponse = Resolver.Resolve<Member.Base.Api.Models.MobileApplications.Settings.Response>();
-      var local = Resolver.Resolve<Localization>();
+      var localization = Resolver.Resolve<Localization>();
 
       if (applicationSettingsResponse.Sections == null) {
         return;
@@ -372,10 +372,10 @@ namespace Member.Base {
       // Each title is replaced by the first section of the matching kind. A missing section or a
       // null title keeps the current text. This must run after SetupLocalization, which replaces
       // these whole objects and would drop the change.
-      local.ServicesPage.Title = applicationSettingsResponse.Sections.Where(x => x.Section == Member.Base.Api.Models.Serialize.MobileApplicationSection.Section.Classes).FirstOrDefault()?.Title ?? local.ServicesPage.Title;
-      local.ServicePackagesPage.Title = applicationSettingsResponse.Sections.Where(x => x.Section == Member.Base.Api.Models.Serialize.MobileApplicationSection.Section.Products).FirstOrDefault()?.Title ?? local.ServicePackagesPage.Title;
-      local.SchedulePage.ClubScheduleTitle = applicationSettingsResponse.Sections.Where(x => x.Section == Member.Base.Api.Models.Serialize.MobileApplicationSection.Section.Timetable).FirstOrDefault()?.Title ?? local.SchedulePage.ClubScheduleTitle;
-      local.TrainersPage.Title = applicationSettingsResponse.Sections.Where(x => x.Section == Member.Base.Api.Models.Serialize.MobileApplicationSection.Section.Trainers).FirstOrDefault()?.Title ?? local.TrainersPage.Title;
+      localization.ServicesPage.Title = applicationSettingsResponse.Sections.Where(x => x.Section == Member.Base.Api.Models.Serialize.MobileApplicationSection.Section.Classes).FirstOrDefault()?.Title ?? localization.ServicesPage.Title;
+      localization.ServicePackagesPage.Title = applicationSettingsResponse.Sections.Where(x => x.Section == Member.Base.Api.Models.Serialize.MobileApplicationSection.Section.Products).FirstOrDefault()?.Title ?? localization.ServicePackagesPage.Title;
+      localization.SchedulePage.ClubScheduleTitle = applicationSettingsResponse.Sections.Where(x => x.Section == Member.Base.Api.Models.Serialize.MobileApplicationSection.Section.Timetable).FirstOrDefault()?.Title ?? localization.SchedulePage.ClubScheduleTitle;
+      localization.TrainersPage.Title = applicationSettingsResponse.Sections.Where(x => x.Section == Member.Base.Api.Models.Serialize.MobileApplicationSection.Section.Trainers).FirstOrDefault()?.Title ?? localization.TrainersPage.Title;
     }
 
     /// <summary>

@@ -122,18 +122,18 @@ namespace Member.Base.Stopwatch
 			{
 				// Uses the last tick's instant, not a fresh clock read, so the lap boundary
 				// matches what was displayed, within one TICK_DELAY of 50 ms.
-				var laptime = DateNow;
+				var lapTime = DateNow;
 
 				// Split before the first Start throws, since LapStartTime has no value.
 				Laps.Add(new Lap() {
-					Time = laptime
+					Time = lapTime
 						.Minus(LapStartTime.Value)
 						.Minus(LapPauseTotalTime),
 					Number = Laps.Count + 1
 				});
 
 				// The next lap starts at the same instant this one ended, so laps sum with no gap.
-				LapStartTime = laptime;
+				LapStartTime = lapTime;
 				LapPauseTotalTime = Duration.Zero;
 
 				FireChangedEventWithSplit(true);
@@ -203,9 +203,9 @@ namespace Member.Base.Stopwatch
 				var timeNow = Clock.Now;
 				// Time between Stop and this Start is added to both pause totals.
 				if (PauseClickTime != null) {
-					Duration dif = timeNow.Minus(PauseClickTime.Value);
-					PauseTotalTime = PauseTotalTime.Plus(dif);
-					LapPauseTotalTime = LapPauseTotalTime.Plus(dif);
+					Duration pauseDuration = timeNow.Minus(PauseClickTime.Value);
+					PauseTotalTime = PauseTotalTime.Plus(pauseDuration);
+					LapPauseTotalTime = LapPauseTotalTime.Plus(pauseDuration);
 				}
 
 				if (StartTime == null) {

@@ -143,11 +143,11 @@ namespace Member.Base.Pages.Auth
 
                 }
             );
-            var server_version = response.Version;
-            var local_version = Resolver.Resolve<Api.Configuration>().Version;
+            var serverVersion = response.Version;
+            var localVersion = Resolver.Resolve<Api.Configuration>().Version;
             // Only a strictly higher server version triggers the alert; the update link opens
             // after the user dismisses it.
-            if (VersionToInt(server_version) > VersionToInt(local_version))
+            if (VersionToInt(serverVersion) > VersionToInt(localVersion))
             {
                 await DisplayAlert(Localization.LoginPage.OutdatedVersionAlert);
                 Device.OpenUri(new Uri(response.Url));

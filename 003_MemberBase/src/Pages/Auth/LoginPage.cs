@@ -165,13 +165,13 @@ namespace Member.Base.Pages.Auth
 			{
                 double aspect = 0.19;
                 int padding = 20;
-                var cf = 0.5;
+                var widthFraction = 0.5;
                 (Content as RelativeLayout).Children.Add(
                     PoweredByBrasaliaImage, 
-                    p => p.Width - (cf * p.Width) - padding,
-                    p => p.Height - KeyboardHeight - (cf * aspect * p.Width) - padding,
-                    p => cf * p.Width,
-                    p => cf * aspect * p.Width
+                    p => p.Width - (widthFraction * p.Width) - padding,
+                    p => p.Height - KeyboardHeight - (widthFraction * aspect * p.Width) - padding,
+                    p => widthFraction * p.Width,
+                    p => widthFraction * aspect * p.Width
                 );
 			}
 		}
