@@ -58,8 +58,8 @@ namespace Member.Base.Android
 			base.OnCreate ();
 
 			var packageName = ApplicationContext.PackageName;
-			var pm = ApplicationContext.PackageManager;
-			var intent = pm.GetLaunchIntentForPackage (packageName);
+			var packageManager = ApplicationContext.PackageManager;
+			var intent = packageManager.GetLaunchIntentForPackage (packageName);
 
 			// Parse starts only when both the application id and the client key are non-empty;
 			// otherwise push messaging is not set up.
