@@ -33,7 +33,7 @@ namespace Member.OBDAVO
 		/// Maps a confirmation to the page that collects it; disclosure and redemption forms share
 		/// the web view page, and any other type yields null.
 		/// </summary>
-		private BaseCommitmentPage GetCommitmemtPageForConfirmation(Base.Api.Models.Serialize.Confirmation.Index confirmation)
+		private BaseCommitmentPage GetCommitmentPageForConfirmation(Base.Api.Models.Serialize.Confirmation.Index confirmation)
 		{
 			if (confirmation.ActualConfirmationType == Base.Api.Models.Serialize.Confirmation.Index.ActualConfirmationTypeEnum.MemberAgreement)
 			{
@@ -95,7 +95,7 @@ namespace Member.OBDAVO
 					continue;
 				}
 
-				Base.Pages.Commitment.BaseCommitmentPage page = this.GetCommitmemtPageForConfirmation(confirmation);
+				Base.Pages.Commitment.BaseCommitmentPage page = this.GetCommitmentPageForConfirmation(confirmation);
 				
 				if (page == null)
 				{
