@@ -82,7 +82,7 @@ namespace Member.Base.Cells
         #region Label
 
         public string Label {
-            get { return (string)TitleLabel.Text; }
+            get { return TitleLabel.Text; }
             set {
                 TitleLabel.Text = value;
             }

@@ -41,7 +41,7 @@ namespace Member.Base.Views
         protected async void PerformAction(Api.Models.Serialize.Occurrence.Index occurrence, Api.Models.Serialize.Occurrence.Action action)
         {
             ActionView.Locked = true;
-            ((App.Platform.Forms.SwipeToView)NextOccurrenceLayout).DismissActionView();
+            NextOccurrenceLayout.DismissActionView();
 
             // Only a late cancel asks for confirmation; on refusal the lock is lifted and the view
             // redrawn for the same occurrence, with no request sent and no reload.

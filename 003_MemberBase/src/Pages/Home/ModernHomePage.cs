@@ -62,8 +62,8 @@ namespace Member.Base.Pages.Home
             // control's size x, leaving a 5-unit margin from the right and bottom edges.
             CoverImage = new PickImageControl<Image>(
                 this,
-                x => Constraint.RelativeToParent(parent => parent.Width - (double)x - 5.0),
-                x => Constraint.RelativeToParent(parent => parent.Height - (double)x - 5.0))
+                x => Constraint.RelativeToParent(parent => parent.Width - x - 5.0),
+                x => Constraint.RelativeToParent(parent => parent.Height - x - 5.0))
                 {
                     Placeholder = "Images/MemberCoverImagePlaceholder.png",
                     ImageChanged = this.Save
@@ -74,8 +74,8 @@ namespace Member.Base.Pages.Home
             // its size x.
             ProfileImage = new PickImageControl<CircleImage>(
                 this,
-                x => Constraint.RelativeToParent(parent => 0.5 * ((double)parent.Width - (double)x)),
-                x => Constraint.RelativeToParent(parent => (double)parent.Height - (double)x))
+                x => Constraint.RelativeToParent(parent => 0.5 * (parent.Width - x)),
+                x => Constraint.RelativeToParent(parent => parent.Height - x))
                 {
                     Placeholder = "Images/MemberProfileImagePlaceholder.png",
                     ImageChanged = this.Save

@@ -296,7 +296,7 @@ namespace Member.Base.Pages.Workouts
 			AddRightButton(bottomLayout, SelectTracksButton);
 			AddRightButton(bottomLayout, StopButton);
 				
-			Func<int, Func<RelativeLayout, double>> get = index => {
+			Func<int, Func<RelativeLayout, double>> smallButtonX = index => {
 				return parent => {
 					// 20 - padding from button sides, 54 - believe it or not, size of button, 108 – two buttons
 					var padding = (parent.Width - 20 - 2 * buttonSize - 2 * smallButtonSize) / 3;
@@ -309,7 +309,7 @@ namespace Member.Base.Pages.Workouts
 			bottomLayout.Children.Add(
 				PrevExerciseButton,
 				Constraint.RelativeToParent(
-					get(0)
+					smallButtonX(0)
 				),
 				Constraint.RelativeToParent(
 					p => p.Height - nextExerciseLabelHeight - buttonSize / 2 - smallButtonSize / 2
@@ -325,7 +325,7 @@ namespace Member.Base.Pages.Workouts
 			bottomLayout.Children.Add(
 				NextExerciseButton,
 				Constraint.RelativeToParent(
-					get(1)
+					smallButtonX(1)
 				),
 				Constraint.RelativeToParent(
 					p => p.Height - nextExerciseLabelHeight - buttonSize / 2 - smallButtonSize / 2
@@ -737,7 +737,7 @@ namespace Member.Base.Pages.Workouts
 
 			// This is the share of the total time already spent. For example, a TotalTime of 600
 			// with 450 remaining gives 0.25.
-			var progress = (double)(Model.TotalTime - workoutPlayer.TimeRemaining) / (double)Model.TotalTime;
+			var progress = (double)(Model.TotalTime - workoutPlayer.TimeRemaining) / Model.TotalTime;
 			UpdateOctagonProgressbar(progress);
 		}
 
@@ -804,9 +804,8 @@ namespace Member.Base.Pages.Workouts
 			// rest are grey. A null Model, which is possible during loading, marks no cells.
 			var minutes = (Model == null ? 0 : Model.TotalTime / 60);
 
-			foreach (Element element in group.Children)
+			foreach (Element cell in group.Children)
 			{
-				var cell = (Element) element;
 				// Every child of the first group must have an id of the form "cell_N". Any other
 				// id makes int.Parse throw.
 				var index = int.Parse(cell.Id.Substring("cell_".Length));
@@ -827,9 +826,8 @@ namespace Member.Base.Pages.Workouts
 			// cell_5 are black. Progress 1 gives 13, which fills every cell.
 			var value = (int) Math.Floor((group.Children.Count + 1) * progress);
 
-			foreach (Element element in group.Children)
+			foreach (Element cell in group.Children)
 			{
-				var cell = (Element) element;
 				var index = int.Parse(cell.Id.Substring("cell_".Length));
 				// Cells not yet reached are drawn in a translucent white. Every cell gets a black
 				// outline.
@@ -846,9 +844,8 @@ namespace Member.Base.Pages.Workouts
 		{
 			var group = (Group) OctagonProgressbarSvg.Children[0];
 			
-			foreach (Element element in group.Children)
+			foreach (Element cell in group.Children)
 			{
-				var cell = (Element) element;
 				var color = "#979797FF";
 				
 				cell.Brush = new SolidBrush(new Color(color));
