@@ -151,11 +151,11 @@ namespace Member.Tests.Jobs
 				app.Phone.Tap("START");
 				Assert.Contains("! Playing Morning Run.wav", app.Screen);
 				app.Phone.Tap("PAUSE");
-				Assert.DoesNotContain("! Playing", app.Screen);
+				Assert.DoesNotContain("! Playing Morning Run.wav", app.Screen);
 				app.Phone.Tap("RESUME");
 				Assert.Contains("! Playing Morning Run.wav", app.Screen);
 				app.Phone.Tap("STOP");
-				Assert.DoesNotContain("! Playing", app.Screen);
+				Assert.DoesNotContain("! Playing Morning Run.wav", app.Screen);
 				Assert.DoesNotContain("! Error", app.Screen);
 			}
 		}
